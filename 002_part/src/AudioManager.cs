@@ -173,12 +173,12 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// When addOverall is true the raw per-type value is returned; only when it is false is it
+    /// When addOverall is false the raw per-type value is returned; when it is true it is
     /// multiplied by the overall volume. With no manager the result is 1.
     /// </summary>
     public static float GetVolume(AudioType audioSetting, bool addOverall = true)
     {
-        if (addOverall && (current != null))
+        if (!addOverall && (current != null))
         {
             switch (audioSetting)
             {
@@ -215,8 +215,8 @@ public class AudioManager : MonoBehaviour
         return 1f;
     }
     /// <summary>
-    /// Only SFX, Music and Overall are written to settings, as (int)(volume * 100), so 0.555 is
-    /// stored as 55. Narration and voice change only in memory and touch no source.
+    /// Only SFX, Music and Overall are written to settings, as whole percentages rounded to the
+    /// nearest, so 0.4 is stored as 40. Narration and voice change only in memory and touch no source.
     /// </summary>
     public static void SetAudioVolume(AudioType audioSetting, float volume)
     {
@@ -227,12 +227,12 @@ public class AudioManager : MonoBehaviour
         switch (audioSetting)
         {
             case AudioType.SFX:
-                SettingsPref.SetInt(section, "SFX", (int)(volume * 100));
+                SettingsPref.SetInt(section, "SFX", Mathf.RoundToInt(volume * 100));
                 current.volumeSFX = volume;
                 SetAudioSourceVolume(AudioType.SFX, volume);
                 break;
             case AudioType.Music:
-                SettingsPref.SetInt(section, "Music", (int)(volume * 100));
+                SettingsPref.SetInt(section, "Music", Mathf.RoundToInt(volume * 100));
                 current.volumeMusic = volume;
                 SetAudioSourceVolume(AudioType.Music, volume);
                 break;
@@ -246,7 +246,7 @@ public class AudioManager : MonoBehaviour
             // by it.
             case AudioType.Overall:
                 current.volumeOverall = volume;
-                SettingsPref.SetInt(section, "Overall", (int)(volume * 100));
+                SettingsPref.SetInt(section, "Overall", Mathf.RoundToInt(volume * 100));
                 SetAudioSourceVolume(AudioType.Music, current.volumeMusic);
                 SetAudioSourceVolume(AudioType.SFX, current.volumeSFX);
                 break;
@@ -269,9 +269,6 @@ public class AudioManager : MonoBehaviour
                 current.musicSourceLoop.volume = volume * current.volumeOverall;
                 current.musicSourceEnd.volume = volume * current.volumeOverall;
                 current.musicSourceStart.volume = volume * current.volumeOverall;
-                // This line overwrites the three computed music volumes, so every music source
-                // ends at 0.3 whatever the settings are.
-                current.musicSourceEnd.volume = current.musicSourceLoop.volume = current.musicSourceStart.volume = 0.3f;
                 break;
             case AudioType.Narration:
                 audio = current.narrationSource;

@@ -7,7 +7,7 @@ public class AudioVolume : MonoBehaviour
 
     void Update()
     {
-        // GetVolume defaults to the raw type volume, not multiplied by overall.
+        // GetVolume defaults to the type volume multiplied by overall.
         if (AudioManager.current != null)
             audioSource.volume = volume * AudioManager.GetVolume(audioSetting);
     }

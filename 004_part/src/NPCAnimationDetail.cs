@@ -24,7 +24,21 @@ public enum AnimState
     Attack2,
     Attack3,
     AttackJump = 30,
-    RunAttack = 101
+    RunAttack = 101,
+    Idle,
+    Throw_Flung_Up,
+    Throw_Flung_Down,
+    Final_Boss_Floor,
+    Jump,
+    Rush,
+    Guard,
+    Block,
+    Block2,
+    Punch,
+    Stun,
+    Move,
+    DashAttack,
+    JumpAttack
 }
 
 /// <summary>
@@ -101,10 +115,28 @@ public class NPCAnimationDetail : MonoBehaviour
     }
 
     /// <summary>
+    /// NPC plays Idle, Throw_Flung_Up, Throw_Flung_Down and Final_Boss_Floor for the standing, flung
+    /// and knocked-down poses.
+    /// </summary>
+    static string PoseName(string animState)
+    {
+        if (animState == AnimState.Idle.ToString())
+            return "Standing";
+        if (animState == AnimState.Throw_Flung_Up.ToString())
+            return "FlungUp";
+        if (animState == AnimState.Throw_Flung_Down.ToString())
+            return "FlungDown";
+        if (animState == AnimState.Final_Boss_Floor.ToString())
+            return "Knockdown";
+        return animState;
+    }
+
+    /// <summary>
     /// Expects a bare state name such as "Hit1"; matching is exact and case-sensitive.
     /// </summary>
     public void Animate(string animStateQueue)
     {
+        animStateQueue = PoseName(animStateQueue);
         var isAngry = false;
         var isSad = false;
         SetAnimationForce(animStateQueue);

@@ -4,9 +4,11 @@ public class GameEffect_ChangeMusic : GameEffect
 {
     public AudioClip clip;
     /// <summary>
-    /// Applying this effect leaves the npc and the music unchanged.
+    /// Plays clip as the music; the npc is left unchanged.
     /// </summary>
     public override void ApplyEffect(NPC npc)
     {
+        if (AudioManager.current)
+            AudioManager.current.PlayMusic(clip);
     }
 }

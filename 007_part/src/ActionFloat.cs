@@ -14,7 +14,7 @@ public class ActionFloat : ActionData
 		float num = 1f;
 		// A var, when given, is an object[] whose slot 0 is a target action and slot 1 a boxed
 		// float. A positive slot 1 marks a timed call.
-		if ((array != null && array.Length != 0 && (float)array[1] > 0f) ? true : false)
+		if ((array != null && array.Length > 1 && (float)array[1] > 0f) ? true : false)
 		{
 			num = Game.DeltaTime;
 		}

@@ -15,7 +15,7 @@ public class ActionSpawn : ActionData
 
 	public override object DoActionCustom(EntityBase ent, ActionData fromAction, ActionData actionData, object var)
 	{
-		// Spawns without visuals and returns the spawn result.
-		return ent.Spawn(spawnThis, visual: false);
+		// Spawns spawnThis and returns the spawn result.
+		return ent.Spawn(spawnThis);
 	}
 }

@@ -13,7 +13,7 @@ public class ActionVector3 : ActionData
 		Debug.Log("actioning this" + base.transform.name);
 		float num = 1f;
 		object[] array = (object[])var;
-		if ((array != null && array.Length != 0 && (float)array[1] > 0f) ? true : false)
+		if ((array != null && array.Length > 1 && (float)array[1] > 0f) ? true : false)
 		{
 			num = Game.DeltaTime;
 		}

@@ -12,7 +12,7 @@ public class EntityActionWithEffect : ActionBase
 		object result = ent.DoAction(ent, fromAction, doAction, var);
 		if (result != null)
 		{
-			ent.Spawn(spawnThis, visual: false);
+			ent.Spawn(spawnThis);
 		}
 		return result;
 	}

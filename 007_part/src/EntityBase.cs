@@ -517,7 +517,7 @@ public class EntityBase : ActionData
 		EntityLibrary.DontInitializeWithActive = false;
 	}
 
-	public static EntityBase SpawnStatic(EntitySpawnerData fireEntity, Transform tform, EntityBase parent, bool copyRotation = false)
+	public static EntityBase SpawnStatic(EntitySpawnerData fireEntity, Transform tform = null, EntityBase parent = null, bool copyRotation = false)
 	{
 		if (fireEntity == null)
 		{

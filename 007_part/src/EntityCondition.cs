@@ -76,8 +76,8 @@ public class EntityCondition : Statistic
 	// nested coroutine support didn't happen
 	public override IEnumerator DoActionCoroutine(EntityBase ent, ActionData fromAction, ActionData actionData, object var, System.Action<object> results)
 	{
-		// The loop never ends on its own; it has to be stopped from outside, and with no branch
-		// action it waits one frame per pass.
+		// The loop never ends on its own; it has to be stopped from outside, and each pass waits one
+		// frame.
 		while (true)
 		{
 			IEnumerator coroutine = null;
@@ -103,7 +103,7 @@ public class EntityCondition : Statistic
 				ent, fromAction, actionData, var,
 				(playedResults) =>
 				{
-					if (playedResults != null && playedResults.GetType() == typeof(System.Collections.IEnumerator))
+					if (playedResults is System.Collections.IEnumerator)
 					{
 						currentInner =
 							(System.Collections.IEnumerator)playedResults;
@@ -116,6 +116,7 @@ public class EntityCondition : Statistic
 				// in each pass.
 				ScriptGroupBase.StopNestedCoroutine(ent, coroutine);
 				ScriptGroupBase.StopNestedCoroutine(ent, currentInner);
+				yield return null;
 			}
 		}
 	}

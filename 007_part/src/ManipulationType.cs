@@ -1,4 +1,3 @@
-using AE;
 using System;
 using UnityEngine;
 /// <summary>Methods to manipulate a parameter on an Entity</summary>
@@ -17,5 +16,8 @@ public enum ManipulationType
 	AddWithDelta = 1,
 	AddWithRealtimeDelta = 2,
 	Add = 3,
-	SetLerp = 10
+	SetLerp = 10,
+	AddMove,
+	AddMoveInstant,
+	AddForce
 }

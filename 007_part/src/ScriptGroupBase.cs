@@ -133,7 +133,7 @@ public class ScriptGroupBase : ActionBase
 						if (playedResults != null) {
 							// An IEnumerator result is kept so it can be stopped later, and is
 							// passed up to the caller.
-							if (playedResults.GetType() == typeof(IEnumerator)) { //EXPOSE action now it is another coroutine
+							if (playedResults is IEnumerator) { //EXPOSE action now it is another coroutine
 								enumeratorInner[currentAction] = (IEnumerator)playedResults;
 								results((object)enumeratorInner[currentAction]);
 							} else if (playedResults.GetType() == typeof(SpecialAction)) {
@@ -207,7 +207,7 @@ public class ScriptGroupBase : ActionBase
     {
         if (coroutine != null)
         {
-            if (coroutine.Current != null && coroutine.Current.GetType() == typeof(IEnumerator))
+            if (coroutine.Current is IEnumerator)
             {
                 ScriptGroupBase.StopNestedCoroutine(ent, (IEnumerator)coroutine.Current);
             }

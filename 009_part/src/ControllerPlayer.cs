@@ -74,6 +74,7 @@ public class ControllerPlayer : MonoBehaviour
         // Face, shoulder and start buttons only set shared flags, so every player writes to the
         // same state.
         UniversalInput.start = inputValue.isPressed;
+        UniversalInputQueue.start = inputValue.isPressed;
     }
 
     public  bool IsAllowed()

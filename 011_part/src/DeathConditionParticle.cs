@@ -1,4 +1,3 @@
-using Generic;
 using UnityEngine;
 
 /// <summary>

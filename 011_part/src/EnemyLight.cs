@@ -1,4 +1,3 @@
-using RСlib;
 using UnityEngine;
 
 public class EnemyLight : MonoBehaviour

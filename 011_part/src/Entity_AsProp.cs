@@ -1,4 +1,3 @@
-using RСlib;
 using UnityEngine;
 
 /// <summary>

@@ -64,7 +64,7 @@ public class Jump : MonoBehaviour
         isThrown = false;
     }
 
-    public void JumpUp(Action action, float momentumSpeed = 2)
+    public void JumpUp(Action action = null, float momentumSpeed = 2)
     {
         Fling(action, momentumSpeed, 1);
         isFlung = false;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using ComboSystem;
 using RotaryHeart.Lib.ProjectPreferences;
 
 /// <summary>
@@ -537,7 +536,7 @@ public class NPC : MonoBehaviour
         }
         if (blinkOnHitSkinRenderer2 != null)
         {
-            blinkOnHitSkinRenderer2.materials = blinkOnHitSkinRenderer_Materials;
+            blinkOnHitSkinRenderer2.materials = blinkOnHitSkinRenderer_Materials2;
         }
         if (blinkOnHitRenderer != null)
         {

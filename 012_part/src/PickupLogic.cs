@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ComboSystem;
 using UnityEngine.SceneManagement;
 using RotaryHeart.Lib.ProjectPreferences;
 
@@ -134,8 +133,7 @@ public class PickupLogic : MonoBehaviour
     }
     /// <summary>
     /// Copies the pickup's visual model into the hold slot, then deactivates the original entity.
-    /// It reads nearPickup rather than the argument, so it must be called while nearPickup is still
-    /// set.
+    /// The pickup given is the one taken, whether it was found nearby or grabbed.
     /// </summary>
     public void Wield(PickupLogic pickup)
     {
@@ -146,7 +144,7 @@ public class PickupLogic : MonoBehaviour
         pickupObject.localRotation = Quaternion.identity;
         holded = pickupObject;
         pickup.grabbedBy = this;
-        nearPickup.NPC.entity.Deactivate();
+        pickup.NPC.entity.Deactivate();
     }
     public bool IsGrounded()
     {

@@ -1,5 +1,3 @@
-using AudioManager;
-using EntityManager;
 using UnityEngine;
 
 /// <summary>
@@ -55,7 +53,7 @@ public class BulletSettings : MonoBehaviour
     /// </summary>
     public static void AddLandParticle(Vector3 to)
     {
-        AudioManager.AudioManager.PlayAudioStereo("land", to);
+        AudioManager.PlayAudioStereo("land", to);
         if (Application.isPlaying && current && current.landParticle)
         {
             Debug.Log("temp");
@@ -75,7 +73,7 @@ public class BulletSettings : MonoBehaviour
     {
         // Alternates between "step 1" and "step 2" each call; altStep is static, so the
         // alternation is shared by all callers.
-        AudioManager.AudioManager.PlayAudioStereo("step " + (altStep ? 1 : 2), to);
+        AudioManager.PlayAudioStereo("step " + (altStep ? 1 : 2), to);
 
         altStep = !altStep;
         if (Application.isPlaying && current && current.stepParticle)

@@ -1,4 +1,3 @@
-using EntityManager;
 using UnityEngine;
 
 /// <summary>

@@ -46,9 +46,8 @@ public class EventSensitiveScrollRect : MonoBehaviour, IUpdateSelectedHandler
             // viewport 400 gives (300)/600 = 0.5. When content is no larger than the viewport the
             // divisor is zero or negative, and Clamp01 has to absorb the result.
             float movement = (newElementPosition + contentWidth) / (contentWidth - viewportWidth); //  Linear conversion from first range to second range
-            // Both branches write a Vector2 with the other axis at 0, so any scroll on the unused
-            // axis is reset.
-            sr.normalizedPosition = new Vector2(0, Mathf.Clamp01(movement));
+            // Each branch moves only its own axis and keeps the other one's scroll.
+            sr.normalizedPosition = new Vector2(Mathf.Clamp01(movement), sr.normalizedPosition.y);
             return;
         }
         else
@@ -70,7 +69,7 @@ public class EventSensitiveScrollRect : MonoBehaviour, IUpdateSelectedHandler
             { return; }
 
             float movement = (newElementPosition + contentHeigth) / (contentHeigth - viewportHeigth); //  Linear conversion from first range to second range
-            sr.normalizedPosition = new Vector2(0, Mathf.Clamp01(movement));
+            sr.normalizedPosition = new Vector2(sr.normalizedPosition.x, Mathf.Clamp01(movement));
         }
 
     }

@@ -21,6 +21,7 @@ public class UIInteractTemplate : UIWindowInteract
     public enum GameType
     {
         EasyMode, HardMode, UnlimitedLife, UnlimitedSuper, UnlimitedAll,
+        NORMAL, Keyboard, Story, Boss, VsMe, VsMeStation, EndlessRuns,
     }
 
     public UIWindowButton button;
@@ -132,7 +133,7 @@ public class UIInteractTemplate : UIWindowInteract
         // Unloading is asynchronous while the additive loads below are synchronous. The except
         // argument is empty, so every scene open at this point is requested for unload.
         UnloadScenesAll("");
-        LoadScenes("[Systems]", "[Main][Particles]", "[Shared][Camera]", "[Level1][Bg]", "[Main][Player]", "[Main][Pickups]", "[Main][Interface]", "[Main][Particles]", "[Level1][Game]");
+        LoadScenes("[Systems]", "[Main][Particles]", "[Shared][Camera]", "[Level1][Bg]", "[Main][Player]", "[Main][Pickups]", "[Main][Interface]", "[Title][Menu]", "[Level1][Game]");
         // Passing false unloads "end screen" instead of the title menu, then the main gameplay
         // scenes are unloaded again.
         RemoveSceneMain(false);

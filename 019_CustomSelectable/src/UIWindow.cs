@@ -1,4 +1,3 @@
-using LanguageSystem;
 using NaughtyAttributes;
 using System;
 using System.Collections.Generic;
@@ -44,7 +43,7 @@ public class UIWindow : UIWindowInteract
 	{
 		if (enableDisableWhenOpenClosed != null)
 		{
-			Common.EnableObject(enableDisableWhenOpenClosed, true);
+			Common.EnableObject(enableDisableWhenOpenClosed, false);
 		}
 	}
 
@@ -205,7 +204,7 @@ public class UIWindow : UIWindowInteract
 			{
 				// Looks up languageKey + "_desc" in languageSectionForce if set, otherwise in the
 				// owning window's section, falling back to description.
-				text = LanguageSystem.LanguageSystem.GetString((!(windowButton.languageSectionForce == "")) ? windowButton.languageSectionForce : windowButton.window.section, windowButton.languageKey + "_desc", text);
+				text = LanguageSystem.GetString((!(windowButton.languageSectionForce == "")) ? windowButton.languageSectionForce : windowButton.window.section, windowButton.languageKey + "_desc", text);
 			}
 			descriptionText.text = text;
 		}

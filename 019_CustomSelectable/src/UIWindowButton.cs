@@ -1,4 +1,3 @@
-using LanguageSystem;
 using NaughtyAttributes;
 using System;
 using UnityEngine;

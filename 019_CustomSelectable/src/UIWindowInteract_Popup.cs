@@ -16,6 +16,7 @@ public class UIWindowInteract_Popup : UIWindowInteract
 
 	public override void Press()
 	{
+		UIWindow_Popup.SetConfirmButtonStatic(this);
 		NextWindowAsSceneSystem.lastOpened = button.window;
 		SceneManager.LoadSceneAsync(openScene, LoadSceneMode.Additive);
 		button.window.Close();

@@ -3,10 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-using GameWorld;
-using AEAssets;
-using AECommon;
-using VoxelEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>

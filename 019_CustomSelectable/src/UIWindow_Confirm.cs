@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using NaughtyAttributes;
-using GameWorld;
 
 public class UIWindow_Confirm : UIWindow {
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using NaughtyAttributes;
-using GameWorld;
 
 public class UIWindow_Popup : UIWindow {
 

@@ -1,0 +1,6 @@
+namespace UI.CustomSelectable
+{
+    public class CustomSelectable : UnityEngine.UI.Selectable
+    {
+    }
+}
