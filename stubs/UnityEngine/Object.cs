@@ -67,7 +67,7 @@ namespace UnityEngine
             return null;
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object => EngineHost.FindAll<T>(false).ToArray();
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object => EngineHost.FindAll<T>(includeInactive).ToArray();
 
         public static T[] FindObjectsOfTypeAll<T>() where T : Object => EngineHost.FindAll<T>(true).ToArray();
     }
