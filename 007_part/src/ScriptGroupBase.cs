@@ -158,9 +158,9 @@ public class ScriptGroupBase : ActionBase
 			}));
 
 			ent.StartCoroutine(enumerator[currentAction]);
-			// Waits while the action is not done; forceCancel keeps it waiting here too, so the
-			// cancel check below runs only after completion.
-			yield return new WaitWhile(()=>!isCompleted || forceCancel);
+			// Waits while the action is not done, unless forceCancel ends the wait for the cancel check
+			// below.
+			yield return new WaitWhile(()=>!isCompleted && !forceCancel);
 
 
 			if (forceCancel)

@@ -1,0 +1,283 @@
+using System;
+using System.IO;
+using System.Linq;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests
+{
+    /// <summary>The entity framework, the editor tools and the game-state calls.</summary>
+    public class FrameworkTests
+    {
+        /// <summary>An entity as a prefab would hold it: a float statistic reached through a passable key, and movement.</summary>
+        sealed class Rig
+        {
+            public Entity entity;
+            public StatisticFloat health;
+            public EntityActionDataPassable key;
+            public EntityMovement movement;
+
+            public static Rig Build(Transform parent = null)
+            {
+                Rig rig = new Rig();
+                GameObject root = new GameObject("Rig Entity");
+                root.transform.SetParent(parent, false);
+                rig.entity = root.AddComponent<Entity>();
+                rig.entity.forceNoReplayUpdate = true;
+                rig.key = Child<EntityActionDataPassable>(root, "Health");
+                rig.health = Child<StatisticFloat>(root, "Health Value");
+                rig.health.actionData = rig.key;
+                rig.movement = Child<EntityMovement>(root, "Movement");
+                rig.movement.entity = rig.entity;
+                rig.entity.movement = rig.movement;
+                rig.entity.actions = new ActionBase[] { rig.health, rig.movement };
+                return rig;
+            }
+
+            public ActionFloat Add(float value, ManipulationType type = ManipulationType.Add, GameObject under = null)
+            {
+                ActionFloat add = Child<ActionFloat>(under ?? entity.gameObject, "Add " + value);
+                add.value = value;
+                add.type = type;
+                add.actionDataToManipulate = key;
+                return add;
+            }
+        }
+
+        static T Child<T>(GameObject parent, string name) where T : Component
+        {
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(parent.transform, false);
+            return child.AddComponent<T>();
+        }
+
+        [Fact]
+        public void PooledSpawnReusesReturnedEntitiesAndGrowsWhenExhausted()
+        {
+            Play.StartGame();
+            EntityLibrary library = EntityManager.instance.library;
+            foreach (EntitySpawnerData data in new[] { Scenes.EnemyData, Scenes.LandData, Scenes.StepData, Scenes.FloatTextData, Scenes.HitData })
+                Assert.Contains(library.entityData, d => d.spawnerData == data);
+            EntityLibrary.EntityData pool = library.entityData.First(d => d.spawnerData == Scenes.FloatTextData);
+            EntityBase first = EntityBase.SpawnStatic(Scenes.FloatTextData);
+            first.Deactivate();
+            Assert.Same(first, EntityBase.SpawnStatic(Scenes.FloatTextData));
+            int size = pool.spawnedEntities.Count;
+            for (int i = 0; i < size; i++)
+                EntityBase.SpawnStatic(Scenes.FloatTextData);
+            Assert.Equal(size + 1, pool.spawnedEntities.Count);
+            Assert.All(pool.spawnedEntities, e => Assert.True(e.gameObject.activeSelf));
+            Assert.Equal(Play.Find<EntityManager>().gameObject.scene, first.gameObject.scene);
+        }
+
+        [Fact]
+        public void ActionsConditionsScriptGroupsModifiersMovementAndCollisions()
+        {
+            Play.StartGame();
+            Rig rig = Rig.Build();
+            Play.Frames(1);
+            rig.entity.DoAction(rig.entity, null, rig.Add(5f), null);
+            Assert.Equal(5f, rig.health.value);
+
+            EntityConditionNotNull condition = Child<EntityConditionNotNull>(rig.entity.gameObject, "Has Health");
+            condition.lookFor = rig.key;
+            condition.passedAction = rig.Add(1f);
+            condition.failedAction = rig.Add(-100f);
+            rig.entity.DoAction(rig.entity, null, condition, null);
+            Assert.Equal(6f, rig.health.value);
+            condition.lookFor = Child<ModifierNegate>(rig.entity.gameObject, "Nothing");
+            rig.entity.DoAction(rig.entity, null, condition, null);
+            Assert.Equal(-94f, rig.health.value);
+
+            ScriptGroup group = Child<ScriptGroup>(rig.entity.gameObject, "Group");
+            group.loop = 1;
+            group.preActionStack = new ActionData[0];
+            group.actions = new ActionData[0];
+            Child<ScriptWait>(group.gameObject, "Wait").time = 0.1f;
+            rig.Add(10f, under: group.gameObject);
+            rig.entity.DoAction(rig.entity, null, group, null);
+            Assert.Equal(1, group.playing);
+            Play.Frames(9);
+            Assert.Equal(-84f, rig.health.value);
+            Play.Frames(9);
+            Assert.Equal(-74f, rig.health.value);
+            Play.Frames(10);
+            Assert.Equal(0, group.playing);
+            Assert.Equal(-74f, rig.health.value);
+
+            ModifierSlot gear = Child<ModifierSlot>(rig.entity.gameObject, "Gear");
+            gear.slotName = "hand";
+            gear.modifier = Child<ModifierFloat>(gear.gameObject, "Bonus");
+            ModifierSlot otherGear = Child<ModifierSlot>(rig.entity.gameObject, "Other Gear");
+            otherGear.slotName = "hand";
+            otherGear.modifier = gear.modifier;
+            rig.entity.actionsModifiers = new ActionBase[0];
+            rig.entity.AddModifier(gear);
+            rig.entity.AddModifier(otherGear);
+            Assert.Equal(new ActionBase[] { otherGear }, rig.entity.actionsModifiers);
+            rig.entity.RemoveModifier(otherGear);
+            Assert.Empty(rig.entity.actionsModifiers);
+
+            Vector3 start = rig.entity.transform.position;
+            rig.movement.AddMove(Vector3.right * 0.5f);
+            Play.Frames(4);
+            Assert.Equal(start.x + 2f, rig.entity.transform.position.x, 3);
+
+            Rig hit = Rig.Build(), hit2D = Rig.Build();
+            EntityCollider collider = Child<EntityCollider>(rig.entity.gameObject, "Collider");
+            collider.entity = rig.entity;
+            EntityActionMakeCollidedDoAction makeCollided = Child<EntityActionMakeCollidedDoAction>(rig.entity.gameObject, "Make Collided Die");
+            makeCollided.doAction = Child<ActionDeath>(rig.entity.gameObject, "Die");
+            collider.passedAction = makeCollided;
+            collider.gameObject.SendMessage("OnTriggerEnter", hit.entity.gameObject.AddComponent<Collider>());
+            collider.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { collider = hit2D.entity.gameObject.AddComponent<Collider2D>() });
+            Assert.False(hit.entity.gameObject.activeSelf || hit2D.entity.gameObject.activeSelf);
+            Assert.True(rig.entity.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ACancelledScriptGroupStopsAndAConditionStepWaitsEachPass()
+        {
+            Play.StartGame();
+            Rig rig = Rig.Build();
+            Play.Frames(1);
+            ScriptGroup group = Child<ScriptGroup>(rig.entity.gameObject, "Endless Group");
+            group.loop = -999;
+            group.preActionStack = new ActionData[0];
+            group.actions = new ActionData[0];
+            rig.Add(1f, under: group.gameObject);
+            Child<ScriptWait>(group.gameObject, "Wait").time = 0.05f;
+            rig.entity.DoAction(rig.entity, null, group, null);
+            Play.Frames(30);
+            float counted = rig.health.value;
+            Assert.InRange(counted, 5f, 11f);
+            group.forceCancel = true;
+            Play.Frames(10);
+            Assert.Equal(0, group.playing);
+            Play.Frames(10);
+            Assert.InRange(rig.health.value, counted, counted + 1f);
+            counted = rig.health.value;
+
+            EntityActionBackgroundUntilResult once = Child<EntityActionBackgroundUntilResult>(rig.entity.gameObject, "Until Result");
+            once.doAction = rig.Add(1000f);
+            rig.entity.StartCoroutine(once.DoActionCoroutine(rig.entity, null, null, null, r => { }));
+            Play.Frames(3);
+            Assert.Equal(counted + 1000f, rig.health.value, 3);
+            counted = rig.health.value;
+
+            EntityConditionNotNull watcher = Child<EntityConditionNotNull>(rig.entity.gameObject, "Watcher");
+            watcher.lookFor = rig.key;
+            watcher.passedAction = rig.Add(100f);
+            rig.entity.StartCoroutine(watcher.DoActionCoroutine(rig.entity, null, null, null, r => { }));
+            Play.Frames(3);
+            Assert.InRange(rig.health.value, counted + 300f, counted + 401f);
+        }
+
+        [Fact]
+        public void EditorToolsSimulateInEditModeAdvanceReplayFramesDrawAndCapture()
+        {
+            Play.Start(toTitle: false);
+            EngineHost.Reset();
+            EngineHost.EditMode = true;
+            Rig rig = null;
+            EditorActionSimulator simulator = null;
+            EngineHost.RegisterScene("Simulation", () =>
+            {
+                rig = Rig.Build();
+                simulator = new GameObject("Simulator").AddComponent<EditorActionSimulator>();
+                simulator.entities = new EntityBase[] { rig.entity };
+                simulator.simulatorTimeline = new EditorActionSimulatorTimeline { loopDuration = 0.2f };
+            });
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Simulation");
+            EngineHost.Step();
+            Assert.False(Application.isPlaying);
+            rig.movement.AddMove(Vector3.right);
+            EngineHost.Step(5);
+            Assert.Equal(5f, rig.entity.transform.position.x, 3);
+            EngineHost.Step(10);
+            Assert.InRange(rig.entity.transform.position.x, 0f, 3f);
+            simulator.update = false;
+            EngineHost.Step();
+            Assert.Equal(0f, rig.entity.transform.position.x, 3);
+
+            EngineHost.Reset();
+            Play.StartGame();
+            AE_ReplayPort replay = new GameObject("Replay").AddComponent<AE_ReplayPort>();
+            Rig replayed = Rig.Build();
+            replayed.entity.forceNoReplayUpdate = false;
+            Play.Frames(1);
+            replayed.movement.AddMove(Vector3.right);
+            Play.Frames(3);
+            Assert.Equal(0f, replayed.entity.transform.position.x, 3);
+            replay.frameAdvance = true;
+            Play.Frames(3);
+            Assert.Equal(1f, replayed.entity.transform.position.x, 3);
+
+            Graphics.ResetCounts();
+            HitBoxSystem.current.displayHitbox = true;
+            Play.Frames(2);
+            Assert.True(Graphics.meshesDrawn > 0);
+            GUILayout.controlsDrawn = 0;
+            Assert.True(Common.ToggleButton(true, "On", "Off"));
+            Assert.False(Common.LabelButton("Mode", "Change"));
+            Assert.Equal(3, GUILayout.controlsDrawn);
+
+            Common.ScreenShot(Play.Find<Common>());
+            Play.Frames(4);
+            string shots = Path.Combine(Play.Folder, "screenshot", DateTime.Now.ToString("yyyy-MM-dd"));
+            foreach (string kind in new[] { "normal", "hudless", "nodialogue" })
+                Assert.True(File.Exists(Path.Combine(shots, kind, "0000.png")));
+        }
+
+        [Fact]
+        public void GameStateCalls()
+        {
+            Play.Start();
+            DateTime today = DateTime.UtcNow.Date;
+            Assert.Equal(today.Year * 1000 + today.DayOfYear, global::Game.RandomSeedOfTheDay());
+            Assert.Equal(today.Month + "/" + today.Day + "/" + today.Year, global::Game.RandomSeedOfTheDayStr());
+            global::Game.bossRush = global::Game.bossRushDayOn = true;
+            Assert.Equal(global::Game.currentDayStr + " Challenge", global::Game.GetTitle());
+            global::Game.ResetBossRush();
+            Assert.False(global::Game.bossRush);
+            global::Game.chapter = 3;
+            Assert.Equal(700, global::Game.PlayerDeathAverage(450));
+            Assert.Equal(900, global::Game.PlayerDeathAverage(900));
+            global::Game.ResetOpenSettings();
+            Assert.Equal(1, global::Game.chapter);
+            Assert.Equal(500, global::Game.PlayerDeathAverage());
+            global::Game.sectionDurationRaw = 3.25f;
+            Assert.Equal(65f, global::Game.GetBossDamage());
+            global::Game.areaID = 3;
+            Assert.Equal("Spiral 3", global::Game.GetAreaText());
+            Assert.Equal("Hardest", global::Game.GetDifficultyString(1));
+            Assert.Equal("Hard", global::Game.GetDifficultyString(0));
+            global::Game.AddCameraShake(1f, 2f);
+            Assert.True(global::Game.addCameraShake && global::Game.addCameraShake2);
+            Assert.Equal(2f, global::Game.addCameraShakeStrength);
+            global::Game.ClearCameraShake();
+            Assert.False(global::Game.addCameraShake);
+
+            Assert.False(Accessibility.IsAccessibilityOn());
+            Accessibility.SlowerGame = true;
+            Assert.Equal(0.5f, Accessibility.GetPlaySpeed());
+            Assert.False(Accessibility.AllowSave());
+            Cheats.NoZoom = Cheats.UnlimitedFire = true;
+            Cheats.ResetAllCheats();
+            Assert.False(Cheats.NoZoom || Cheats.UnlimitedFire);
+
+            GameObject group = new GameObject("Text Group");
+            TextGroup texts = group.AddComponent<TextGroup>();
+            texts.firstText = group.AddComponent<UnityEngine.UI.Text>();
+            texts.removeWhenEmpty = true;
+            texts.secondTextMesh = new GameObject("Second").AddComponent<TextMesh>();
+            texts.ChangeText("round one", "");
+            Assert.Equal("ROUND ONE", texts.firstText.text);
+            Assert.False(texts.secondTextMesh.gameObject.activeSelf);
+            ListData list = group.AddComponent<ListData>();
+            list.datas = new[] { new ListDataBase.Data { text = "Easy", value = "" }, new ListDataBase.Data { text = "Hard", value = "2" } };
+            Assert.Equal(new[] { "Easy", "2" }, list.GetListData().Select(d => d.GetValue()));
+        }
+    }
+}
