@@ -80,6 +80,7 @@ namespace UnityEngine
             fixedAccumulator = 0f;
             Destroying = null;
             Time.ResetClock();
+            Random.seed = 0;
             Input.ResetState();
             Application.isPlaying = true;
             AudioListener.pause = false;

@@ -154,6 +154,7 @@ namespace GameTests
             Assert.Equal(5f, light.enemyLight.intensity);
             Assert.False(light.removeOnTutorial[0].activeSelf);
             NPC enemy = EnemyNextToPlayer();
+            enemy.GetComponent<EnemyVarieties>().varietyIndex = 0;
             SpriteFlipOnRotate flip = enemy.GetComponentInChildren<SpriteFlipOnRotate>(true);
             enemy.ChangeDirection(Quaternion.Euler(0f, 180f, 0f));
             Play.Frames(1);
