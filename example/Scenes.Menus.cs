@@ -94,16 +94,17 @@ namespace Example
             });
 
             UIWindow main = Window("Main Window", panel, "Title");
-            UIWindow options = Window("Options Window", panel, "Options", false, w => w.previousWindow = main);
+            GameObject optionsBackdrop = Rect("Options Backdrop", panel, 0f, 0f, 1920f, 1080f, false).gameObject;
+            UIWindow options = Window("Options Window", panel, "Options", false, w => { w.previousWindow = main; w.enableDisableWhenOpenClosed = optionsBackdrop; });
             UIWindow extras = Window("Extras Window", panel, "Extras", false, w => w.previousWindow = main);
-            UIWindow players = Window("Players Window", panel, "Players", false, w => w.previousWindow = main);
+            UIWindow players = Window("Players Window", panel, "Players", false, w => { w.previousWindow = main; w.transform.localPosition = new Vector3(600f, 0f, 0f); });
             UIWindow controls = Window("Controls Window", panel, "Controls", false, w => w.noFirstButton = true);
             Label("Controls Text", controls.transform, 0f, 0f, "Stick: move  FaceBottom: punch  FaceLeft: jump  L1: grab  R2: roll");
 
             CommandButton(main, "Start", 200f, CommonInteract.StartGame, GameType.NORMAL);
             MenuButton(main, "Options", 130f, b => b.buttonNextWindow = options);
             MenuButton(main, "Extras", 60f, b => b.buttonNextWindow = extras);
-            MenuButton(main, "Players", -10f, b => b.buttonNextWindow = players);
+            MenuButton(main, "Players", -10f, b => { b.buttonNextWindow = players; b.isPopup = true; });
             CommandButton(main, "Credits", -80f, CommonInteract.Credits);
             CommandButton(main, "Trailer", -150f, CommonInteract.MenuTrailer);
             Interact<UIWindowInteract_Quit>(main, "Quit", -220f, (q, b) => b.confirmWindow_LoadScene = "[Menu] [Popup] [Confirm]");
@@ -137,8 +138,7 @@ namespace Example
             MenuButton(extras, "Early Access", 280f, b => b.disableOnEarlyAccess = true);
             MenuButton(extras, "Full Version", 210f, b => b.disableOnDemo = true);
             UIWindowInteract_Popup popup = null;
-            UIWindowButton popupButton = MenuButton(extras, "Popup", 140f);
-            popupButton.gameModeButton = popup = Add<UIWindowInteract_Popup>(popupButton.gameObject, p => p.button = popupButton);
+            Interact<UIWindowInteract_Popup>(extras, "Popup", 140f, (p, b) => popup = p);
             Interact<UIWindowInteract_PopupAlert>(extras, "Alert", 70f, (a, b) => { a.button = b; a.section = "Extras"; a.keyTitle = "Alert Title"; a.keyBody = "Alert Body"; });
             UIWindowButton progress = MenuButton(extras, "Progress", 0f);
             progress.gameModeInvoke.AddListener(() => extras.ShowPopupSlider(progress, "Progress", "Loading"));
@@ -148,6 +148,7 @@ namespace Example
             TitleScreenSystem hits = null;
             UIWindowButton hitButton = MenuButton(extras, "Title Hit", -280f);
             hitButton.gameModeInvoke.AddListener(() => { hits ??= UnityEngine.Object.FindObjectOfType<TitleScreenSystem>(); hits.HitUp(); hits.HitDown(); hits.Shake(); });
+            popup.button = hitButton; // the popup's OK presses Title Hit
             StageList(extras);
             Back(extras, -350f);
 
@@ -172,18 +173,18 @@ namespace Example
         /// <summary>A sideways list of stages that scrolls to keep the selected one in view.</summary>
         static void StageList(UIWindow window)
         {
-            RectTransform list = Rect("Stage List", window.transform, 600f, 0f, 400f, 80f);
-            RectTransform content = Rect("Content", list, 0f, 0f, 1200f, 80f);
+            RectTransform list = Rect("Stage List", window.transform, 1000f, 0f, 400f, 80f);
+            RectTransform content = Rect("Content", list, 0f, 0f, 1000f, 80f);
             Add<ScrollRect>(list.gameObject, s => { s.viewport = list; s.content = content; });
             Add<EventSensitiveScrollRect>(list.gameObject, e => e.isHorizontal = true);
             for (int i = 0; i < 5; i++)
             {
-                RectTransform item = Rect("Stage " + (i + 1), content, -400f + i * 200f, 0f, 180f, 80f);
+                RectTransform item = Rect("Stage " + (i + 1), content, -900f + i * 200f, 0f, 180f, 80f);
                 Add<Image>(item.gameObject);
                 ToggleMenu toggle = Add<ToggleMenu>(item.gameObject);
                 UIWindowButton button = Add<UIWindowButton>(item.gameObject, b => { b.window = window; b.button = toggle; b.languageKey = item.name; b.buttonText = Label("Label", item, 0f, 0f, item.name); });
                 toggle.windowButton = button;
-                Add<UIWindowButton_ViewportAutoScroller>(item.gameObject, a => { a.viewport = content; a.button = button; });
+                Add<UIWindowButton_ViewportAutoScroller>(item.gameObject, a => { a.viewport = list; a.button = button; });
             }
         }
 
@@ -196,6 +197,7 @@ namespace Example
             CommandButton(window, "Title Menu", 80f, CommonInteract.TitleMenu);
             CommandButton(window, "Lose Screen", 10f, CommonInteract.LoseScreen);
             CommandButton(window, "Win Screen", -60f, CommonInteract.WinScreen);
+            CommandButton(window, "Exit Game", -130f, CommonInteract.ExitGame);
         }
 
         static void ResultScene(string name, string title)
@@ -256,19 +258,28 @@ namespace Example
             return window;
         }
 
+        /// <summary>Keeps the selection inside a popup: its buttons lead only to each other, top to bottom.</summary>
+        static void Modal(params UIWindowButton[] buttons)
+        {
+            for (int i = 0; i < buttons.Length; i++)
+                buttons[i].button.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = i > 0 ? buttons[i - 1].button : null, selectOnDown = i + 1 < buttons.Length ? buttons[i + 1].button : null };
+        }
+
         static void AlertScene()
         {
             UIWindow window = PopupWindow<UIWindow>("Alert", "Popup");
             Add<UIPage_Info>(window.gameObject, p => { p.titleTextUI = Label("Title", window.transform, 0f, 300f); p.contentTextUI = Label("Content", window.transform, 0f, 200f); });
-            Back(window, 0f);
+            Modal(Back(window, 0f));
         }
 
         static void ConfirmScene()
         {
             UIWindow_Confirm window = PopupWindow<UIWindow_Confirm>("Confirm", "Confirm");
             Label("Question", window.transform, 0f, 300f, "ARE YOU SURE?");
-            MenuButton(window, "Yes", 100f, b => b.gameModeButton = window);
-            Back(window, 30f).languageKey = "No";
+            UIWindowButton yes = MenuButton(window, "Yes", 100f, b => b.gameModeButton = window);
+            UIWindowButton no = Back(window, 30f);
+            no.languageKey = "No";
+            Modal(yes, no);
         }
 
         static void ProgressScene()
@@ -281,15 +292,14 @@ namespace Example
                 p.titleTextUI = Label("Title", window.transform, 0f, 300f);
                 p.contentTextUI = Label("Content", window.transform, 0f, 200f);
             });
-            Back(window, 0f);
+            Modal(Back(window, 0f));
         }
 
         static void PopupScene()
         {
             UIWindow_Popup window = PopupWindow<UIWindow_Popup>("Popup", "Popup");
             window.titleText = Label("Title", window.transform, 0f, 300f);
-            MenuButton(window, "OK", 100f, b => b.gameModeButton = window);
-            Back(window, 30f);
+            Modal(MenuButton(window, "OK", 100f, b => b.gameModeButton = window), Back(window, 30f));
         }
     }
 }
