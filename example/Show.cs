@@ -34,6 +34,10 @@ namespace Example
             foreach (UIWindow window in Object.FindObjectsOfType<UIWindow>())
                 if (window.descriptionText != null && window.descriptionText.text != "")
                     text.AppendLine("description: " + window.descriptionText.text);
+            foreach (UIPage_Info page in Object.FindObjectsOfType<UIPage_Info>())
+                text.AppendLine("popup: " + page.titleTextUI.text + " / " + page.contentTextUI.text.Split('\n')[0]);
+            foreach (UIWindow_Popup popup in Object.FindObjectsOfType<UIWindow_Popup>())
+                text.AppendLine("popup: " + popup.titleText.text);
             List<string> sounds = AudioSource.startedSounds.Select(s => s.oneShot ? s.clip : "music " + s.clip).ToList();
             AudioSource.startedSounds.Clear();
             text.AppendLine("sounds: " + string.Join(", ", sounds));
