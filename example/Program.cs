@@ -84,7 +84,8 @@ namespace Example
                     case "ui":
                         return Ui(words[1]);
                     case "pointer":
-                        Events()?.Pointer(words[1], new Vector2(Number(words[2]), Number(words[3])));
+                        Input.mousePosition = new Vector3(Number(words[2]), Number(words[3]), 0f);
+                        Events()?.Pointer(words[1], Input.mousePosition);
                         EngineHost.Step();
                         return "";
                     case "device":

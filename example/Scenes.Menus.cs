@@ -120,6 +120,8 @@ namespace Example
                 b.button = slider;
                 Add<AudioSettingSlider>(b.gameObject, a => { a.slider = slider; a.audioSetting = type; });
             }
+            Text volumeHeading = Label("Volume Heading", options.transform, 0f, 320f, "Volume");
+            Add<TextWithLanguagePrefix>(volumeHeading.gameObject, t => { t.window = options; t.text = volumeHeading; t.postText = " %"; });
             VolumeSlider("SFX", 110f, AudioType.SFX);
             VolumeSlider("Music", 40f, AudioType.Music);
             VolumeSlider("Overall", -30f, AudioType.Overall);

@@ -44,6 +44,13 @@ namespace Example
                 text.AppendLine("volume: SFX " + F(AudioManager.GetVolume(AudioType.SFX, false) * 100) + ", Music " + F(AudioManager.GetVolume(AudioType.Music, false) * 100) + ", Overall " + F(AudioManager.GetVolume(AudioType.Overall, false) * 100));
             }
             text.AppendLine("language: " + LanguageSystem.GetLanguage());
+            if (MultiplayerJoin.current != null)
+                text.AppendLine("device players: " + string.Join(", ", MultiplayerJoin.current.devices.Where(d => d != null).Select(d => d.playerInput.devices[0].name + " P" + (d.playerIndex + 1)))
+                    + (ActivateOnMouseMode.IsMouseUsed() ? ", mouse mode" : ""));
+            foreach (ControllerDeviceAllText all in Object.FindObjectsOfType<ControllerDeviceAllText>())
+                text.AppendLine("devices text: " + all.text.text);
+            foreach (NewJoystick stick in Object.FindObjectsOfType<NewJoystick>())
+                text.AppendLine("stick: " + stick.Input + " vector " + P(stick.InputVector) + " at " + P(stick.transform.position) + " knob " + P(stick.analogCircle.anchoredPosition));
             PlayerLogic player = PlayerLogic.mainCharacter;
             if (player != null && player.isActiveAndEnabled)
             {

@@ -91,13 +91,12 @@ public class AudioManager : MonoBehaviour
             sfxSourceStereo[0].panStereo = 0f;
             float max = 0.5f;
             // With stereoMax 20, mid is 10: slots 1..10 pan from -0.5 to 0 and slots 10..20 from 0
-            // to 0.5; the second loop runs past mid, so slots above 10 pan beyond 0.5 before
-            // clamping.
+            // to 0.5.
             for (int i = 1; i <= half; i++)
                 sfxSourceStereo[i].panStereo = Mathf.Lerp(-max, 0f, Mathf.InverseLerp(1, mid, i));
 
             for (int i = half; i <= stereoMax; i++)
-                sfxSourceStereo[i].panStereo = Mathf.Lerp(0f, max, Mathf.InverseLerp(1, mid, i));
+                sfxSourceStereo[i].panStereo = Mathf.Lerp(0f, max, Mathf.InverseLerp(mid, stereoMax, i));
             // The extreme and centre slots are then forced to full left, centre and full right.
             sfxSourceStereo[1].panStereo = -1f;
             sfxSourceStereo[mid].panStereo = 0f;
