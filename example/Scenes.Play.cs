@@ -193,7 +193,7 @@ namespace Example
             wall.animationDetail.isBossWall = true;
             wall.isBossWall = false;
 
-            NPC target = Character("Target Thug", Ground(62f), 30, out EnemyLogic targetLogic);
+            NPC target = Character("Target Thug", Ground(18f), 30, out EnemyLogic targetLogic);
             targetLogic.stationary = true;
             targetLogic.throwTargetEnemy = true;
             GameObject targetMark = Go("Throw Target", target.transform);
@@ -203,6 +203,7 @@ namespace Example
                 t.spriteRenderer = targetMark.AddComponent<SpriteRenderer>();
                 t.spriteRendererBoundary = Add<SpriteRenderer>(Go("Target Boundary", targetMark.transform));
                 t.offset = Vector3.up;
+                t.autoThrowAttackInput = CinematicOption.AttackInput.None;
             });
 
             Add<SpawnerSingle>(Go("Boss Spawner", null, Ground(80f)), s => s.enemy = BossData);

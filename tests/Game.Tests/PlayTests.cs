@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace GameTests
+{
+    /// <summary>Play from the start (J8–J13): the player, enemies, hits, spawning, pickups and the HUD.</summary>
+    public class PlayTests
+    {
+        static PlayerLogic Player => PlayerLogic.mainCharacter;
+        static Vector3 Pos => Player.transform.position;
+        static string State(NPC npc) => npc.animator.currentState;
+
+        static T Get<T>(object obj, string name)
+        {
+            for (Type t = obj.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (field != null)
+                    return (T)field.GetValue(obj);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        static bool Dead(NPC npc) => Get<bool>(npc, "dead");
+
+        /// <summary>Starts a game and seeds the random rolls, so the enemies' looks and pauses repeat.</summary>
+        static void StartGame()
+        {
+            Play.StartGame();
+            UnityEngine.Random.seed = 3;
+        }
+
+        /// <summary>A button pressed for a frame and let go, as the counters read a press on its first frame.</summary>
+        static void Tap(string action)
+        {
+            Play.Do("press " + action);
+            Play.Do("release " + action);
+        }
+
+        static void Walk(float x, float y, int frames)
+        {
+            Play.Do("press LeftStick " + x + " " + y);
+            Play.Frames(frames - 1);
+            Play.Do("release LeftStick");
+        }
+
+        /// <summary>Walks right until the player reaches x (or stops being able to).</summary>
+        static void WalkTo(float x)
+        {
+            Play.Do("press LeftStick 1 0");
+            for (int i = 0; i < 600 && Pos.x < x; i++)
+                Play.Frames(1);
+            Play.Do("release LeftStick");
+        }
+
+        static List<EnemyLogic> Enemies() => Object.FindObjectsOfType<EnemyLogic>()
+            .Where(e => !(e is PlayerLogic) && !Dead(e.NPC) && e.NPC.health.hp > 0).ToList();
+
+        static EnemyLogic Nearest() => Enemies().OrderBy(e => Mathf.Abs(e.transform.position.x - Pos.x)).FirstOrDefault();
+
+        /// <summary>Faces the nearest enemy and walks up to it, or punches it when in reach, until done.</summary>
+        static void Fight(Func<bool> done, int rounds = 200)
+        {
+            for (int i = 0; i < rounds && !done(); i++)
+            {
+                EnemyLogic enemy = Nearest();
+                if (enemy == null)
+                {
+                    Play.Frames(10);
+                    continue;
+                }
+                float dx = enemy.transform.position.x - Pos.x;
+                string toward = dx > 0 ? "1 0" : "-1 0";
+                if (Mathf.Abs(dx) > 1.4f)
+                {
+                    Walk(dx > 0 ? 1 : -1, 0, 5);
+                    continue;
+                }
+                if (dx < 0 != Player.IsFacingLeft())
+                    Walk(dx > 0 ? 1 : -1, 0, 2);
+                Tap("FaceBottom");
+                Play.Frames(6);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>Walks into the first arena and waits for its first wave to close in.</summary>
+        static void EnterFirstArena()
+        {
+            WalkTo(10.5f);
+            Play.Frames(90);
+        }
+
+        [Fact]
+        public void J8_TheStickWalksRunsCrouchesAndJumpsAndTheCameraFollows()
+        {
+            StartGame();
+            Walk(1, 0, 60);
+            Assert.InRange(Pos.x, 4.5f, 5.5f);
+            Assert.Equal(0f, Pos.y);
+            Transform focus = CameraController.current.cameraFocus;
+            Assert.InRange(focus.position.x, Pos.x - 0.5f, Pos.x + 0.5f);
+            Assert.Equal(focus.position.x, Camera.main.transform.position.x, 2);
+
+            float x = Pos.x;
+            Play.Do("press L2");
+            Walk(1, 0, 30);
+            Assert.Equal("Run", State(Player.NPC));
+            Play.Do("release L2");
+            Assert.InRange(Pos.x - x, 3.5f, 4.5f);
+
+            x = Pos.x;
+            Play.Do("press LeftStick 0 -1");
+            Play.Frames(10);
+            Assert.Equal("Crouch", State(Player.NPC));
+            Play.Do("release LeftStick");
+            Assert.Equal(x, Pos.x);
+
+            Tap("FaceLeft");
+            Play.Frames(20);
+            Assert.Equal("Jump", State(Player.NPC));
+            Assert.True(Pos.y > 1f);
+            for (int i = 0; i < 60 && Pos.y > 0; i++)
+                Play.Frames(1);
+            Assert.Equal(0f, Pos.y);
+            Play.Frames(1);
+            Assert.Equal("Land", State(Player.NPC));
+            Assert.Empty(UnityEngine.EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void TheScreenEdgeAndTheDepthBoundsHoldThePlayerAndUpJumps()
+        {
+            StartGame();
+            Walk(-1, 0, 200);
+            float edge = CameraController.current.leftSide.position.x;
+            Assert.InRange(edge, -11f, -10f);
+            Assert.InRange(Pos.x - edge, 0.38f, 0.45f);
+
+            Walk(0, 0.4f, 30);
+            Assert.Equal(MultiGame.noZOffset, Pos.z);
+            MultiGame.hasZ = true;
+            Walk(0, 0.4f, 30);
+            Assert.Equal(MultiGame.zBoundaryFront, Pos.z);
+            Walk(0, -0.4f, 200);
+            Assert.Equal(-MultiGame.zBoundaryBack, Pos.z);
+            Assert.Equal(0f, Pos.y);
+
+            Walk(0, 1, 10);
+            Assert.True(Pos.y > 0.5f);
+            Assert.Equal("Jump", State(Player.NPC));
+        }
+
+        static string Hud(string name) => Object.FindObjectsOfType<PrototypeUI>().First(u => u.name == name).text.text;
+
+        [Fact]
+        public void J11_AnArenaLocksTheCameraSpawnsAtTheEdgesAndUnlocksWithGo()
+        {
+            StartGame();
+            SpawnerArena arena = Object.FindObjectsOfType<SpawnerArena>().First(a => a.name == "Arena 1");
+            Assert.Equal(2, arena.spawns);
+            WalkTo(10.05f);
+            CameraController camera = CameraController.current;
+            Assert.True(camera.isLocked);
+            Assert.Equal("", Hud("Go"));
+            Assert.Equal(1, arena.spawns);
+            Assert.Equal(2, arena.spawned.Count);
+            Assert.InRange(arena.spawned[0].transform.position.x - camera.leftSide.position.x, -0.2f, 0.2f);
+            Assert.InRange(arena.spawned[1].transform.position.x - camera.rightSide.position.x, -0.2f, 0.2f);
+            float focus = camera.cameraFocus.position.x;
+            Walk(1, 0, 30);
+            Assert.Equal(focus, camera.cameraFocus.position.x);
+            Play.Frames(60);
+            Assert.Equal(3, arena.spawned.Count);
+
+            Fight(() => arena == null);
+            Assert.False(camera.isLocked);
+            Assert.Empty(SpawnerSystem.current.spawnerArenas);
+            Assert.StartsWith("Go!!!", Hud("Go"));
+
+            SpawnerSingle single = Object.FindObjectsOfType<SpawnerSingle>().First(s => s.name == "Lone Thug Spawner");
+            Fight(() => Enemies().All(e => e.name != "Target Thug"));
+            Assert.True(single.enabled);
+            WalkTo(21f);
+            Assert.False(single.enabled);
+            Assert.Contains(Enemies(), e => e.name == "Enemy(Clone)" && e.transform.position.x > 26f);
+        }
+    }
+}
