@@ -32,7 +32,7 @@ namespace GameTests
         static void StartGame()
         {
             Play.StartGame();
-            UnityEngine.Random.seed = 3;
+            UnityEngine.Random.seed = int.Parse(Environment.GetEnvironmentVariable("SEED") ?? "3");
         }
 
         /// <summary>A button pressed for a frame and let go, as the counters read a press on its first frame.</summary>
@@ -189,6 +189,166 @@ namespace GameTests
             WalkTo(21f);
             Assert.False(single.enabled);
             Assert.Contains(Enemies(), e => e.name == "Enemy(Clone)" && e.transform.position.x > 26f);
+        }
+
+        /// <summary>Turns to the nearest enemy, then runs the commands, recording the player's states frame by frame.</summary>
+        static HashSet<string> Facing(EnemyLogic enemy, params string[] commands)
+        {
+            if (enemy != null && enemy.transform.position.x < Pos.x != Player.IsFacingLeft())
+                Walk(enemy.transform.position.x > Pos.x ? 1 : -1, 0, 1);
+            HashSet<string> states = new HashSet<string>();
+            foreach (string command in commands)
+            {
+                int frames = command.StartsWith("wait ") ? int.Parse(command.Substring(5)) : 1;
+                for (int i = 0; i < frames; i++)
+                {
+                    if (command.StartsWith("wait "))
+                        Play.Frames(1);
+                    else
+                        Play.Do(command);
+                    states.Add(State(Player.NPC));
+                }
+            }
+            return states;
+        }
+
+        [Fact]
+        public void J9_ThePunchComboHitsAnEnemy()
+        {
+            StartGame();
+            EnterFirstArena();
+            EnemyLogic enemy = Nearest();
+            HashSet<string> states = Facing(enemy, "press FaceBottom", "release FaceBottom", "wait 5", "press FaceBottom", "release FaceBottom", "wait 5", "press FaceBottom", "release FaceBottom", "wait 10");
+            Assert.Superset(new HashSet<string> { "Attack1", "Attack2", "Attack3" }, states);
+            Assert.Equal(10, enemy.NPC.health.hp);
+            Assert.Equal(2, Game.comboCurrent);
+            Assert.Equal(250 + 500, Game.endScore);
+        }
+
+        [Fact]
+        public void DashRollRollJumpAndAChargedHardAttack()
+        {
+            StartGame();
+            WalkTo(10.5f);
+            Play.Frames(30);
+            EnemyLogic enemy = Nearest();
+            int hp = enemy.NPC.health.hp;
+            float x = enemy.transform.position.x;
+            HashSet<string> states = Facing(enemy, "press FaceRight", "wait 24");
+            Assert.Equal(new HashSet<string> { "Charge Punch Start" }, states);
+            Assert.Equal(hp, enemy.NPC.health.hp);
+            states = Facing(enemy, "release FaceRight", "wait 12");
+            Assert.Contains("Hard Attack", states);
+            Assert.Equal(hp - 10, enemy.NPC.health.hp);
+            Assert.True(Mathf.Abs(enemy.transform.position.x - x) > 1f);
+            Assert.StartsWith("Hit", State(enemy.NPC));
+
+            Play.Frames(30);
+            enemy = Enemies().Where(e => !e.stationary && !e.isWall).OrderByDescending(e => e.transform.position.x).First();
+            hp = enemy.NPC.health.hp;
+            Play.Do("press L2");
+            Play.Do("press LeftStick 1 0");
+            for (int i = 0; i < 100 && enemy.transform.position.x - Pos.x > 2.5f; i++)
+                Play.Frames(1);
+            Assert.Equal("Run", State(Player.NPC));
+            states = Facing(enemy, "press FaceBottom", "release FaceBottom", "release LeftStick", "release L2", "wait 30");
+            Assert.Contains("DashAttack", states);
+            Assert.Equal(hp - 10, enemy.NPC.health.hp);
+
+            states = Facing(null, "press R2", "release R2", "wait 6", "press R2", "release R2", "wait 60");
+            Assert.Contains("Roll", states);
+            Assert.Contains("Roll Jump", states);
+        }
+
+        [Fact]
+        public void TheSuperPunchAtAFullMeterPlaysTheComicPanelThenHitsTheWholeScreen()
+        {
+            StartGame();
+            WaitForAnEnemyInReach();
+            PrototypeSystem.current.superMeter.Heal(100);
+            GameObject comic = ComicPanel.current.playableDirector.gameObject;
+            EnemyLogic enemy = Nearest();
+            HashSet<string> states = Facing(enemy, "press FaceRight", "release FaceRight");
+            for (int i = 0; i < 30 && !comic.activeSelf; i++)
+                states.Add(Facing(null, "wait 1").Single());
+            Assert.Contains("Super", states);
+            Assert.True(comic.activeSelf);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Equal(0, PrototypeSystem.current.superMeter.hp);
+            Assert.True(Dead(enemy.NPC));
+            EnemyLogic target = Enemies().Single(e => e.name == "Target Thug");
+            Assert.Equal(3, Enemies().Count(e => !e.isWall));
+
+            Play.Frames(91);
+            Assert.False(comic.activeSelf);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(new[] { "Barricade", "Target Thug" }, Enemies().Select(e => e.name).OrderBy(n => n));
+            Assert.Equal(30, target.NPC.health.hp);
+        }
+
+        static void WaitForAnEnemyInReach(float reach = 2f)
+        {
+            WalkTo(10.5f);
+            for (int i = 0; i < 120 && Mathf.Abs(Nearest().transform.position.x - Pos.x) > reach; i++)
+                Play.Frames(1);
+        }
+
+        [Fact]
+        public void AGrabStartsTheThrowCinematicAndTheThrowHitsTheTarget()
+        {
+            StartGame();
+            WaitForAnEnemyInReach();
+            EnemyLogic enemy = Nearest();
+            EnemyLogic target = Enemies().Single(e => e.name == "Target Thug");
+            Assert.Same(target.GetComponentInChildren<ThrowTarget>(), ThrowTarget.currentTarget);
+            CinematicOption cinematic = Player.NPC.cinematicOption;
+            HashSet<string> states = Facing(enemy, "press L1", "release L1", "wait 8");
+            Assert.Contains("Throw Whiff", states);
+            Assert.True(cinematic.gameObject.activeSelf);
+            Assert.Same(enemy, Player.grabbing);
+            Assert.Equal("Grabbed", State(enemy.NPC));
+            Assert.Equal(30, enemy.NPC.health.hp);
+
+            Tap("LeftStick 1 0");
+            ThrowMove forward = cinematic.throwMoves.Single(m => m.attackInput == CinematicOption.AttackInput.Forward);
+            Assert.True(forward.timeline.gameObject.activeSelf);
+            Assert.False(Player.NPC.mainObject.activeSelf);
+            Assert.False(enemy.gameObject.activeSelf);
+            Assert.Equal(20, target.NPC.health.hp);
+            Play.Frames(60);
+            Assert.False(cinematic.gameObject.activeSelf);
+            Assert.True(Player.NPC.mainObject.activeSelf);
+            Assert.Null(Player.grabbing);
+        }
+
+        [Fact]
+        public void AWeaponIsPickedUpSwungAndThrown()
+        {
+            StartGame();
+            GameObject pipe = Object.FindObjectsOfType<PickupLogic>().Single(p => p.name == "Pipe").gameObject;
+            WalkTo(3.5f);
+            Tap("FaceBottom");
+            Assert.Equal("Pickup", State(Player.NPC));
+            Assert.False(pipe.activeSelf);
+            Assert.True(Player.HasWeapon());
+
+            WaitForAnEnemyInReach(3f);
+            EnemyLogic enemy = Nearest();
+            HashSet<string> states = Facing(enemy, "press FaceBottom", "release FaceBottom", "wait 40");
+            Assert.Contains("Weapon Swing", states);
+            Assert.True(Dead(enemy.NPC));
+            Assert.Equal(1, Get<int>(Player, "weaponUse"));
+
+            enemy = Nearest();
+            int hp = enemy.NPC.health.hp;
+            states = Facing(enemy, "press L1", "release L1");
+            Assert.Contains("Throw", states);
+            Assert.False(Player.HasWeapon());
+            BulletTest bullet = Object.FindObjectOfType<BulletTest>();
+            Assert.Equal(20f * (Player.IsFacingLeft() ? -1 : 1), bullet.fireSpeed.x);
+            for (int i = 0; i < 60 && bullet.isActiveAndEnabled; i++)
+                Play.Frames(1);
+            Assert.Equal(hp - 10, enemy.NPC.health.hp);
         }
     }
 }
