@@ -201,6 +201,7 @@ public class NPC : MonoBehaviour
     void OnEnable()
     {
         dead = false;
+        forceCriticalHit = false;
         Reroll();
         if (logic != null && logic.IsFinalBoss())
         {

@@ -186,9 +186,9 @@ namespace GameTests
             SpawnerSingle single = Object.FindObjectsOfType<SpawnerSingle>().First(s => s.name == "Lone Thug Spawner");
             Fight(() => Enemies().All(e => e.name != "Target Thug"));
             Assert.True(single.enabled);
-            WalkTo(21f);
+            WalkTo(23f);
             Assert.False(single.enabled);
-            Assert.Contains(Enemies(), e => e.name == "Enemy(Clone)" && e.transform.position.x > 26f);
+            Assert.Single(Enemies(), e => e.name == "Enemy(Clone)");
         }
 
         /// <summary>Turns to the nearest enemy, then runs the commands, recording the player's states frame by frame.</summary>
@@ -349,6 +349,68 @@ namespace GameTests
             for (int i = 0; i < 60 && bullet.isActiveAndEnabled; i++)
                 Play.Frames(1);
             Assert.Equal(hp - 10, enemy.NPC.health.hp);
+        }
+
+        static IEnumerable<PickupLogic> Drops() => Object.FindObjectsOfType<PickupLogic>().Where(p => !(p is EnemyLogic) && p.name.EndsWith("(Clone)") && p.transform.position.y < 50f);
+
+        [Fact]
+        public void J10_EnemiesComeAtThePlayerHitBackAndDieWithTheirEffects()
+        {
+            StartGame();
+            WalkTo(10.05f);
+            List<NPC> wave = Object.FindObjectOfType<SpawnerArena>().spawned.ToList();
+            float[] away = wave.Select(n => Mathf.Abs(n.transform.position.x - Pos.x)).ToArray();
+            Play.Frames(60);
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.True(Mathf.Abs(wave[i].transform.position.x - Pos.x) < away[i] - 2f);
+                EnemyVarieties looks = wave[i].GetComponent<EnemyVarieties>();
+                EnemyVariety look = looks.enemyVariety[looks.varietyIndex];
+                Assert.Equal(look.name, wave[i].health.name);
+                Assert.All(looks.allObjects, o => Assert.Equal(look.objects.Contains(o), o.activeSelf));
+            }
+            for (int i = 0; i < 200 && Player.NPC.health.hp == 100; i++)
+                Play.Frames(1);
+            Assert.Equal(97, Player.NPC.health.hp);
+
+            EnemyLogic enemy = Nearest();
+            int score = Game.endScore;
+            Assert.Empty(Drops());
+            Fight(() => Dead(enemy.NPC));
+            Assert.Equal(0, enemy.NPC.health.hp);
+            Assert.True(Game.endScore > score);
+            Assert.Equal(100, Player.NPC.health.hp);
+            Assert.Equal("Enemy Down Theme", AudioManager.current.musicSourceLoop.clip.name);
+            Assert.Single(Drops());
+            NPCAnimationDetail poses = enemy.NPC.animationDetail;
+            Assert.StartsWith("Throw_Flung", State(enemy.NPC));
+            Assert.False(poses.animObjectStanding.activeSelf);
+            Assert.True(poses.animObjectFlungUp.activeSelf || poses.animObjectFlungDown.activeSelf);
+            for (int i = 0; i < 120 && (State(enemy.NPC) != "Final_Boss_Floor" || !enemy.NPC.mainObject.activeSelf); i++)
+                Play.Frames(1);
+            Assert.True(poses.animObjectKnockdown.activeSelf);
+            Assert.False(poses.animObjectFlungUp.activeSelf || poses.animObjectFlungDown.activeSelf);
+            Play.Frames(61);
+            Assert.False(enemy.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AnEnemyKilledByAWeaponComesBackFromThePoolWhole()
+        {
+            StartGame();
+            WalkTo(3.5f);
+            Tap("FaceBottom");
+            SpawnerArena arena = Object.FindObjectOfType<SpawnerArena>();
+            WaitForAnEnemyInReach(3f);
+            Fight(() => arena == null);
+            List<NPC> killed = arena.spawned;
+            Fight(() => Enemies().All(e => e.isWall));
+            WalkTo(23f);
+            EnemyLogic thug = Enemies().Single(e => !e.isWall);
+            Assert.Contains(thug.NPC, killed);
+            Fight(() => thug.NPC.health.hp < 30);
+            Assert.Equal(20, thug.NPC.health.hp);
+            Assert.False(Dead(thug.NPC));
         }
     }
 }
