@@ -100,16 +100,17 @@ namespace Example
             npc.shadow = Prefab("Shadow", enemy.transform).transform;
             GameObject flash = Prefab("Spawn Flash", enemy.transform);
             Add<LandingParticleAudio>(flash, a => a.lightning = flash.AddComponent<SpriteRenderer>());
-            Add<EnemyVarieties>(enemy, v =>
-            {
-                v.NPC = npc;
-                v.allObjects = new[] { lookA, lookB };
-                v.enemyVariety = new[]
+            if (!boss)
+                Add<EnemyVarieties>(enemy, v =>
                 {
-                    new EnemyVariety { name = "Thug", objects = new[] { lookA } },
-                    new EnemyVariety { name = "Brute", objects = new[] { lookB } },
-                };
-            });
+                    v.NPC = npc;
+                    v.allObjects = new[] { lookA, lookB };
+                    v.enemyVariety = new[]
+                    {
+                        new EnemyVariety { name = "Thug", objects = new[] { lookA } },
+                        new EnemyVariety { name = "Brute", objects = new[] { lookB } },
+                    };
+                });
             return SpawnerData(enemy, entity, maxAmount);
         }
 

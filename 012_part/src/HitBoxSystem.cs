@@ -62,8 +62,8 @@ public class HitBoxSystem : MonoBehaviour{
     public static object FromObject;
 
 	/// <summary>
-	/// With invoke every overlapping box fires its callback and the result is that of the last
-	/// overlap only; without invoke the first overlap returns true.
+	/// With invoke every overlapping box fires its callback and the result is true when any of
+	/// them returned true; without invoke the first overlap returns true.
 	/// </summary>
 	internal static bool CollisionCheck(HitBox fromHurtBox, List<HitBox> hurtBoxes, bool invoke = true)
     {
@@ -78,7 +78,7 @@ public class HitBoxSystem : MonoBehaviour{
                     if (invoke)
                     {
                         From = fromHurtBox;
-                        worked = k.Invoke();
+                        worked = k.Invoke() || worked;
                     }
                     else
                     {

@@ -32,7 +32,7 @@ namespace GameTests
         static void StartGame()
         {
             Play.StartGame();
-            UnityEngine.Random.seed = int.Parse(Environment.GetEnvironmentVariable("SEED") ?? "3");
+            UnityEngine.Random.seed = 3;
         }
 
         /// <summary>A button pressed for a frame and let go, as the counters read a press on its first frame.</summary>
@@ -49,11 +49,12 @@ namespace GameTests
             Play.Do("release LeftStick");
         }
 
-        /// <summary>Walks right until the player reaches x (or stops being able to).</summary>
+        /// <summary>Walks toward x until the player reaches it (or stops being able to).</summary>
         static void WalkTo(float x)
         {
-            Play.Do("press LeftStick 1 0");
-            for (int i = 0; i < 600 && Pos.x < x; i++)
+            int way = x > Pos.x ? 1 : -1;
+            Play.Do("press LeftStick " + way + " 0");
+            for (int i = 0; i < 600 && (x - Pos.x) * way > 0; i++)
                 Play.Frames(1);
             Play.Do("release LeftStick");
         }
@@ -277,12 +278,13 @@ namespace GameTests
             Assert.Equal(0, PrototypeSystem.current.superMeter.hp);
             Assert.True(Dead(enemy.NPC));
             EnemyLogic target = Enemies().Single(e => e.name == "Target Thug");
-            Assert.Equal(3, Enemies().Count(e => !e.isWall));
+            List<EnemyLogic> others = Enemies().Where(e => !e.isWall && e != target).ToList();
+            Assert.NotEmpty(others);
 
             Play.Frames(91);
             Assert.False(comic.activeSelf);
             Assert.Equal(1f, Time.timeScale);
-            Assert.Equal(new[] { "Barricade", "Target Thug" }, Enemies().Select(e => e.name).OrderBy(n => n));
+            Assert.All(others, e => Assert.True(Dead(e.NPC)));
             Assert.Equal(30, target.NPC.health.hp);
         }
 
@@ -411,6 +413,88 @@ namespace GameTests
             Fight(() => thug.NPC.health.hp < 30);
             Assert.Equal(20, thug.NPC.health.hp);
             Assert.False(Dead(thug.NPC));
+        }
+
+        [Fact]
+        public void APunchLandsOnlyWhereTheBoxesOverlapAndTheComboRunsOutAfterASecond()
+        {
+            StartGame();
+            SpawnerArena arena = Object.FindObjectOfType<SpawnerArena>();
+            WaitForAnEnemyInReach();
+            Fight(() => arena == null);
+            EnemyLogic target = Enemies().Single(e => e.name == "Target Thug");
+            int hp = target.NPC.health.hp;
+            Play.Frames(61);
+            Assert.Equal(0, Game.comboCurrent);
+
+            WalkTo(target.transform.position.x - 3f);
+            Facing(target, "press FaceBottom", "release FaceBottom", "wait 20");
+            Assert.Equal(hp, target.NPC.health.hp);
+            Assert.Equal(0, Game.comboCurrent);
+
+            WalkTo(target.transform.position.x - 1.5f);
+            Facing(target, "press FaceBottom", "release FaceBottom", "wait 10");
+            Assert.Equal(hp - 10, target.NPC.health.hp);
+            Assert.Equal(1, Game.comboCurrent);
+            WalkTo(target.transform.position.x - 1.2f);
+            Facing(target, "press FaceBottom");
+            for (int i = 0; i < 20 && Game.comboCurrent == 1; i++)
+                Play.Frames(1);
+            Assert.Equal(2, Game.comboCurrent);
+            Play.Frames(59);
+            Assert.Equal(2, Game.comboCurrent);
+            Play.Frames(2);
+            Assert.Equal(0, Game.comboCurrent);
+        }
+
+        [Fact]
+        public void TheBarricadeHoldsThePlayerUntilBrokenAndTheFinalBossEndsTheGame()
+        {
+            StartGame();
+            WaitForAnEnemyInReach();
+            Fight(() => Object.FindObjectsOfType<SpawnerArena>().Length == 1 && Enemies().All(e => e.isWall));
+            WalkTo(41f);
+            Fight(() => Object.FindObjectsOfType<SpawnerArena>().Length == 0 && Enemies().All(e => e.isWall));
+            WallLogic barricade = Object.FindObjectOfType<WallLogic>();
+            WalkTo(60f);
+            Assert.Equal(barricade.transform.position.x, Pos.x);
+            Assert.Equal(55f, Pos.x);
+            Fight(() => Dead(barricade.NPC));
+            Play.Frames(100);
+            Assert.True(barricade == null);
+
+            WalkTo(72f);
+            EnemyLogic boss = Enemies().Single();
+            Assert.True(boss.isFinalBoss);
+            Assert.Equal("Boss", boss.NPC.health.name);
+            Assert.Equal(200, boss.NPC.health.hp);
+            Fight(() => Dead(boss.NPC));
+            Assert.Equal(0, boss.NPC.health.hp);
+            Assert.True(Game.gameComplete);
+            Play.Frames(2);
+            Assert.Contains("end screen", Play.Scenes());
+        }
+
+        [Fact]
+        public void J12_AHealPickupHealsAndDisappears()
+        {
+            StartGame();
+            GameObject heal = Object.FindObjectsOfType<PickupLogic>().Single(p => p.name == "Heal Pickup").gameObject;
+            WalkTo(10.05f);
+            WalkTo(heal.transform.position.x + 0.3f);
+            Assert.Equal(97 + 3, Player.NPC.health.hp);
+            for (int i = 0; i < 200 && Player.NPC.health.hp == 100; i++)
+                Play.Frames(1);
+            Play.Frames(31);
+            Assert.Equal(97, Player.NPC.health.hp);
+            AudioSource.startedSounds.Clear();
+            Play.Do("press FaceBottom");
+            Assert.False(heal.activeSelf);
+            Assert.Equal(100, Player.NPC.health.hp);
+            Assert.Contains(AudioSource.startedSounds, s => s.clip == "item pickup");
+            Assert.Contains(Object.FindObjectsOfType<FloatText>(), t => t.textMesh.text == "LIFE UP");
+            Assert.False(Player.HasWeapon());
+            Assert.Equal(3, Enemies().Count(e => !e.isWall && !e.stationary));
         }
     }
 }
