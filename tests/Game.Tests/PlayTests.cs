@@ -496,5 +496,41 @@ namespace GameTests
             Assert.False(Player.HasWeapon());
             Assert.Equal(3, Enemies().Count(e => !e.isWall && !e.stationary));
         }
+
+        static PrototypeHPInterface Bar(string name) => Object.FindObjectsOfType<PrototypeHPInterface>().First(u => u.name == name);
+
+        [Fact]
+        public void J13_TheHudShowsHpSuperMeterComboAndScore()
+        {
+            StartGame();
+            Assert.Equal("KIKI 100/100", Hud("Player HP"));
+            Assert.Equal(1f, Bar("Player HP").slider.value);
+            Assert.Equal("KIKI KICKER METER 0/100", Hud("Super Meter"));
+            Assert.Equal(0f, Bar("Super Meter").slider.value);
+            Assert.Null(Hud("Enemy HP"));
+            Assert.Equal(0f, Bar("Enemy HP").canvasGroup.alpha);
+            Assert.Null(Hud("Combo"));
+            Assert.Equal("SCORE: <color=white>000000</color>", Hud("Score"));
+
+            EnterFirstArena();
+            EnemyLogic enemy = Nearest();
+            Facing(enemy, "press FaceBottom", "release FaceBottom", "wait 5", "press FaceBottom", "release FaceBottom", "wait 5", "press FaceBottom", "release FaceBottom", "wait 10");
+            InteractableObject player = Player.NPC.health, foe = enemy.NPC.health;
+            Assert.True(player.hp < 100);
+            Assert.Equal("KIKI " + player.hp + "/100", Hud("Player HP"));
+            Assert.Equal(player.hp / 100f, Bar("Player HP").slider.value);
+            Assert.Equal((foe.name + " " + foe.hp + "/30").ToUpper(), Hud("Enemy HP"));
+            Assert.Equal(foe.hp / 30f, Bar("Enemy HP").slider.value);
+            Assert.Equal(1f, Bar("Enemy HP").canvasGroup.alpha);
+            Assert.Equal("KIKI KICKER METER 10/100", Hud("Super Meter"));
+            Assert.Equal("2x", Hud("Combo"));
+            Assert.Equal("SCORE: <color=white>000750</color>", Hud("Score"));
+
+            int hp = foe.hp;
+            Play.Do("key K");
+            Assert.Equal(hp - 1, foe.hp);
+            Play.Frames(1);
+            Assert.Equal((foe.name + " " + (hp - 1) + "/30").ToUpper(), Hud("Enemy HP"));
+        }
     }
 }
