@@ -44,7 +44,7 @@ namespace GameTests
 
         static void Walk(float x, float y, int frames)
         {
-            Play.Do("press LeftStick " + x + " " + y);
+            Play.Do(FormattableString.Invariant($"press LeftStick {x} {y}"));
             Play.Frames(frames - 1);
             Play.Do("release LeftStick");
         }
@@ -76,7 +76,6 @@ namespace GameTests
                     continue;
                 }
                 float dx = enemy.transform.position.x - Pos.x;
-                string toward = dx > 0 ? "1 0" : "-1 0";
                 if (Mathf.Abs(dx) > 1.4f)
                 {
                     Walk(dx > 0 ? 1 : -1, 0, 5);
@@ -107,6 +106,7 @@ namespace GameTests
             Transform focus = CameraController.current.cameraFocus;
             Assert.InRange(focus.position.x, Pos.x - 0.5f, Pos.x + 0.5f);
             Assert.Equal(focus.position.x, Camera.main.transform.position.x, 2);
+            Assert.InRange(CameraMeshOverlay.current.transform.position.x, focus.position.x - 0.5f, focus.position.x + 0.5f);
 
             float x = Pos.x;
             Play.Do("press L2");
@@ -482,7 +482,8 @@ namespace GameTests
             GameObject heal = Object.FindObjectsOfType<PickupLogic>().Single(p => p.name == "Heal Pickup").gameObject;
             WalkTo(10.05f);
             WalkTo(heal.transform.position.x + 0.3f);
-            Assert.Equal(97 + 3, Player.NPC.health.hp);
+            Assert.Equal(100, Player.NPC.health.hp);
+            // Standing on the pickup, whose box overlaps the player's, does not cancel an enemy's hit.
             for (int i = 0; i < 200 && Player.NPC.health.hp == 100; i++)
                 Play.Frames(1);
             Play.Frames(31);
