@@ -95,6 +95,11 @@ namespace Example
             npc.mainObject = model;
             npc.animator = animator;
             npc.animationDetail = detail;
+            Material[] Materials(string material) => new[] { new Material { name = material } };
+            npc.blinkOnHitSkinRenderer = Add<SkinnedMeshRenderer>(Prefab("Body", model.transform), r => r.materials = npc.blinkOnHitSkinRenderer_MaterialsOriginal = Materials("Skin"));
+            npc.blinkOnHitSkinRenderer2 = Add<SkinnedMeshRenderer>(Prefab("Clothes", model.transform), r => r.materials = npc.blinkOnHitSkinRenderer_Materials2Original = Materials("Cloth"));
+            npc.blinkOnHitSkinRenderer_Materials = Materials("Skin Flash");
+            npc.blinkOnHitSkinRenderer_Materials2 = Materials("Cloth Flash");
             npc.health = new InteractableObject { name = name, hp = hp, hpMax = hp };
             npc.deathEffects = boss ? new GameEffect[] { Add<GameEffect_EndGame>(enemy) } : new GameEffect[] { Add<GameEffect_Heal>(enemy), Add<GameEffect_ItemDrop>(enemy), music };
             npc.shadow = Prefab("Shadow", enemy.transform).transform;

@@ -64,10 +64,10 @@ namespace GameTests
 
         static EnemyLogic Nearest() => Enemies().OrderBy(e => Mathf.Abs(e.transform.position.x - Pos.x)).FirstOrDefault();
 
-        /// <summary>Faces the nearest enemy and walks up to it, or punches it when in reach, until done.</summary>
-        static void Fight(Func<bool> done, int rounds = 200)
+        /// <summary>Faces the nearest enemy and walks up to it, or punches it when in reach, until done; watch sees every frame.</summary>
+        static void Fight(Func<bool> done, Action watch = null)
         {
-            for (int i = 0; i < rounds && !done(); i++)
+            for (int i = 0; i < 200 && !done(); i++)
             {
                 EnemyLogic enemy = Nearest();
                 if (enemy == null)
@@ -83,8 +83,11 @@ namespace GameTests
                 }
                 if (dx < 0 != Player.IsFacingLeft())
                     Walk(dx > 0 ? 1 : -1, 0, 2);
-                Tap("FaceBottom");
-                Play.Frames(6);
+                foreach (string command in new[] { "press FaceBottom", "release FaceBottom", "wait", "wait", "wait", "wait", "wait", "wait" })
+                {
+                    Play.Do(command);
+                    watch?.Invoke();
+                }
             }
             Assert.True(done());
         }
@@ -378,7 +381,12 @@ namespace GameTests
             EnemyLogic enemy = Nearest();
             int score = Game.endScore;
             Assert.Empty(Drops());
-            Fight(() => Dead(enemy.NPC));
+            NPC body = enemy.NPC;
+            List<string> flashes = new List<string>();
+            Fight(() => Dead(body), () => flashes.Add(body.blinkOnHitSkinRenderer.material.name + "+" + body.blinkOnHitSkinRenderer2.material.name));
+            int flash = flashes.IndexOf("Skin Flash+Cloth Flash");
+            Assert.True(flash >= 0);
+            Assert.Equal("Skin+Cloth", flashes[flash + 2]);
             Assert.Equal(0, enemy.NPC.health.hp);
             Assert.True(Game.endScore > score);
             Assert.Equal(100, Player.NPC.health.hp);
