@@ -182,7 +182,7 @@ namespace Example
             }
             SpawnerArena first = Arena("Arena 1", 10f, 3, true);
             SpawnerArena second = Arena("Arena 2", 40f, 2, false);
-            second.forceSpawn = EnemyData;
+            second.forceSpawn = ImpData;
             second.forceSpawnPosition = Go("Arena 2 Drop", null, Ground(48f)).transform;
             Add<SpawnerSystem>(Go("Spawner System"), s => { s.enemy = EnemyData; s.spawnerArenas = new System.Collections.Generic.List<SpawnerArena>(); });
             Add<SpawnerSingle>(Go("Lone Thug Spawner", null, Ground(30f)), s => s.enemy = EnemyData);

@@ -9,7 +9,7 @@ namespace Example
     /// <summary>The prefab assets: what the code spawns or instantiates.</summary>
     public static partial class Scenes
     {
-        public static EntitySpawnerData EnemyData, BossData, HitData, HitNoBloodData, EnemyHitData, LandData, StepData, FloatTextData, WeaponThrowData, HealData, WieldData;
+        public static EntitySpawnerData EnemyData, BossData, ImpData, HitData, HitNoBloodData, EnemyHitData, LandData, StepData, FloatTextData, WeaponThrowData, HealData, WieldData;
         public static Spawnable HitParticle, HitParticleNoBlood, EnemyHitParticle, PickupSpawnable;
         public static SpawnableBullet Bullet;
         public static GameObject DevicePlayerPrefab;
@@ -18,6 +18,7 @@ namespace Example
         {
             EnemyData = EnemyPrefab("Enemy", 30, 4);
             BossData = EnemyPrefab("Boss", 200, 1);
+            ImpData = EnemyPrefab("Imp", 10, 2);
             HitData = ParticlePrefab("Hit Particle", "enemy hit 2");
             HitNoBloodData = ParticlePrefab("Hit Particle No Blood");
             EnemyHitData = ParticlePrefab("Enemy Hit Particle");
@@ -74,7 +75,7 @@ namespace Example
             });
         }
 
-        /// <summary>A pooled enemy; the boss ends the game when it dies, the others heal, drop an item and change the music.</summary>
+        /// <summary>A pooled enemy; the boss ends the game when it dies, the others heal, drop an item and change the music; a grabbed imp can be wielded.</summary>
         static EntitySpawnerData EnemyPrefab(string name, int hp, int maxAmount)
         {
             bool boss = name == "Boss";
@@ -86,7 +87,7 @@ namespace Example
             Add<SpriteRenderer>(lookA);
             Add<SpriteFlipOnRotate>(lookA, f => f.spriteRenderer = lookA.GetComponent<SpriteRenderer>());
             NPC npc = Add<NPC>(enemy);
-            EnemyLogic logic = Add<EnemyLogic>(enemy, l => { l.NPC = npc; l.canAttack = true; l.speed = 3f; l.isFinalBoss = boss; });
+            EnemyLogic logic = Add<EnemyLogic>(enemy, l => { l.NPC = npc; l.canAttack = true; l.speed = 3f; l.isFinalBoss = boss; l.wieldableMonster = name == "Imp"; });
             Jump jump = Add<Jump>(enemy, j => j.test = npc);
             GameEffect_ChangeMusic music = Add<GameEffect_ChangeMusic>(enemy, m => m.clip = Clip("Enemy Down Theme", 30f));
             npc.entity = entity;
@@ -105,7 +106,7 @@ namespace Example
             npc.shadow = Prefab("Shadow", enemy.transform).transform;
             GameObject flash = Prefab("Spawn Flash", enemy.transform);
             Add<LandingParticleAudio>(flash, a => a.lightning = flash.AddComponent<SpriteRenderer>());
-            if (!boss)
+            if (name == "Enemy")
                 Add<EnemyVarieties>(enemy, v =>
                 {
                     v.NPC = npc;

@@ -459,9 +459,7 @@ namespace GameTests
         public void TheBarricadeHoldsThePlayerUntilBrokenAndTheFinalBossEndsTheGame()
         {
             StartGame();
-            WaitForAnEnemyInReach();
-            Fight(() => Object.FindObjectsOfType<SpawnerArena>().Length == 1 && Enemies().All(e => e.isWall));
-            WalkTo(41f);
+            ToTheSecondArena();
             Fight(() => Object.FindObjectsOfType<SpawnerArena>().Length == 0 && Enemies().All(e => e.isWall));
             WallLogic barricade = Object.FindObjectOfType<WallLogic>();
             WalkTo(60f);
@@ -540,6 +538,39 @@ namespace GameTests
             Assert.Equal(hp - 1, foe.hp);
             Play.Frames(1);
             Assert.Equal((foe.name + " " + (hp - 1) + "/30").ToUpper(), Hud("Enemy HP"));
+        }
+
+        /// <summary>Clears the first arena, the throw target and the lone thug, then walks into the second arena.</summary>
+        static void ToTheSecondArena()
+        {
+            WaitForAnEnemyInReach();
+            Fight(() => Object.FindObjectsOfType<SpawnerArena>().Length == 1 && Enemies().All(e => e.isWall));
+            WalkTo(23f);
+            Fight(() => Object.FindObjectOfType<SpawnerSingle>().enabled == false && Enemies().All(e => e.isWall));
+            WalkTo(42f);
+        }
+
+        [Fact]
+        public void AGrabbedImpIsWieldedFromTheCinematic()
+        {
+            StartGame();
+            ToTheSecondArena();
+            EnemyLogic imp = null;
+            for (int i = 0; i < 120 && imp == null; i++, Play.Frames(1))
+                imp = Enemies().FirstOrDefault(e => e.wieldableMonster);
+            Assert.Contains(imp.NPC, Object.FindObjectOfType<SpawnerArena>().spawned);
+            WalkTo(imp.transform.position.x - 1.2f);
+            Facing(imp, "press L1", "release L1", "wait 8");
+            Assert.Same(imp, Player.grabbing);
+            Assert.True(Player.NPC.cinematicOption.gameObject.activeSelf);
+
+            Tap("FaceRight");
+            Assert.True(Player.HasWeapon());
+            Assert.Equal("Model(Clone)", Player.holded.name);
+            Assert.False(imp.gameObject.activeSelf);
+            Assert.False(Player.NPC.cinematicOption.gameObject.activeSelf);
+            Assert.Null(Player.grabbing);
+            Assert.Equal(2, Get<int>(Player, "weaponUse"));
         }
     }
 }
