@@ -146,6 +146,7 @@ namespace GameTests
             Assert.InRange(edge, -11f, -10f);
             Assert.InRange(Pos.x - edge, 0.38f, 0.45f);
 
+            // The street is flat (MultiGame.hasZ off: up jumps, down crouches); with depth on, the stick moves in z.
             Walk(0, 0.4f, 30);
             Assert.Equal(MultiGame.noZOffset, Pos.z);
             MultiGame.hasZ = true;
