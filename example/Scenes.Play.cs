@@ -182,7 +182,7 @@ namespace Example
             }
             SpawnerArena first = Arena("Arena 1", 10f, 3, true);
             SpawnerArena second = Arena("Arena 2", 40f, 2, false);
-            second.forceSpawn = EnemyData;
+            second.forceSpawn = ImpData;
             second.forceSpawnPosition = Go("Arena 2 Drop", null, Ground(48f)).transform;
             Add<SpawnerSystem>(Go("Spawner System"), s => { s.enemy = EnemyData; s.spawnerArenas = new System.Collections.Generic.List<SpawnerArena>(); });
             Add<SpawnerSingle>(Go("Lone Thug Spawner", null, Ground(30f)), s => s.enemy = EnemyData);
@@ -193,7 +193,7 @@ namespace Example
             wall.animationDetail.isBossWall = true;
             wall.isBossWall = false;
 
-            NPC target = Character("Target Thug", Ground(62f), 30, out EnemyLogic targetLogic);
+            NPC target = Character("Target Thug", Ground(18f), 30, out EnemyLogic targetLogic);
             targetLogic.stationary = true;
             targetLogic.throwTargetEnemy = true;
             GameObject targetMark = Go("Throw Target", target.transform);
@@ -203,6 +203,7 @@ namespace Example
                 t.spriteRenderer = targetMark.AddComponent<SpriteRenderer>();
                 t.spriteRendererBoundary = Add<SpriteRenderer>(Go("Target Boundary", targetMark.transform));
                 t.offset = Vector3.up;
+                t.autoThrowAttackInput = CinematicOption.AttackInput.None;
             });
 
             Add<SpawnerSingle>(Go("Boss Spawner", null, Ground(80f)), s => s.enemy = BossData);

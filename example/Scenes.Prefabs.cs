@@ -9,7 +9,7 @@ namespace Example
     /// <summary>The prefab assets: what the code spawns or instantiates.</summary>
     public static partial class Scenes
     {
-        public static EntitySpawnerData EnemyData, BossData, HitData, HitNoBloodData, EnemyHitData, LandData, StepData, FloatTextData, WeaponThrowData, HealData, WieldData;
+        public static EntitySpawnerData EnemyData, BossData, ImpData, HitData, HitNoBloodData, EnemyHitData, LandData, StepData, FloatTextData, WeaponThrowData, HealData, WieldData;
         public static Spawnable HitParticle, HitParticleNoBlood, EnemyHitParticle, PickupSpawnable;
         public static SpawnableBullet Bullet;
         public static GameObject DevicePlayerPrefab;
@@ -18,6 +18,7 @@ namespace Example
         {
             EnemyData = EnemyPrefab("Enemy", 30, 4);
             BossData = EnemyPrefab("Boss", 200, 1);
+            ImpData = EnemyPrefab("Imp", 10, 2);
             HitData = ParticlePrefab("Hit Particle", "enemy hit 2");
             HitNoBloodData = ParticlePrefab("Hit Particle No Blood");
             EnemyHitData = ParticlePrefab("Enemy Hit Particle");
@@ -74,7 +75,7 @@ namespace Example
             });
         }
 
-        /// <summary>A pooled enemy; the boss ends the game when it dies, the others heal, drop an item and change the music.</summary>
+        /// <summary>A pooled enemy; the boss ends the game when it dies, the others heal, drop an item and change the music; a grabbed imp can be wielded.</summary>
         static EntitySpawnerData EnemyPrefab(string name, int hp, int maxAmount)
         {
             bool boss = name == "Boss";
@@ -86,7 +87,7 @@ namespace Example
             Add<SpriteRenderer>(lookA);
             Add<SpriteFlipOnRotate>(lookA, f => f.spriteRenderer = lookA.GetComponent<SpriteRenderer>());
             NPC npc = Add<NPC>(enemy);
-            EnemyLogic logic = Add<EnemyLogic>(enemy, l => { l.NPC = npc; l.canAttack = true; l.speed = 3f; l.isFinalBoss = boss; });
+            EnemyLogic logic = Add<EnemyLogic>(enemy, l => { l.NPC = npc; l.canAttack = true; l.speed = 3f; l.isFinalBoss = boss; l.wieldableMonster = name == "Imp"; });
             Jump jump = Add<Jump>(enemy, j => j.test = npc);
             GameEffect_ChangeMusic music = Add<GameEffect_ChangeMusic>(enemy, m => m.clip = Clip("Enemy Down Theme", 30f));
             npc.entity = entity;
@@ -95,21 +96,27 @@ namespace Example
             npc.mainObject = model;
             npc.animator = animator;
             npc.animationDetail = detail;
+            Material[] Materials(string material) => new[] { new Material { name = material } };
+            npc.blinkOnHitSkinRenderer = Add<SkinnedMeshRenderer>(Prefab("Body", model.transform), r => r.materials = npc.blinkOnHitSkinRenderer_MaterialsOriginal = Materials("Skin"));
+            npc.blinkOnHitSkinRenderer2 = Add<SkinnedMeshRenderer>(Prefab("Clothes", model.transform), r => r.materials = npc.blinkOnHitSkinRenderer_Materials2Original = Materials("Cloth"));
+            npc.blinkOnHitSkinRenderer_Materials = Materials("Skin Flash");
+            npc.blinkOnHitSkinRenderer_Materials2 = Materials("Cloth Flash");
             npc.health = new InteractableObject { name = name, hp = hp, hpMax = hp };
             npc.deathEffects = boss ? new GameEffect[] { Add<GameEffect_EndGame>(enemy) } : new GameEffect[] { Add<GameEffect_Heal>(enemy), Add<GameEffect_ItemDrop>(enemy), music };
             npc.shadow = Prefab("Shadow", enemy.transform).transform;
             GameObject flash = Prefab("Spawn Flash", enemy.transform);
             Add<LandingParticleAudio>(flash, a => a.lightning = flash.AddComponent<SpriteRenderer>());
-            Add<EnemyVarieties>(enemy, v =>
-            {
-                v.NPC = npc;
-                v.allObjects = new[] { lookA, lookB };
-                v.enemyVariety = new[]
+            if (name == "Enemy")
+                Add<EnemyVarieties>(enemy, v =>
                 {
-                    new EnemyVariety { name = "Thug", objects = new[] { lookA } },
-                    new EnemyVariety { name = "Brute", objects = new[] { lookB } },
-                };
-            });
+                    v.NPC = npc;
+                    v.allObjects = new[] { lookA, lookB };
+                    v.enemyVariety = new[]
+                    {
+                        new EnemyVariety { name = "Thug", objects = new[] { lookA } },
+                        new EnemyVariety { name = "Brute", objects = new[] { lookB } },
+                    };
+                });
             return SpawnerData(enemy, entity, maxAmount);
         }
 
