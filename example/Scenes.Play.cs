@@ -117,7 +117,7 @@ namespace Example
             RectTransform canvas = ScreenCanvas("Interface Canvas");
             Add<PrototypeSystem>(canvas.gameObject);
             RectTransform hud = Rect("HUD", canvas, 0f, 0f, 1920f, 1080f);
-            Add<MainInterface>(canvas.gameObject, m => m.canvas = canvas.GetComponent<UnityEngine.Canvas>());
+            Add<MainInterface>(Go("Main Interface"), m => m.canvas = canvas.GetComponent<UnityEngine.Canvas>());
             Add<UIWindowMainGame>(canvas.gameObject, m => { m.canvas = canvas.GetComponent<UnityEngine.Canvas>(); m.canvasGroup = canvas.gameObject.AddComponent<CanvasGroup>(); m.mainInterface = hud.gameObject; });
             Hud<PrototypeHPInterface>(hud, "Player HP", -700f, 450f, "GetHPName", "Main");
             Hud<PrototypeHPInterface>(hud, "Super Meter", -700f, 350f, "GetHPName", "Super");

@@ -877,7 +877,7 @@ public class EnemyLogic : PickupLogic
 
         if (move.x != 0 || move.z != 0)
         {
-            NPC.SetState(AnimState.Move);
+            NPC.SetState(AnimState.Walk);
         }
 
 

@@ -87,9 +87,9 @@ public class NPC : MonoBehaviour
         {
             walktime = 0;
         }
-        // Rushing drops a step particle once per 0.3 s cycle. With playDuration 0.15, the particle
+        // Running drops a step particle once per 0.3 s cycle. With playDuration 0.15, the particle
         // fires at the moment runtime enters the first half of each cycle (0, 0.3, 0.6 ...).
-        if (animStateQueue == AnimState.Rush.ToString())
+        if (animStateQueue == AnimState.Run.ToString())
         {
             float playDuration = 0.15f;
             if(Mathf.Repeat(runtime,playDuration*2) < playDuration)

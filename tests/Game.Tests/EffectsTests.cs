@@ -75,6 +75,12 @@ namespace GameTests
         public void HitsAndLandingsSpawnPooledParticlesThatReturnToThePool()
         {
             Play.StartGame();
+            AudioSource.startedSounds.Clear();
+            Play.Do("press LeftStick 1 0");
+            Play.Frames(10);
+            Play.Do("release LeftStick");
+            Assert.Contains(Object.FindObjectsOfType<Entity>(), e => e.name.StartsWith("Step Particle"));
+            Assert.Contains(AudioSource.startedSounds, s => s.clip.StartsWith("step "));
             NPC enemy = EnemyNextToPlayer();
             Punch();
             Play.Frames(2);

@@ -259,6 +259,8 @@ namespace GameTests
             Assert.False(AudioListener.pause);
             Assert.True(UIWindowMainGame.current.canvas.enabled);
             Assert.False(UIWindowPause.current.gameObject.activeSelf);
+            Play.Frames(1);
+            Assert.True(Get<Canvas>("Interface Canvas").gameObject.activeSelf);
         }
 
         [Fact]
