@@ -30,13 +30,11 @@ public enum AnimState
     Throw_Flung_Down,
     Final_Boss_Floor,
     Jump,
-    Rush,
     Guard,
     Block,
     Block2,
     Punch,
     Stun,
-    Move,
     DashAttack,
     JumpAttack
 }
