@@ -66,8 +66,6 @@ namespace Cinemachine
 
         internal readonly List<CinemachineVirtualCameraBase> cameras = new List<CinemachineVirtualCameraBase>();
 
-        public int VirtualCameraCount => cameras.Count;
-
         /// <summary>The active virtual cameras by priority, highest first; the newest wins a tie.</summary>
         public ICinemachineCamera GetVirtualCamera(int index)
         {

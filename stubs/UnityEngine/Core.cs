@@ -124,8 +124,6 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) => current.Contains(key) && !previous.Contains(key);
 
-        public static bool GetKeyUp(KeyCode key) => !current.Contains(key) && previous.Contains(key);
-
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0f;
 
         public static bool GetMouseButton(int button) => current.Contains(KeyCode.Mouse0 + button);

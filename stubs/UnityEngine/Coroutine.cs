@@ -47,13 +47,4 @@ namespace UnityEngine
 
         public override bool keepWaiting => predicate();
     }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate) => this.predicate = predicate;
-
-        public override bool keepWaiting => !predicate();
-    }
 }

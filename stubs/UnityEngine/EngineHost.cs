@@ -55,8 +55,6 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested;
 
-        public static event Action<Object> Destroying;
-
         /// <summary>Clears every scene, object and engine state, for a fresh run in the same process.</summary>
         public static void Reset()
         {
@@ -78,7 +76,6 @@ namespace UnityEngine
             Exceptions.Clear();
             QuitRequested = false;
             fixedAccumulator = 0f;
-            Destroying = null;
             Time.ResetClock();
             Random.seed = 0;
             Input.ResetState();
@@ -574,7 +571,6 @@ namespace UnityEngine
         {
             if (obj.destroyed)
                 return;
-            Destroying?.Invoke(obj);
             if (obj is GameObject go)
             {
                 if (go.activeInHierarchy && InWorld(go))

@@ -46,6 +46,5 @@ namespace UnityEngine
 
         public static void BeginArea(Rect screenRect, GUIStyle style) { }
 
-        public static void EndArea() { }
     }
 }

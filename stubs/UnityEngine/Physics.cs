@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class Physics
     {
         public static bool autoSimulation = true;
-        public static int simulatedSteps;
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => false;
 
@@ -19,7 +18,7 @@ namespace UnityEngine
             return false;
         }
 
-        public static void Simulate(float step) => simulatedSteps++;
+        public static void Simulate(float step) { }
     }
 
     public class Rigidbody : Component

@@ -64,8 +64,6 @@ namespace UnityEngine
 
         static float Divide(float a, float b) => b == 0f ? a : a / b;
 
-        public Transform root => parentRef == null ? this : parentRef.root;
-
         public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];

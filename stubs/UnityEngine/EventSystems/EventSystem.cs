@@ -103,7 +103,6 @@ namespace UnityEngine.EventSystems
 
         public static EventSystem current { get; set; }
 
-        public GameObject firstSelectedGameObject;
         public bool sendNavigationEvents = true;
         GameObject selected;
         bool selecting;
@@ -118,8 +117,6 @@ namespace UnityEngine.EventSystems
             enabledSystems.Add(this);
             current = this;
             EngineHost.engineUpdates.Add(this);
-            if (firstSelectedGameObject != null && selected == null)
-                SetSelectedGameObject(firstSelectedGameObject);
         }
 
         internal override void EngineDisable()

@@ -10,7 +10,6 @@ namespace UnityEngine.InputSystem
     {
         public string name { get; internal set; }
         public string displayName { get; internal set; }
-        public int deviceId { get; internal set; }
 
         public override string ToString() => name;
     }
@@ -18,7 +17,6 @@ namespace UnityEngine.InputSystem
     public static class InputSystem
     {
         static readonly List<InputDevice> deviceList = new List<InputDevice>();
-        static int nextId;
 
         public static ReadOnlyArray<InputDevice> devices => new ReadOnlyArray<InputDevice>(deviceList.ToArray());
 
@@ -26,12 +24,10 @@ namespace UnityEngine.InputSystem
         public static InputDevice AddDevice(string layout)
         {
             int same = deviceList.FindAll(d => d.displayName == layout).Count;
-            InputDevice device = new InputDevice { name = same == 0 ? layout : layout + same, displayName = layout, deviceId = ++nextId };
+            InputDevice device = new InputDevice { name = same == 0 ? layout : layout + same, displayName = layout };
             deviceList.Add(device);
             return device;
         }
-
-        public static void RemoveDevice(InputDevice device) => deviceList.Remove(device);
 
         internal static void ResetDevices() => deviceList.Clear();
     }
