@@ -42,9 +42,7 @@ namespace Cinemachine
 
     public class CinemachineBrain : MonoBehaviour
     {
-        internal override void EngineEnable() => EngineHost.engineUpdates.Add(this);
-
-        internal override void EngineDisable() => EngineHost.engineUpdates.Remove(this);
+        internal override bool UpdatedByEngine => true;
 
         internal override void EngineUpdate()
         {

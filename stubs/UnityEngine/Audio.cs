@@ -76,9 +76,7 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip sound, float volumeScale = 1f) => Record(sound, volumeScale, true);
 
-        internal override void EngineEnable() => EngineHost.engineUpdates.Add(this);
-
-        internal override void EngineDisable() => EngineHost.engineUpdates.Remove(this);
+        internal override bool UpdatedByEngine => true;
 
         internal override void EngineUpdate()
         {

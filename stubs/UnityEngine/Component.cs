@@ -59,6 +59,9 @@ namespace UnityEngine
 
         public bool isActiveAndEnabled => enabledState && IsAlive && gameObjectRef.activeInHierarchy && (awakened || !Application.isPlaying);
 
+        /// <summary>A built-in component the engine updates each frame while it is enabled.</summary>
+        internal virtual bool UpdatedByEngine => false;
+
         internal virtual void EngineEnable() { }
 
         internal virtual void EngineDisable() { }

@@ -152,12 +152,7 @@ namespace UnityEngine
 
         static void EditFrame()
         {
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (!mb.started && mb.isActiveAndEnabled)
-                {
-                    mb.started = true;
-                    CallMessage(mb, "Start");
-                }
+            RunStarts();
             CallAll("Update");
             foreach (GameObject root in AllRoots())
                 foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>())
@@ -371,15 +366,6 @@ namespace UnityEngine
             return roots;
         }
 
-        internal static List<GameObject> AllGameObjects(bool includeInactive)
-        {
-            List<GameObject> all = new List<GameObject>();
-            foreach (GameObject root in AllRoots())
-                foreach (Transform t in root.GetComponentsInChildren<Transform>(includeInactive))
-                    all.Add(t.gameObject);
-            return all;
-        }
-
         internal static List<T> FindAll<T>(bool includeInactive)
         {
             List<T> found = new List<T>();
@@ -515,6 +501,8 @@ namespace UnityEngine
             if (b.enabledState && !b.enableCalled && b.IsAlive && b.gameObjectRef.activeInHierarchy && b.awakened)
             {
                 b.enableCalled = true;
+                if (b.UpdatedByEngine)
+                    engineUpdates.Add(b);
                 b.EngineEnable();
                 if (b is MonoBehaviour)
                     CallMessage(b, "OnEnable");
@@ -528,6 +516,7 @@ namespace UnityEngine
             b.enableCalled = false;
             if (b is MonoBehaviour)
                 CallMessage(b, "OnDisable");
+            engineUpdates.Remove(b);
             b.EngineDisable();
         }
 

@@ -158,7 +158,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            foreach (GameObject obj in EngineHost.AllGameObjects(false))
+            foreach (GameObject obj in EngineHost.FindAll<GameObject>(false))
                 if (obj.name == name)
                     return obj;
             return null;

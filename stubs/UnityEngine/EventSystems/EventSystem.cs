@@ -116,16 +116,16 @@ namespace UnityEngine.EventSystems
         {
             enabledSystems.Add(this);
             current = this;
-            EngineHost.engineUpdates.Add(this);
         }
 
         internal override void EngineDisable()
         {
             enabledSystems.Remove(this);
-            EngineHost.engineUpdates.Remove(this);
             if (current == this)
                 current = enabledSystems.Count > 0 ? enabledSystems[enabledSystems.Count - 1] : null;
         }
+
+        internal override bool UpdatedByEngine => true;
 
         internal override void EngineUpdate()
         {

@@ -32,18 +32,15 @@ namespace UnityEngine.Playables
             stopped?.Invoke(this);
         }
 
+        internal override bool UpdatedByEngine => true;
+
         internal override void EngineEnable()
         {
-            EngineHost.engineUpdates.Add(this);
             if (playOnAwake)
                 Play();
         }
 
-        internal override void EngineDisable()
-        {
-            EngineHost.engineUpdates.Remove(this);
-            Stop();
-        }
+        internal override void EngineDisable() => Stop();
 
         internal override void EngineUpdate()
         {

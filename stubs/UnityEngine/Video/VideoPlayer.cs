@@ -18,18 +18,15 @@ namespace UnityEngine.Video
 
         public void Stop() => playing = false;
 
+        internal override bool UpdatedByEngine => true;
+
         internal override void EngineEnable()
         {
-            EngineHost.engineUpdates.Add(this);
             if (playOnAwake)
                 Play();
         }
 
-        internal override void EngineDisable()
-        {
-            EngineHost.engineUpdates.Remove(this);
-            playing = false;
-        }
+        internal override void EngineDisable() => playing = false;
 
         internal override void EngineUpdate()
         {
