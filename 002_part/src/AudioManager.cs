@@ -398,6 +398,9 @@ public class AudioManager : MonoBehaviour
         }
 
         Debug.Log("test play");
+        if ((clip == musicStart) && (clipEnd != null) && (clipEnd == musicEnd))
+            return;
+
         musicStart = clip;
         musicLoop = clip;
         musicEnd = clipEnd;
@@ -406,12 +409,6 @@ public class AudioManager : MonoBehaviour
             playNextForce = false;
             PlayMusicStart();
         }
-
-
-        // musicStart was just set to clip, so this returns whenever clipEnd is non-null and equals
-        // musicEnd, which it also just became.
-        if ((clip == musicStart) && (clipEnd != null) && (clipEnd == musicEnd))
-            return;
 
         if ((current != null) && (current.musicSourceLoop != null))
         {

@@ -778,13 +778,13 @@ public static class Game
   }
 
   /// <summary>
-  /// Minutes are unpadded. Without millisec, seconds are rounded, so 59.6 s shows as 0:60.
+  /// Minutes are unpadded. Without millisec, seconds are truncated.
   /// </summary>
   public static string GetTimeString(float timer, bool millisec = false)
   {
     float time = Mathf.Floor(timer / 60f);
     float secs = timer % 60f;
-    return millisec ? time.ToString() + ":" + secs.ToString("00.00") : time.ToString() + ":" + Mathf.RoundToInt(secs).ToString("00");
+    return millisec ? time.ToString() + ":" + secs.ToString("00.00") : time.ToString() + ":" + Mathf.FloorToInt(secs).ToString("00");
   }
 
   public static void ResetKillSkip() => Game.AllowKillSkip = -1;

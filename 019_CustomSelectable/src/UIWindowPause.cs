@@ -20,6 +20,7 @@ public class UIWindowPause : MonoBehaviour {
 	public bool pauseMusic = false;
 
 	int advanceFrameHeld = 0;
+	bool advanceFrameCalled;
 	bool syncCamera;
 
 	public Canvas canvas;
@@ -97,11 +98,12 @@ public class UIWindowPause : MonoBehaviour {
 			}
 		}
 
-        // A nonzero count means the advance button was held this frame; resetting it here means a
-        // release is seen next frame, which then stops advancing.
-        if (advanceFrameHeld > 0) {
-			advanceFrameHeld = 0;
+        // The advance button was held since the last frame while the flag is set; a frame without
+        // it is a release, which resets the count and stops advancing.
+        if (advanceFrameCalled) {
+			advanceFrameCalled = false;
         } else {
+			advanceFrameHeld = 0;
 			FrameAdvance = false;
 			IsPause = true;
 		}
@@ -151,6 +153,7 @@ public class UIWindowPause : MonoBehaviour {
 
 
 		advanceFrameHeld ++;
+		advanceFrameCalled = true;
 
 
 	}

@@ -253,6 +253,7 @@ namespace GameTests
             Assert.Equal("Spiral 3", global::Game.GetAreaText());
             Assert.Equal("Hardest", global::Game.GetDifficultyString(1));
             Assert.Equal("Hard", global::Game.GetDifficultyString(0));
+            Assert.Equal("0:59", global::Game.GetTimeString(59.6f));
             global::Game.AddCameraShake(1f, 2f);
             Assert.True(global::Game.addCameraShake && global::Game.addCameraShake2);
             Assert.Equal(2f, global::Game.addCameraShakeStrength);

@@ -281,10 +281,14 @@ namespace GameTests
             Assert.True(UIWindowPause.TogglePause());
             Assert.True(pause.gameObject.activeSelf && global::Game.paused);
 
-            // Frame advance: a press lets one frame through; camera sync lets one through per camera update.
-            Play.Frames(1);
-            pause.AdvanceFrameHeld();
-            Assert.True(UIWindowPause.FrameAdvance);
+            // Frame advance: a press lets one frame through, held past 30 frames every frame, a release none;
+            // camera sync lets one through per camera update.
+            for (int held = 0; held < 32; held++)
+            {
+                Play.Frames(1);
+                pause.AdvanceFrameHeld();
+                Assert.Equal(held == 0 || held == 31, UIWindowPause.FrameAdvance);
+            }
             Play.Frames(2);
             Assert.False(UIWindowPause.FrameAdvance);
             pause.ToggleSyncCamera();

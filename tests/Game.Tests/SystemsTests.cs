@@ -165,6 +165,8 @@ namespace GameTests
             Assert.Equal("Enemy Down Theme", audio.musicSourceLoop.clip.name);
             Assert.True(audio.musicSourceLoop.isPlaying);
             audio.PlayMusic(Scenes.Clip("Stage Theme"), Scenes.Clip("Stage Ending"));
+            Assert.Equal("Stage Theme", audio.musicSourceLoop.clip.name);
+            Assert.True(audio.musicSourceLoop.isPlaying);
             Sounds();
             audio.PlayMusicEnd();
             audio.PlayMusicEnd();
