@@ -154,7 +154,9 @@ namespace Example
             StageList(extras);
             Back(extras, -350f);
 
-            Add<UIAutoFocusOnEnable>(MenuButton(players, "Join", 200f).gameObject);
+            GameObject join = MenuButton(players, "Join", 200f).gameObject;
+            Add<UIAutoFocusOnEnable>(join);
+            Add<UIAutoFocusOnEnable>(join, a => a.playerIndex = 1); // player 2's first selection once a device joins
             Text deviceText = Label("Devices", players.transform, 0f, 100f);
             Add<ControllerDeviceAllText>(deviceText.gameObject, t => t.text = deviceText);
             GameObject slots = Go("Controller Select", players.transform);
@@ -169,6 +171,8 @@ namespace Example
             });
             GameObject mouseHint = Rect("Mouse Hint", players.transform, 0f, -150f, active: false).gameObject;
             Add<ActivateOnMouseMode>(Go("Mouse Mode", players.transform), a => a.activateObjectOnMouse = new[] { mouseHint });
+            MenuButton(players, "One Player", -130f).gameModeInvoke.AddListener(() => MultiplayerJoin.current.UpdatePlayerCount(1));
+            MenuButton(players, "Two Players", -190f).gameModeInvoke.AddListener(() => MultiplayerJoin.current.UpdatePlayerCount(2));
             Back(players, -250f);
         }
 

@@ -81,6 +81,7 @@ namespace Example
                 t.trailRenderer = trail.AddComponent<TrailRenderer>();
             });
             Add<ControllerReceiver>(Go("Controller Receiver"), r => r.playerIndex = 0);
+            Add<ControllerReceiver>(Go("Controller Receiver 2"), r => r.playerIndex = 1);
         }
 
         static void PickupsScene()

@@ -51,6 +51,8 @@ namespace Example
             if (MultiplayerJoin.current != null)
                 text.AppendLine("device players: " + string.Join(", ", MultiplayerJoin.current.devices.Where(d => d != null).Select(d => d.playerInput.devices[0].name + " P" + (d.playerIndex + 1)))
                     + (ActivateOnMouseMode.IsMouseUsed() ? ", mouse mode" : ""));
+            if (ControllerSelect.current && ControllerSelect.current.isActiveAndEnabled)
+                text.AppendLine("slots: " + string.Join(", ", ControllerSelect.current.controllers.Skip(1).Select(c => c.text.text == "" ? "empty" : c.text.text)) + "; count " + MultiplayerJoin.GetPlayerCountString());
             foreach (ControllerDeviceAllText all in Object.FindObjectsOfType<ControllerDeviceAllText>())
                 text.AppendLine("devices text: " + all.text.text);
             foreach (NewJoystick stick in Object.FindObjectsOfType<NewJoystick>())

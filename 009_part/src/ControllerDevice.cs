@@ -26,16 +26,16 @@ public class ControllerDevice : MonoBehaviour
         }
     }
 
-    bool playerAddScreen;
+    bool playerAddScreen => ControllerSelect.current && ControllerSelect.current.isActiveAndEnabled;
 
-    private void OnStart()
+    private void OnStart(InputValue inputValue)
     {
         if (!initialized)
         {
             Start();
             return;
         }
-        if (!playerAddScreen) return;
+        if (!playerAddScreen || !inputValue.isPressed) return;
 
         // Only the first device paired with this PlayerInput is used to look up a slot.
         var inputDevice = playerInput.devices[0];

@@ -387,7 +387,7 @@ namespace GameTests
         }
 
         [Fact]
-        public void NavigationWaitsAfterAConfirmAJoinedDeviceIsNotAddedAgainAndSlotsHoldADeviceOnce()
+        public void NavigationWaitsAfterAConfirmAndStartOnThePlayersScreenJoinsAndTakesOutADevice()
         {
             Play.Start(toTitle: false);
             Play.Frames(62);
@@ -403,31 +403,35 @@ namespace GameTests
             Assert.True(Host.Events().sendNavigationEvents);
 
             MultiplayerJoin join = MultiplayerJoin.current;
+            ControllerDevice keys = join.devices[0], pad = join.devices[1];
             Play.Do("press Start");
             Assert.True(UniversalInput.start);
-            Play.Do("release Start");
+            Play.Do("release Start"); // the release keeps the join
             Play.Frames(10);
             Assert.Equal(2, join.devices.Count);
             Assert.Equal(2, PlayerInput.all.Count);
-
-            ControllerSelect select = ControllerSelect.current;
-            ControllerDevice pad = join.devices[1], keys = join.devices[0];
-            InputDevice gamepad = pad.playerInput.devices[0];
-            Assert.Equal(-1, select.FindController(pad.playerInput, gamepad));
-            Assert.True(select.AddController(pad, gamepad));
-            Assert.False(select.AddController(pad, gamepad));
-            Assert.Equal(1, select.FindController(pad.playerInput, gamepad));
-            Assert.Equal("Gamepad", select.controllers[1].text.text);
-            Assert.Same(select.controllers[1].slot.transform, pad.transform.parent);
-            Assert.True(select.AddController(keys, keys.playerInput.devices[0]));
-            Assert.Equal(2, select.FindController(keys.playerInput, keys.playerInput.devices[0]));
+            Assert.Contains("device players: Keyboard P2, Gamepad P1", Play.Do("show"));
+            Assert.Contains("slots: Keyboard, empty; count ONE-PLAYER", Play.Do("show"));
+            Assert.Same(ControllerSelect.current.controllers[1].slot.transform, keys.transform.parent);
+            Assert.Equal("Join", Play.Selected()); // player 2's first selection
+            pad.playerInput.SendAction("Start", true);
             Play.Do("device Gamepad");
             Play.Frames(1);
-            Assert.False(select.AddController(join.devices[2], join.devices[2].playerInput.devices[0]));
-            Assert.True(select.RemoveController(1));
-            Assert.Equal("", select.controllers[1].text.text);
-            Assert.False(select.RemoveController(1));
-            Assert.Equal(-1, select.FindController(pad.playerInput, gamepad));
+            join.devices[2].playerInput.SendAction("Start", true); // every slot is taken
+            Assert.Equal(0, join.devices[2].playerIndex);
+            Assert.Contains("slots: Keyboard, Gamepad; count", Play.Do("show"));
+
+            Play.Do("press Start");
+            Assert.Contains("slots: empty, Gamepad; count", Play.Do("show"));
+            Assert.Same(join.transform, keys.transform.parent);
+            Assert.Equal(0, keys.playerIndex);
+            OpenWindow("Two Players");
+            Assert.Contains("count TWO-PLAYERS", Play.Do("show"));
+            Assert.Equal(2, global::Game.IngamePlayers);
+            OpenWindow("Back");
+            Play.Do("press Start"); // the add-player screen is closed
+            Assert.Equal(0, keys.playerIndex);
+            Assert.False(ControllerSelect.current.controllers[1].isUsed);
         }
 
         [Fact]
