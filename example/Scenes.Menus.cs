@@ -144,7 +144,7 @@ namespace Example
             Interact<UIWindowInteract_PopupAlert>(extras, "Alert", 70f, (a, b) => { a.button = b; a.section = "Extras"; a.keyTitle = "Alert Title"; a.keyBody = "Alert Body"; });
             UIWindowButton progress = MenuButton(extras, "Progress", 0f);
             progress.gameModeInvoke.AddListener(() => extras.ShowPopupSlider(progress, "Progress", "Loading"));
-            Interact<UIWindowInteract_NextWindowAsScene>(extras, "Next Scene", -70f, (n, b) => { n.window = extras; n.openScene = "[Menu] [Popup] [Alert]"; });
+            Interact<UIWindowInteract_NextWindowAsScene>(extras, "Next Scene", -70f, (n, b) => { n.window = extras; n.openScene = "[Menu] [Next Window]"; });
             Interact<UIWindowInteract_Debug>(extras, "Debug", -140f, (d, b) => d.debugBreak = false);
             Interact<UIWindowInteract_CloseOpenWindows>(extras, "Swap Windows", -210f, (c, b) => { c.closeWindows = new[] { extras, players }; c.openWindows = new[] { players }; });
             TitleScreenSystem hits = null;
@@ -273,6 +273,8 @@ namespace Example
             Add<UIPage_Info>(window.gameObject, p => { p.titleTextUI = Label("Title", window.transform, 0f, 300f); p.contentTextUI = Label("Content", window.transform, 0f, 200f); });
             Modal(Back(window, 0f));
         }
+
+        static void NextWindowScene() => Modal(Back(PopupWindow<UIWindow>("Next", "Popup"), 0f));
 
         static void ConfirmScene()
         {

@@ -51,6 +51,7 @@ namespace Example
             EngineHost.RegisterScene("[Menu] [Popup] [Confirm]", ConfirmScene);
             EngineHost.RegisterScene("[Menu] [Popup] [Progress]", ProgressScene);
             EngineHost.RegisterScene("[Menu] [Popup]", PopupScene);
+            EngineHost.RegisterScene("[Menu] [Next Window]", NextWindowScene);
         }
 
         /// <summary>A blank placeholder clip of the given name.</summary>

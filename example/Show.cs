@@ -23,7 +23,7 @@ namespace Example
             for (int i = 0; i < SceneManager.sceneCount; i++)
                 scenes.Add(SceneManager.GetSceneAt(i).name);
             text.AppendLine("scenes: " + string.Join(", ", scenes) + " (active: " + SceneManager.GetActiveScene().name + ")");
-            text.AppendLine("windows: " + string.Join(", ", Object.FindObjectsOfType<UIWindow>().Select(w => w.name)));
+            text.AppendLine("windows: " + string.Join(", ", Object.FindObjectsOfType<UIWindow>().Select(w => w.name + (w.fader != null && w.fader.activeSelf ? " (fader on)" : ""))));
             GameObject selected = Host.Events()?.currentSelectedGameObject;
             if (selected != null)
             {

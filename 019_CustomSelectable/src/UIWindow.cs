@@ -24,7 +24,7 @@ public class UIWindow : UIWindowInteract
 	public static bool InTransition;
 	public CanvasGroup canvasGroup;
 	private UIWindowButton lastButton;
-	private bool previousWasLastScene;
+	protected bool previousWasLastScene;
 	private bool isPopup;
 	public GameObject fader;
 	public bool noTransition;
@@ -239,16 +239,17 @@ public class UIWindow : UIWindowInteract
 	}
 
 	/// <summary>
-	/// Opening a window that is already active only replays the screen-change sound.
+	/// Leaves popup mode; opening a window that is already active then only replays the
+	/// screen-change sound.
 	/// </summary>
 	public virtual void Open()
 	{
+		SetPopup(false);
 		if (base.gameObject.activeInHierarchy)
 		{
 			AudioManager.PlayAudio("UI_ScreenChange", 1f);
 			return;
 		}
-		SetPopup(false);
 		base.gameObject.SetActive(true);
 	}
 

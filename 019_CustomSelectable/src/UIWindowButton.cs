@@ -159,6 +159,7 @@ public class UIWindowButton : MonoBehaviour, ISelectHandler, IEventSystemHandler
 			if (confirmWindow_LoadScene != "")
 			{
 				UIWindow_Confirm.SetConfirmButtonStatic(this);
+				window.SetLastButton(this);
 				NextWindowAsSceneSystem.LoadScene(confirmWindow_LoadScene, window);
 			}
 			else if (confirmWindow != null)

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using NaughtyAttributes;
 
 public class UIWindow_Confirm : UIWindow {
@@ -71,6 +72,7 @@ public class UIWindow_Confirm : UIWindow {
         // Order: close first, run the action, reopen the caller, then pass the confirmation to the
         // originating button.
         Close();
+        if (previousWasLastScene) SceneManager.UnloadSceneAsync(gameObject.scene);
 
         if (addConfirmAction != null) {
             addConfirmAction();

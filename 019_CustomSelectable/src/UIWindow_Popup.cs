@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using NaughtyAttributes;
 
 public class UIWindow_Popup : UIWindow {
@@ -53,6 +54,7 @@ public class UIWindow_Popup : UIWindow {
     /// </summary>
     public override void Press() {
         Close();
+        if (previousWasLastScene) SceneManager.UnloadSceneAsync(gameObject.scene);
 
         previousWindow.Open();
 

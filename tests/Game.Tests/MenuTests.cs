@@ -76,6 +76,12 @@ namespace GameTests
             controls.ReturnToPreviousWindow();
             Assert.False(Open("Controls Window"));
             Assert.True(Open("Main Window"));
+
+            Sounds();
+            Play.Do("pointer up 960 600"); // the pointer moves onto Extras: hover selects it
+            Assert.Equal("Extras", Play.Selected());
+            Assert.Equal("Extras.", Get<UIWindow>("Main Window").descriptionText.text);
+            Assert.Contains("UI_Move", Sounds());
         }
 
         [Fact]
@@ -142,6 +148,9 @@ namespace GameTests
             Assert.True(Open("Players Window"));
             Assert.Equal("Join", Play.Selected());
             Assert.Same(Get<Transform>("Join").gameObject, MultiplayerJoin.current.GetFirstSelect(0));
+            OpenWindow("Back");
+            Assert.False(Get<UIWindow>("Main Window").fader.activeSelf);
+            Assert.Equal("Players", Play.Selected());
         }
 
         [Fact]
@@ -157,6 +166,7 @@ namespace GameTests
             Sounds();
             Submit(); // OK runs the press the popup stood for: Title Hit
             Assert.False(popup.gameObject.activeSelf);
+            Assert.DoesNotContain("[Menu] [Popup]", Play.Scenes());
             Assert.True(Open("Extras Window"));
             Assert.Equal("Title Hit", Play.Selected());
             Assert.Contains("whiff", Sounds());
@@ -168,10 +178,10 @@ namespace GameTests
 
             OpenWindow("Next Scene");
             Assert.False(Open("Extras Window"));
-            Assert.Contains("[Menu] [Popup] [Alert]", Play.Scenes());
-            Assert.True(Play.Find<UIPage_Info>().isActiveAndEnabled);
+            Assert.Equal(new[] { "[Menu] [Next Window]" }, Play.Scenes().Skip(5));
+            Assert.True(Open("Next Window"));
             Submit();
-            Assert.DoesNotContain("[Menu] [Popup] [Alert]", Play.Scenes());
+            Assert.DoesNotContain("[Menu] [Next Window]", Play.Scenes());
             Assert.True(Open("Extras Window"));
             Assert.Equal("Next Scene", Play.Selected());
 
@@ -234,11 +244,13 @@ namespace GameTests
             Assert.DoesNotContain("[Menu] [Popup] [Confirm]", Play.Scenes());
             Assert.False(UIWindow_Confirm.IsActive);
             Assert.True(Open("Main Window"));
+            Assert.Equal("Quit", Play.Selected());
             Assert.False(EngineHost.QuitRequested);
 
             OpenWindow("Quit");
             Submit(); // Yes
             Assert.True(EngineHost.QuitRequested);
+            Assert.DoesNotContain("[Menu] [Popup] [Confirm]", Play.Scenes());
             Assert.Equal("quit by the game", Play.Do("wait"));
         }
 

@@ -107,6 +107,7 @@ namespace UnityEngine.EventSystems
         GameObject selected;
         bool selecting;
         PointerEventData pointer;
+        GameObject hovered;
 
         public GameObject currentSelectedGameObject => selected;
 
@@ -179,9 +180,20 @@ namespace UnityEngine.EventSystems
             return hit;
         }
 
-        /// <summary>Host: a pointer pressed, dragged or released at a screen point, sent to what is under it.</summary>
+        /// <summary>Host: a pointer pressed, dragged or released at a screen point, sent to what is under it; moving onto or off an object sends it enter or exit.</summary>
         public void Pointer(string phase, Vector2 screenPoint)
         {
+            GameObject under = ExecuteEvents.GetEventHandler<IPointerEnterHandler>(RaycastAll(screenPoint));
+            if (under != hovered)
+            {
+                PointerEventData moved = new PointerEventData(this) { position = screenPoint };
+                EventSystem previous = current;
+                current = this; // as while an event system sends its events: a Select in a handler selects here
+                ExecuteEvents.Execute<IPointerExitHandler>(hovered, h => h.OnPointerExit(moved));
+                hovered = under;
+                ExecuteEvents.Execute<IPointerEnterHandler>(hovered, h => h.OnPointerEnter(moved));
+                current = previous;
+            }
             if (phase == "down")
             {
                 GameObject hit = RaycastAll(screenPoint);
