@@ -73,9 +73,21 @@ public class Entity : EntityBase
 	{
 	}
 
+	/// <summary>
+	/// Modifiers first, then the current state's actions, then the entity's own actions; at most
+	/// 999 entries.
+	/// </summary>
 	public override Statistic[] GetActionsForce()
 	{
-		return actions;
+		Statistic[] array = new Statistic[999];
+		int length = AddActionsToArray(0, ref array, actionsModifiers);
+		Statistic[] currentStateActions = GetCurrentStateActions();
+		if (currentStateActions != null)
+		{
+			length = AddActionsToArray(length, ref array, currentStateActions);
+		}
+		length = AddActionsToArray(length, ref array, actions);
+		return TrimActionArray(array, length);
 	}
 
 	/// <summary>
@@ -156,7 +168,11 @@ public class Entity : EntityBase
 
 	public override Statistic[] GetActions()
 	{
-		return actions;
+		if (actionsArrayCache == null)
+		{
+			actionsArrayCache = GetActionsForce();
+		}
+		return actionsArrayCache;
 	}
 
 	/// <summary>

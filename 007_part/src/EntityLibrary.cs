@@ -126,12 +126,9 @@ public class EntityLibrary : MonoBehaviour {
 
 			this.entityData = entityDataTemp;
 
-			// Each registration pre-fills instances into the pool at newLibraryData, once per
-			// maxAmount of every entry in the library.
-			for (int j = 0; j < this.entityData.Length; j++) {
-				for (int k = this.entityData[j].maxAmount; k > 0; k--) {
-					GetInstanceForce(entityDataTemp[newLibraryData].spawnedEntities, transform, entityDataTemp[newLibraryData].prefab, null).Activate();
-				}
+			// Each registration pre-fills the pool at newLibraryData with its own maxAmount.
+			for (int k = entityDataTemp[newLibraryData].maxAmount; k > 0; k--) {
+				GetInstanceForce(entityDataTemp[newLibraryData].spawnedEntities, transform, entityDataTemp[newLibraryData].prefab, null).Activate();
 			}
 		}
 		return newLibraryData;

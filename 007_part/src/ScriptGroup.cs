@@ -56,7 +56,6 @@ public class ScriptGroup : ScriptGroupBase
 			if (item)
 				callersVariable = item.DoAction(ent, fromAction, actionData, callersVariable);
 		}
-		// The loop gets the original var, not the value produced by preActionStack.
-		yield return ent.StartCoroutine(LoopSystem(ent, fromAction, actionData, var,results));
+		yield return ent.StartCoroutine(LoopSystem(ent, fromAction, actionData, callersVariable,results));
 	}
 }

@@ -457,6 +457,8 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component component)
         {
+            if (component is MonoBehaviour)
+                Deserialize(component, 0);
             if (component is Behaviour behaviour && component.gameObjectRef.activeInHierarchy && InWorld(component.gameObjectRef))
                 ActivateBehaviour(behaviour);
         }

@@ -163,7 +163,7 @@ namespace GameTests
             enemy.GetComponent<EnemyVarieties>().varietyIndex = 0;
             SpriteFlipOnRotate flip = enemy.GetComponentInChildren<SpriteFlipOnRotate>(true);
             enemy.ChangeDirection(Quaternion.Euler(0f, 180f, 0f));
-            Play.Frames(1);
+            Play.Frames(2);
             Assert.True(flip.spriteRenderer.flipY && !flip.spriteRenderer.flipX);
             InstructionObject hint = Object.FindObjectsOfType<InstructionObject>(true).Single();
             Play.Frames(30 * 60);

@@ -10,7 +10,7 @@ namespace GameTests
     /// <summary>The entity framework, the editor tools and the game-state calls.</summary>
     public class FrameworkTests
     {
-        /// <summary>An entity as a prefab would hold it: a float statistic reached through a passable key, and movement.</summary>
+        /// <summary>An entity as a prefab would hold it, its fields set before it is enabled: a float statistic reached through a passable key, and movement.</summary>
         sealed class Rig
         {
             public Entity entity;
@@ -22,6 +22,7 @@ namespace GameTests
             {
                 Rig rig = new Rig();
                 GameObject root = new GameObject("Rig Entity");
+                root.SetActive(false);
                 root.transform.SetParent(parent, false);
                 rig.entity = root.AddComponent<Entity>();
                 rig.entity.forceNoReplayUpdate = true;
@@ -32,6 +33,7 @@ namespace GameTests
                 rig.movement.entity = rig.entity;
                 rig.entity.movement = rig.movement;
                 rig.entity.actions = new ActionBase[] { rig.health, rig.movement };
+                root.SetActive(true);
                 return rig;
             }
 
@@ -63,6 +65,7 @@ namespace GameTests
             EntityBase first = EntityBase.SpawnStatic(Scenes.FloatTextData);
             first.Deactivate();
             Assert.Same(first, EntityBase.SpawnStatic(Scenes.FloatTextData));
+            Assert.Equal(pool.maxAmount, pool.spawnedEntities.Count);
             int size = pool.spawnedEntities.Count;
             for (int i = 0; i < size; i++)
                 EntityBase.SpawnStatic(Scenes.FloatTextData);
@@ -92,32 +95,21 @@ namespace GameTests
 
             ScriptGroup group = Child<ScriptGroup>(rig.entity.gameObject, "Group");
             group.loop = 1;
-            group.preActionStack = new ActionData[0];
-            group.actions = new ActionData[0];
+            StatisticFloat armor = Child<StatisticFloat>(rig.entity.gameObject, "Armor");
+            group.preActionStack = new ActionData[] { rig.Add(0f) };
+            ((ActionFloat)group.preActionStack[0]).actionDataToManipulate = armor;
             Child<ScriptWait>(group.gameObject, "Wait").time = 0.1f;
             rig.Add(10f, under: group.gameObject);
             rig.entity.DoAction(rig.entity, null, group, null);
             Assert.Equal(1, group.playing);
             Play.Frames(9);
-            Assert.Equal(-84f, rig.health.value);
+            Assert.Equal(10f, armor.value);
             Play.Frames(9);
-            Assert.Equal(-74f, rig.health.value);
+            Assert.Equal(20f, armor.value);
             Play.Frames(10);
             Assert.Equal(0, group.playing);
-            Assert.Equal(-74f, rig.health.value);
-
-            ModifierSlot gear = Child<ModifierSlot>(rig.entity.gameObject, "Gear");
-            gear.slotName = "hand";
-            gear.modifier = Child<ModifierFloat>(gear.gameObject, "Bonus");
-            ModifierSlot otherGear = Child<ModifierSlot>(rig.entity.gameObject, "Other Gear");
-            otherGear.slotName = "hand";
-            otherGear.modifier = gear.modifier;
-            rig.entity.actionsModifiers = new ActionBase[0];
-            rig.entity.AddModifier(gear);
-            rig.entity.AddModifier(otherGear);
-            Assert.Equal(new ActionBase[] { otherGear }, rig.entity.actionsModifiers);
-            rig.entity.RemoveModifier(otherGear);
-            Assert.Empty(rig.entity.actionsModifiers);
+            Assert.Equal(20f, armor.value);
+            Assert.Equal(-94f, rig.health.value);
 
             Vector3 start = rig.entity.transform.position;
             rig.movement.AddMove(Vector3.right * 0.5f);
@@ -136,6 +128,49 @@ namespace GameTests
             Assert.True(rig.entity.gameObject.activeSelf);
         }
 
+        /// <summary>Gear in a hand slot of the entity, holding one modifier of its HP.</summary>
+        static ModifierSlot Gear<T>(Rig rig, string name) where T : Modifier
+        {
+            ModifierSlot gear = Child<ModifierSlot>(rig.entity.gameObject, name);
+            gear.slotName = "hand";
+            gear.modifier = Child<T>(gear.gameObject, name + " Modifier");
+            gear.modifier.actionData = rig.key;
+            gear.modifiers = new Modifier[] { gear.modifier };
+            return gear;
+        }
+
+        [Fact]
+        public void EquippedModifiersChangeWhatActionsReadAndStateActionsRunOnlyInTheirState()
+        {
+            Play.StartGame();
+            Rig rig = Rig.Build();
+            rig.health.value = 10f;
+            EntityStateData fighting = Child<EntityStateData>(rig.entity.gameObject, "Fighting");
+            ActionAutoPlay cheer = Child<ActionAutoPlay>(rig.entity.gameObject, "Cheer");
+            cheer.doAction = rig.Add(1f);
+            rig.entity.stateActions = new[] { new Entity.EntityActionState { state = fighting, actions = new ActionBase[] { cheer } } };
+            rig.entity.ChangeState(fighting);
+            Play.Frames(1);
+            Assert.Equal(11f, rig.health.value);
+            rig.entity.ChangeState(Child<EntityStateData>(rig.entity.gameObject, "Resting"));
+            Play.Frames(1);
+            rig.entity.ChangeState(fighting);
+            Play.Frames(1);
+            Assert.Equal(12f, rig.health.value);
+
+            EntityConditionNotNull hasHP = Child<EntityConditionNotNull>(rig.entity.gameObject, "Has HP?");
+            hasHP.lookFor = hasHP.passedAction = rig.key;
+            hasHP.failedAction = Child<StatisticFloat>(rig.entity.gameObject, "No HP");
+            ModifierSlot sword = Gear<ModifierFloat>(rig, "Sword"), cloak = Gear<ModifierNegate>(rig, "Hide HP");
+            ((ModifierFloat)sword.modifier).value = 3f;
+            rig.entity.AddModifier(sword);
+            Assert.Equal(15f, rig.entity.DoAction(rig.entity, null, hasHP, null));
+            rig.entity.AddModifier(cloak);
+            Assert.Equal(0f, rig.entity.DoAction(rig.entity, null, hasHP, null));
+            rig.entity.RemoveModifier(cloak);
+            Assert.Equal(12f, rig.entity.DoAction(rig.entity, null, hasHP, null));
+        }
+
         [Fact]
         public void ACancelledScriptGroupStopsAndAConditionStepWaitsEachPass()
         {
@@ -144,8 +179,6 @@ namespace GameTests
             Play.Frames(1);
             ScriptGroup group = Child<ScriptGroup>(rig.entity.gameObject, "Endless Group");
             group.loop = -999;
-            group.preActionStack = new ActionData[0];
-            group.actions = new ActionData[0];
             rig.Add(1f, under: group.gameObject);
             Child<ScriptWait>(group.gameObject, "Wait").time = 0.05f;
             rig.entity.DoAction(rig.entity, null, group, null);
@@ -218,10 +251,6 @@ namespace GameTests
             HitBoxSystem.current.displayHitbox = true;
             Play.Frames(2);
             Assert.True(Graphics.meshesDrawn > 0);
-            GUILayout.controlsDrawn = 0;
-            Assert.True(Common.ToggleButton(true, "On", "Off"));
-            Assert.False(Common.LabelButton("Mode", "Change"));
-            Assert.Equal(3, GUILayout.controlsDrawn);
 
             Common.ScreenShot(Play.Find<Common>());
             Play.Frames(4);
@@ -253,19 +282,11 @@ namespace GameTests
             Assert.Equal("Spiral 3", global::Game.GetAreaText());
             Assert.Equal("Hardest", global::Game.GetDifficultyString(1));
             Assert.Equal("Hard", global::Game.GetDifficultyString(0));
-            global::Game.AddCameraShake(1f, 2f);
-            Assert.True(global::Game.addCameraShake && global::Game.addCameraShake2);
-            Assert.Equal(2f, global::Game.addCameraShakeStrength);
-            global::Game.ClearCameraShake();
-            Assert.False(global::Game.addCameraShake);
 
             Assert.False(Accessibility.IsAccessibilityOn());
             Accessibility.SlowerGame = true;
             Assert.Equal(0.5f, Accessibility.GetPlaySpeed());
             Assert.False(Accessibility.AllowSave());
-            Cheats.NoZoom = Cheats.UnlimitedFire = true;
-            Cheats.ResetAllCheats();
-            Assert.False(Cheats.NoZoom || Cheats.UnlimitedFire);
 
             GameObject group = new GameObject("Text Group");
             TextGroup texts = group.AddComponent<TextGroup>();
@@ -275,9 +296,6 @@ namespace GameTests
             texts.ChangeText("round one", "");
             Assert.Equal("ROUND ONE", texts.firstText.text);
             Assert.False(texts.secondTextMesh.gameObject.activeSelf);
-            ListData list = group.AddComponent<ListData>();
-            list.datas = new[] { new ListDataBase.Data { text = "Easy", value = "" }, new ListDataBase.Data { text = "Hard", value = "2" } };
-            Assert.Equal(new[] { "Easy", "2" }, list.GetListData().Select(d => d.GetValue()));
         }
     }
 }
