@@ -114,8 +114,9 @@ namespace Example
 
         static void InterfaceScene()
         {
+            // Its own object, first: it stays on while paused and updates before the comic panel that sets the super's damage.
+            Add<PrototypeSystem>(Go("Prototype System"));
             RectTransform canvas = ScreenCanvas("Interface Canvas");
-            Add<PrototypeSystem>(canvas.gameObject);
             RectTransform hud = Rect("HUD", canvas, 0f, 0f, 1920f, 1080f);
             Add<MainInterface>(Go("Main Interface"), m => m.canvas = canvas.GetComponent<UnityEngine.Canvas>());
             Add<UIWindowMainGame>(canvas.gameObject, m => { m.canvas = canvas.GetComponent<UnityEngine.Canvas>(); m.canvasGroup = canvas.gameObject.AddComponent<CanvasGroup>(); m.mainInterface = hud.gameObject; });

@@ -29,6 +29,8 @@ namespace Example
         {
             clips.Clear();
             MakePrefabs();
+            // The project's script execution order: the hold counters count after the gameplay scripts read them.
+            EngineHost.ExecutionOrder[typeof(UniversalInputSystem)] = 100;
             EngineHost.RegisterScene("First Load", FirstLoadScene);
             EngineHost.RegisterScene("[Systems]", SystemsScene);
             EngineHost.RegisterScene("[Main][Particles]", ParticlesScene);

@@ -574,9 +574,9 @@ public class NPC : MonoBehaviour
             damage = 3;
         }
 
-        // During full-screen damage, everything except a boss wall takes 1000, enough to kill
-        // outright.
-        if (!isBossWall && PrototypeSystem.FullScreenDamage > 0)
+        // During full-screen damage, everything except a boss wall and the player takes 1000,
+        // enough to kill outright.
+        if (!isBossWall && PrototypeSystem.FullScreenDamage > 0 && (logic == null || !logic.IsMainPlayer()))
         {
             damage = 1000;
         }
@@ -801,7 +801,7 @@ public class NPC : MonoBehaviour
         UpdateBlink(shaking, gap);
         // On the final frame, a dead player or boss wall reloads scene 0. Everyone else is simply
         // removed.
-        if (shaking - Time.deltaTime <= 0)
+        if (shaking - Time.unscaledDeltaTime <= 0)
         {
             if ((logic != null && logic.IsMainPlayer()) || isBossWall)
             {

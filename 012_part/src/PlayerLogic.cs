@@ -51,6 +51,7 @@ public class PlayerLogic : EnemyLogic
     /// </summary>
     int dashInputWindow;
     bool runEnd;
+    bool runKeyHeld;
     bool runJump;
     bool firstFrame;
 
@@ -473,16 +474,17 @@ public class PlayerLogic : EnemyLogic
                         dashInputWindow = 20;
                     }
                 }
-                // Holding the run key forces a run; letting go of it ends any run, including one
-                // started by a double tap.
+                // Holding the run key forces a run; letting go of it ends the run, while a run
+                // started by a double tap goes on.
                 if (PickupLogic.UseRunKey())
                 {
                     run = true;
                 }
-                else if (run)
+                else if (runKeyHeld)
                 {
                     run = false;
                 }
+                runKeyHeld = PickupLogic.UseRunKey();
 
                 if (MultiGame.hasZ)
                 {

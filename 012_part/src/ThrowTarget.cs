@@ -24,8 +24,9 @@ public class ThrowTarget : MonoBehaviour
     {
         if (currentTarget == this)
             currentTarget = null;
-        // Disabling the target always forces a hit of 10 on the enemy, even if it is already dead.
-        enemy.NPC.ForceHit(10);
+        // Disabling the target forces a hit of 10 on the enemy unless it is already dead.
+        if (!enemy.NPC.dead)
+            enemy.NPC.ForceHit(10);
     }
 
     internal void Damage()

@@ -52,6 +52,11 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by the project's code inside engine callbacks, logged as the engine would.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
+        /// <summary>The project's script execution order, set by the host: lower values update first; 0 keeps load order.</summary>
+        public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
+
+        static int Order(MonoBehaviour mb) => ExecutionOrder.TryGetValue(mb.GetType(), out int order) ? order : 0;
+
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested;
 
@@ -64,6 +69,7 @@ namespace UnityEngine
                 DestroyNow(root);
             builders.Clear();
             buildOrder.Clear();
+            ExecutionOrder.Clear();
             scenes.Clear();
             dontDestroyScene = null;
             activeScene = null;
@@ -494,7 +500,7 @@ namespace UnityEngine
                 b.awakened = true;
                 if (b is MonoBehaviour mb)
                 {
-                    behaviours.Add(mb);
+                    behaviours.Insert(behaviours.FindLastIndex(other => Order(other) <= Order(mb)) + 1, mb);
                     CallMessage(mb, "Awake");
                 }
             }

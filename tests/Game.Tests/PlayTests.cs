@@ -96,7 +96,7 @@ namespace GameTests
         static void EnterFirstArena()
         {
             WalkTo(10.5f);
-            Play.Frames(90);
+            Play.Frames(89);
         }
 
         [Fact]
@@ -135,6 +135,34 @@ namespace GameTests
             Play.Frames(1);
             Assert.Equal("Land", State(Player.NPC));
             Assert.Empty(UnityEngine.EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void ARunHeldWithTheRunKeyTurnsAroundWhenTheStickIsPushedTheOtherWay()
+        {
+            StartGame();
+            Play.Do("press L2");
+            Walk(1, 0, 20);
+            float x = Pos.x;
+            Play.Do("press LeftStick -1 0");
+            Play.Frames(20);
+            Assert.True(Player.IsFacingLeft());
+            Assert.Equal("Run", State(Player.NPC));
+            Assert.True(Pos.x < x - 2f);
+        }
+
+        [Fact]
+        public void ADoubleTapRunsOnAfterTheStickIsLetGoUntilTheRunKeyIsLetGo()
+        {
+            StartGame();
+            Walk(1, 0, 1);
+            Walk(1, 0, 20);
+            Play.Frames(20);
+            Assert.Equal("Run", State(Player.NPC));
+            Assert.True(Pos.x > 5f);
+            Tap("L2");
+            Play.Frames(1);
+            Assert.Equal("Idle", State(Player.NPC));
         }
 
         [Fact]
@@ -200,7 +228,7 @@ namespace GameTests
         static HashSet<string> Facing(EnemyLogic enemy, params string[] commands)
         {
             if (enemy != null && enemy.transform.position.x < Pos.x != Player.IsFacingLeft())
-                Walk(enemy.transform.position.x > Pos.x ? 1 : -1, 0, 1);
+                Walk(enemy.transform.position.x > Pos.x ? 1 : -1, 0, 2);
             HashSet<string> states = new HashSet<string>();
             foreach (string command in commands)
             {
@@ -240,7 +268,7 @@ namespace GameTests
             int hp = enemy.NPC.health.hp;
             float x = enemy.transform.position.x;
             HashSet<string> states = Facing(enemy, "press FaceRight", "wait 24");
-            Assert.Equal(new HashSet<string> { "Charge Punch Start" }, states);
+            Assert.Equal(new HashSet<string> { "Idle", "Charge Punch Start" }, states);
             Assert.Equal(hp, enemy.NPC.health.hp);
             states = Facing(enemy, "release FaceRight", "wait 12");
             Assert.Contains("Hard Attack", states);
@@ -276,6 +304,7 @@ namespace GameTests
             HashSet<string> states = Facing(enemy, "press FaceRight", "release FaceRight");
             for (int i = 0; i < 30 && !comic.activeSelf; i++)
                 states.Add(Facing(null, "wait 1").Single());
+            Play.Frames(1);
             Assert.Contains("Super", states);
             Assert.True(comic.activeSelf);
             Assert.Equal(0f, Time.timeScale);
@@ -290,6 +319,24 @@ namespace GameTests
             Assert.Equal(1f, Time.timeScale);
             Assert.All(others, e => Assert.True(Dead(e.NPC)));
             Assert.Equal(30, target.NPC.health.hp);
+        }
+
+        [Fact]
+        public void AnEnemyWhoseDeathBlinkEndsDuringTheComicPanelIsRemoved()
+        {
+            StartGame();
+            EnterFirstArena();
+            EnemyLogic first = Nearest();
+            Fight(() => Dead(first.NPC));
+            for (int i = 0; i < 90 && State(first.NPC) != "Final_Boss_Floor"; i++)
+                Play.Frames(1);
+            PrototypeSystem.current.superMeter.Heal(100);
+            GameObject comic = ComicPanel.current.playableDirector.gameObject;
+            Facing(Nearest(), "press FaceRight", "release FaceRight");
+            Assert.True(comic.activeSelf);
+            Play.Frames(100);
+            Assert.False(comic.activeSelf);
+            Assert.False(first.gameObject.activeSelf);
         }
 
         static void WaitForAnEnemyInReach(float reach = 2f)
@@ -334,6 +381,7 @@ namespace GameTests
             GameObject pipe = Object.FindObjectsOfType<PickupLogic>().Single(p => p.name == "Pipe").gameObject;
             WalkTo(3.5f);
             Tap("FaceBottom");
+            Play.Frames(1);
             Assert.Equal("Pickup", State(Player.NPC));
             Assert.False(pipe.activeSelf);
             Assert.True(Player.HasWeapon());
@@ -496,7 +544,7 @@ namespace GameTests
             Play.Frames(31);
             Assert.Equal(97, Player.NPC.health.hp);
             AudioSource.startedSounds.Clear();
-            Play.Do("press FaceBottom");
+            Tap("FaceBottom");
             Assert.False(heal.activeSelf);
             Assert.Equal(100, Player.NPC.health.hp);
             Assert.Contains(AudioSource.startedSounds, s => s.clip == "item pickup");
@@ -522,7 +570,7 @@ namespace GameTests
 
             EnterFirstArena();
             EnemyLogic enemy = Nearest();
-            Facing(enemy, "press FaceBottom", "release FaceBottom", "wait 5", "press FaceBottom", "release FaceBottom", "wait 5", "press FaceBottom", "release FaceBottom", "wait 10");
+            Facing(enemy, "press FaceBottom", "release FaceBottom", "wait 5", "press FaceBottom", "release FaceBottom", "wait 5", "press FaceBottom", "release FaceBottom", "wait 9");
             InteractableObject player = Player.NPC.health, foe = enemy.NPC.health;
             Assert.True(player.hp < 100);
             Assert.Equal("KIKI " + player.hp + "/100", Hud("Player HP"));
