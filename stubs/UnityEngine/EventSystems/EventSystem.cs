@@ -183,7 +183,8 @@ namespace UnityEngine.EventSystems
         /// <summary>Host: a pointer pressed, dragged or released at a screen point, sent to what is under it; moving onto or off an object sends it enter or exit.</summary>
         public void Pointer(string phase, Vector2 screenPoint)
         {
-            GameObject under = ExecuteEvents.GetEventHandler<IPointerEnterHandler>(RaycastAll(screenPoint));
+            GameObject hit = RaycastAll(screenPoint);
+            GameObject under = ExecuteEvents.GetEventHandler<IPointerEnterHandler>(hit);
             if (under != hovered)
             {
                 PointerEventData moved = new PointerEventData(this) { position = screenPoint };
@@ -196,7 +197,6 @@ namespace UnityEngine.EventSystems
             }
             if (phase == "down")
             {
-                GameObject hit = RaycastAll(screenPoint);
                 pointer = new PointerEventData(this) { position = screenPoint };
                 pointer.pointerPress = ExecuteEvents.GetEventHandler<IPointerDownHandler>(hit);
                 pointer.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(hit);
