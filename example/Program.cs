@@ -16,7 +16,7 @@ namespace Example
     /// </summary>
     public static class Host
     {
-        public const string Usage = "commands: wait [N] | press ACTION [x y] | release ACTION | key KEYCODE | ui up|down|left|right|submit | pointer down|drag|up X Y | device NAME | show | quit";
+        public const string Usage = "commands: wait [N] | press ACTION [x y] [DEVICE] | release ACTION [DEVICE] | key KEYCODE | ui up|down|left|right|submit | pointer down|drag|up X Y | device NAME | show | quit";
 
         static readonly HashSet<string> stickActions = new HashSet<string>();
 
@@ -109,9 +109,10 @@ namespace Example
 
         static string Action(string[] words)
         {
-            PlayerInput player = Player();
+            bool named = words.Length == 3 || words.Length == 5; // the last word names the device, e.g. Gamepad
+            PlayerInput player = named ? PlayerInput.all.FirstOrDefault(p => p.devices.Count > 0 && p.devices[0].name == words[^1]) : Player();
             if (player == null)
-                return "no player input yet";
+                return named ? "no player input for " + words[^1] : "no player input yet";
             string action = words[1];
             object value;
             if (words[0] == "press" && words.Length >= 4)

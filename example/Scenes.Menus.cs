@@ -156,7 +156,8 @@ namespace Example
 
             GameObject join = MenuButton(players, "Join", 200f).gameObject;
             Add<UIAutoFocusOnEnable>(join);
-            Add<UIAutoFocusOnEnable>(join, a => a.playerIndex = 1); // player 2's first selection once a device joins
+            Add<UIAutoFocusOnEnable>(join, a => a.playerIndex = 1); // players 2 and 3's first selection once a device joins
+            Add<UIAutoFocusOnEnable>(join, a => a.playerIndex = 2);
             Text deviceText = Label("Devices", players.transform, 0f, 100f);
             Add<ControllerDeviceAllText>(deviceText.gameObject, t => t.text = deviceText);
             GameObject slots = Go("Controller Select", players.transform);

@@ -416,10 +416,11 @@ namespace GameTests
             Assert.Contains("slots: Keyboard, empty; count ONE-PLAYER", Play.Do("show"));
             Assert.Same(ControllerSelect.current.controllers[1].slot.transform, keys.transform.parent);
             Assert.Equal("Join", Play.Selected()); // player 2's first selection
-            pad.playerInput.SendAction("Start", true);
+            Play.Do("press Start Gamepad");
+            Assert.Equal("Join", pad.eventSystem.currentSelectedGameObject.name); // player 3's first selection
             Play.Do("device Gamepad");
             Play.Frames(1);
-            join.devices[2].playerInput.SendAction("Start", true); // every slot is taken
+            Play.Do("press Start Gamepad1"); // every slot is taken
             Assert.Equal(0, join.devices[2].playerIndex);
             Assert.Contains("slots: Keyboard, Gamepad; count", Play.Do("show"));
 
