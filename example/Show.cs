@@ -55,6 +55,8 @@ namespace Example
                 text.AppendLine("slots: " + string.Join(", ", ControllerSelect.current.controllers.Skip(1).Select(c => c.text.text == "" ? "empty" : c.text.text)) + "; count " + MultiplayerJoin.GetPlayerCountString());
             foreach (ControllerDeviceAllText all in Object.FindObjectsOfType<ControllerDeviceAllText>())
                 text.AppendLine("devices text: " + all.text.text);
+            foreach (GameOverMarkParticle mark in Object.FindObjectsOfType<GameOverMarkParticle>())
+                text.AppendLine("game over mark: alpha " + F(mark.spriteRenderer.color.a));
             foreach (NewJoystick stick in Object.FindObjectsOfType<NewJoystick>())
                 text.AppendLine("stick: " + stick.Input + " vector " + P(stick.InputVector) + " at " + P(stick.transform.position) + " knob " + P(stick.analogCircle.anchoredPosition));
             PlayerLogic player = PlayerLogic.mainCharacter;

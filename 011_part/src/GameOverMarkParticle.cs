@@ -15,9 +15,9 @@ public class GameOverMarkParticle : MonoBehaviour
         }
         else
         {
-		    // The from and to values are reversed, so alpha falls from 1 at diedAt to 0 one second
-		    // earlier. It is 0 at or before diedAt - 1 and 1 at or after diedAt.
-		    float a = Mathf.InverseLerp(Game.diedAt, Game.diedAt - 1f, Game.chapterSeek);
+		    // Alpha rises from 0 one second before diedAt to 1 at diedAt.
+		    // It is 0 at or before diedAt - 1 and 1 at or after diedAt.
+		    float a = Mathf.InverseLerp(Game.diedAt - 1f, Game.diedAt, Game.chapterSeek);
 			spriteRenderer.color = new Color(1f, 0f, 0f, a);
             if (a <= 0f)
             {

@@ -52,6 +52,13 @@ namespace GameTests
                 Play.Frames(1);
             Assert.Equal(new[] { "GameOver" }, Play.Scenes());
             Assert.False(global::Game.gameComplete);
+            GameOverMarkParticle mark = Play.Find<GameOverMarkParticle>();
+            Play.Frames(1);
+            Assert.True(mark.gameObject.activeSelf);
+            Assert.Equal(1f, mark.spriteRenderer.color.a);
+            global::Game.chapterSeek = global::Game.diedAt - 0.5f;
+            Play.Frames(1);
+            Assert.Equal(0.5f, mark.spriteRenderer.color.a, 3);
         }
 
         [Fact]
