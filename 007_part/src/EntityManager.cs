@@ -177,6 +177,7 @@ public class EntityManager : MonoBehaviour {
 		i = spawnables.Length - 1;
 		for(; i >= 0; i--)
 			tempPrefab[i] = spawnables[i];
+		spawnables = tempPrefab;
 		return true;
 	}
 

@@ -103,7 +103,7 @@ public class EntitySpawnerData : MonoBehaviour
     {
         if (!added && library != null)
         {
-            library.AddToLibrary(this);
+            SetId(library.AddToLibrary(this));
             added = true;
         }
     }

@@ -72,6 +72,20 @@ namespace GameTests
             Assert.Equal(size + 1, pool.spawnedEntities.Count);
             Assert.All(pool.spawnedEntities, e => Assert.True(e.gameObject.activeSelf));
             Assert.Equal(Play.Find<EntityManager>().gameObject.scene, first.gameObject.scene);
+
+            EntitySpawnerData extra = new GameObject("Extra Data").AddComponent<EntitySpawnerData>();
+            Assert.True(EntityManager.instance.Add(extra));
+            Assert.Same(extra, EntityManager.instance.GetSpawnData("Extra Data"));
+            GameObject holder = new GameObject("Enabled Data");
+            holder.SetActive(false);
+            EntitySpawnerData enabled = holder.AddComponent<EntitySpawnerData>();
+            enabled.entity = Scenes.FloatTextData.entity;
+            enabled.defaultMaxAmount = 2;
+            enabled.library = library;
+            holder.SetActive(true);
+            EntityBase.SpawnStatic(enabled);
+            EntityLibrary.EntityData registered = Assert.Single(library.entityData, d => d.spawnerData == enabled);
+            Assert.Equal(2, registered.spawnedEntities.Count);
         }
 
         [Fact]
