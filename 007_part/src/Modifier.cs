@@ -9,7 +9,7 @@ public class Modifier : ActionBasic
     public override object DoActionCustom(EntityBase ent, ActionData fromAction, ActionData actionData, object var)
     {
         ent.WasModifier();
-        ActionData action = EntityActionDataPassable.GetDoActionData(ent, actionData);
+        ActionData action = EntityActionDataPassable.GetDoActionData(ent, this.actionData);
         if (action == null)
         {
             return var;

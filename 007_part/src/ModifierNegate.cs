@@ -24,7 +24,7 @@ public class ModifierNegate : Modifier
             var = null;
         }
         ent.WasModifier();
-        ActionData action = EntityActionDataPassable.GetDoActionData(ent, actionData);
+        ActionData action = EntityActionDataPassable.GetDoActionData(ent, this.actionData);
         if (action == null)
         {
             return var;

@@ -183,6 +183,18 @@ namespace GameTests
             Assert.Equal(0f, rig.entity.DoAction(rig.entity, null, hasHP, null));
             rig.entity.RemoveModifier(cloak);
             Assert.Equal(12f, rig.entity.DoAction(rig.entity, null, hasHP, null));
+
+            rig.entity.AddModifier(sword);
+            rig.health.value = 10f;
+            rig.entity.DoAction(rig.entity, null, rig.Add(5f), null);
+            Assert.Equal(15f, rig.health.value);
+            Assert.Equal(18f, rig.entity.DoAction(rig.entity, null, hasHP, null));
+            rig.entity.DoAction(rig.entity, null, rig.Add(5f, ManipulationType.Set), null);
+            Assert.Equal(5f, rig.health.value);
+            rig.health.value = 10f;
+            rig.entity.DoAction(rig.entity, null, rig.Add(5f, ManipulationType.AddWithDelta), null);
+            Assert.True(global::Game.DeltaTime > 0f);
+            Assert.Equal(10f + 5f * global::Game.DeltaTime, rig.health.value, 4);
         }
 
         [Fact]
