@@ -16,7 +16,7 @@ namespace Example
     /// </summary>
     public static class Host
     {
-        public const string Usage = "commands: wait [N] | press ACTION [x y] [DEVICE] | release ACTION [DEVICE] | key KEYCODE | ui up|down|left|right|submit | pointer down|drag|up X Y | device NAME | show | quit";
+        public const string Usage = "commands: wait [N] | press ACTION [x y] [DEVICE] | release ACTION [DEVICE] | key KEYCODE | ui up|down|left|right|submit [DEVICE] | pointer down|drag|up X Y | device NAME | show | quit";
 
         static readonly HashSet<string> stickActions = new HashSet<string>();
 
@@ -51,6 +51,8 @@ namespace Example
 
         static PlayerInput Player() => PlayerInput.all.OrderBy(p => p.playerIndex).FirstOrDefault();
 
+        static PlayerInput Player(string device) => PlayerInput.all.FirstOrDefault(p => p.devices.Count > 0 && p.devices[0].name == device);
+
         /// <summary>The event system the menus are navigated through: player one's, else the current one.</summary>
         public static EventSystem Events()
         {
@@ -82,7 +84,7 @@ namespace Example
                         EngineHost.Step();
                         return "";
                     case "ui":
-                        return Ui(words[1]);
+                        return Ui(words);
                     case "pointer":
                         Input.mousePosition = new Vector3(Number(words[2]), Number(words[3]), 0f);
                         Events()?.Pointer(words[1], Input.mousePosition);
@@ -110,7 +112,7 @@ namespace Example
         static string Action(string[] words)
         {
             bool named = words.Length == 3 || words.Length == 5; // the last word names the device, e.g. Gamepad
-            PlayerInput player = named ? PlayerInput.all.FirstOrDefault(p => p.devices.Count > 0 && p.devices[0].name == words[^1]) : Player();
+            PlayerInput player = named ? Player(words[^1]) : Player();
             if (player == null)
                 return named ? "no player input for " + words[^1] : "no player input yet";
             string action = words[1];
@@ -129,22 +131,31 @@ namespace Example
             return "";
         }
 
-        static string Ui(string command)
+        static string Ui(string[] words)
         {
             EventSystem events = Events();
+            if (words.Length > 2) // a device's own event system, e.g. ui down Gamepad
+            {
+                PlayerInput player = Player(words[2]);
+                if (player == null)
+                    return "no player input for " + words[2];
+                events = player.GetComponent<ControllerDevice>().eventSystem;
+            }
             if (events == null)
                 return "no event system";
-            bool handled = command switch
+            bool handled = words[1] switch
             {
                 "up" => events.Navigate(MoveDirection.Up),
                 "down" => events.Navigate(MoveDirection.Down),
                 "left" => events.Navigate(MoveDirection.Left),
                 "right" => events.Navigate(MoveDirection.Right),
                 "submit" => events.Submit(),
-                _ => throw new ArgumentException(command),
+                _ => throw new ArgumentException(words[1]),
             };
             EngineHost.Step();
-            return handled ? "" : "nothing selected";
+            if (!handled)
+                return "nothing selected";
+            return words.Length > 2 ? words[2] + " selected: " + events.currentSelectedGameObject?.name : "";
         }
     }
 }

@@ -166,8 +166,8 @@ namespace Example
                 c.controllers = new ControllerSelect.Controller[3];
                 for (int i = 0; i < c.controllers.Length; i++)
                 {
-                    GameObject slot = Go("Slot " + i, slots.transform);
-                    c.controllers[i] = new ControllerSelect.Controller { slot = slot.AddComponent<ControllerPlayerSlot>(), text = Label("Slot Text", slot.transform, 0f, 40f - i * 60f) };
+                    ControllerPlayerSlot slot = MultiplayerJoin.current.transform.Find("Slot " + i).GetComponent<ControllerPlayerSlot>();
+                    c.controllers[i] = new ControllerSelect.Controller { slot = slot, text = Label("Slot Text " + i, slots.transform, 0f, 40f - i * 60f) };
                 }
             });
             GameObject mouseHint = Rect("Mouse Hint", players.transform, 0f, -150f, active: false).gameObject;

@@ -82,6 +82,7 @@ namespace Example
             });
             Add<ControllerReceiver>(Go("Controller Receiver"), r => r.playerIndex = 0);
             Add<ControllerReceiver>(Go("Controller Receiver 2"), r => r.playerIndex = 1);
+            Add<ControllerReceiver>(Go("Controller Receiver 3"), r => r.playerIndex = 2);
         }
 
         static void PickupsScene()

@@ -46,6 +46,8 @@ namespace Example
             Add<Common>(Go("Common"));
             GameObject join = Go("Multiplayer Join");
             Add<MultiplayerJoin>(join, j => { j.firstFocusByPlayer = new GameObject[4]; });
+            for (int i = 0; i < 3; i++) // the Players screen's slots: a joined device stays active and kept across loads
+                Add<ControllerPlayerSlot>(Go("Slot " + i, join.transform));
             Add<ControllerDeviceAutoJoin>(join, a => a.playerPrefab = DevicePlayerPrefab);
         }
 

@@ -433,8 +433,18 @@ namespace GameTests
             Assert.Equal(2, global::Game.IngamePlayers);
             OpenWindow("Back");
             Play.Do("press Start"); // the add-player screen is closed
+            Play.Do("release Start");
             Assert.Equal(0, keys.playerIndex);
             Assert.False(ControllerSelect.current.controllers[1].isUsed);
+            Assert.Equal("Gamepad selected: Credits", Play.Do("ui down Gamepad")); // the joined Gamepad still navigates after Back
+
+            OpenWindow("Start");
+            Assert.Contains("device players: Keyboard P1, Gamepad P3", Play.Do("show"));
+            Play.Do("press LeftStick 1 0 Gamepad");
+            Play.Frames(30);
+            Assert.True(PlayerLogic.mainCharacter.transform.position.x > 1f);
+            Play.Do("press Fire Gamepad"); // player 3's ControllerReceiver
+            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
