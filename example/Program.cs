@@ -54,9 +54,10 @@ namespace Example
         static PlayerInput Player(string device) => PlayerInput.all.FirstOrDefault(p => p.devices.Count > 0 && p.devices[0].name == device);
 
         /// <summary>The event system the menus are navigated through: player one's, else the current one.</summary>
-        public static EventSystem Events()
+        public static EventSystem Events() => Events(Player());
+
+        static EventSystem Events(PlayerInput player)
         {
-            PlayerInput player = Player();
             ControllerDevice device = player != null ? player.GetComponent<ControllerDevice>() : null;
             return device != null && device.eventSystem != null ? device.eventSystem : EventSystem.current;
         }
@@ -139,7 +140,7 @@ namespace Example
                 PlayerInput player = Player(words[2]);
                 if (player == null)
                     return "no player input for " + words[2];
-                events = player.GetComponent<ControllerDevice>().eventSystem;
+                events = Events(player);
             }
             if (events == null)
                 return "no event system";
