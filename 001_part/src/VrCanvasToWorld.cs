@@ -59,8 +59,8 @@ public class VrCanvasToWorld : MonoBehaviour
             Quaternion defaultLocalRotation = transform.localRotation;
 
             transform.parent = VrCamera.current.innerCamera.transform;
-            transform.localPosition = Vector3.zero;
-            transform.localRotation = Quaternion.identity;
+            transform.localPosition = defaultLocalPosition;
+            transform.localRotation = defaultLocalRotation;
 
             return;
         }

@@ -57,6 +57,12 @@ namespace GameTests
             FocusPoint focus = Play.Find<FocusPoint>();
             Assert.InRange(focus.cinemachinePostProcessing.m_FocusOffset, 0.1f, focus.focusTo - 0.1f);
             Assert.Same(VrCamera.current.innerCamera.transform, Play.Find<VrCanvasToWorld>().transform.parent);
+            Transform placed = new GameObject("Placed Canvas").transform;
+            placed.localPosition = new Vector3(0f, 1f, 2f);
+            placed.gameObject.AddComponent<VrCanvasToWorld>();
+            Play.Frames(3);
+            Assert.Same(VrCamera.current.innerCamera.transform, placed.parent);
+            Assert.Equal(new Vector3(0f, 1f, 2f), placed.localPosition);
         }
 
         [Fact]
