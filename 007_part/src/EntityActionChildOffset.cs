@@ -7,8 +7,8 @@ public class EntityActionChildOffset : ActionBase
 	public float speed = 1f;
 
 	/// <summary>
-	/// var must be an object[] holding a Vector3 and a ManipulationType. AddWithDelta subtracts the
-	/// vector and Set assigns it; other types change nothing.
+	/// var must be an object[] holding a Vector3 and a ManipulationType. AddWithDelta adds the
+	/// vector times speed and Set assigns it; other types change nothing.
 	/// </summary>
 	public override object DoActionCustom(EntityBase ent, ActionData fromAction, ActionData actionData, object var)
 	{
@@ -21,7 +21,7 @@ public class EntityActionChildOffset : ActionBase
 			child.localPosition = b;
 			break;
 		case ManipulationType.AddWithDelta:
-			child.localPosition -= b;
+			child.localPosition += b * speed;
 			break;
 		}
 		return null;

@@ -25,11 +25,11 @@ public class EntityActionLoopUntilTime : EntityActionBackground
 			if (currentTimer > 0f)
 			{
 				Debug.LogError((object)"2");
-				object[] prevArray = (object[])prevResult;
+				object[] prevArray = prevResult as object[];
 				ActionData actionToUse = null;
 				// Only a result of exactly type ActionData is reused as the fixed target;
 				// otherwise actionToUse stays null.
-				if (prevArray != null && prevArray[0].GetType() == typeof(ActionData))
+				if (prevArray != null && prevArray[0] != null && prevArray[0].GetType() == typeof(ActionData))
 				{
 					actionToUse = (ActionData)prevArray[0];
 					Debug.Log("gel");

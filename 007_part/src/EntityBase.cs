@@ -562,6 +562,7 @@ public class EntityBase : ActionData
 			// outside [start, end); the start is inclusive and the end exclusive.
 			if (frameStart > frameNow || frameEnd <= frameNow)
 			{
+				EntityLibrary.DontInitializeWithActive = false;
 				return null;
 			}
 		}

@@ -126,9 +126,10 @@ public class EntityLibrary : MonoBehaviour {
 
 			this.entityData = entityDataTemp;
 
-			// Each registration pre-fills the pool at newLibraryData with its own maxAmount.
-			for (int k = entityDataTemp[newLibraryData].maxAmount; k > 0; k--) {
-				GetInstanceForce(entityDataTemp[newLibraryData].spawnedEntities, transform, entityDataTemp[newLibraryData].prefab, null).Activate();
+			// Each registration pre-fills the pool of the entry it added with its own maxAmount.
+			EntityData added = entityDataTemp[entityDataTemp.Length - 1];
+			for (int k = added.maxAmount; k > 0; k--) {
+				GetInstanceForce(added.spawnedEntities, transform, added.prefab, null).Activate();
 			}
 		}
 		return newLibraryData;

@@ -142,7 +142,8 @@ public class EntityMovement : EntityActionUpdate
     }
     public override void DeactivateMore()
     {
-        entity.GetRB().velocity = Vector2.zero;
+        if (entity.GetRB() != null)
+            entity.GetRB().velocity = Vector2.zero;
         UpdateDirection();
         SetDirectionToFacing();
     }
@@ -169,8 +170,6 @@ public class EntityMovement : EntityActionUpdate
         {
             AddDirection(constantMovementDataCurrent.rotation * entity.GetDelta());
             Vector3 mov = constantMovementDataCurrent.movementForward * 0.5f * entity.GetDelta();
-            Debug.Log("test222");
-            Debug.Break();
             // Forward movement is scaled by 0.5 per delta and not by speed, while the other
             // movement is scaled by speed; e.g. speed 2, delta 0.1, movement (1,0,0) adds
             // (0.2,0,0).

@@ -10,7 +10,7 @@ public class ModifierFloat : Modifier
     public override object DoModifier(EntityBase ent, ActionData fromAction, ActionData actionData, object var, ActionData doActionData)
     {
         object result = doActionData.DoAction(ent, fromAction, actionData, var);
-        if (result.GetType() == typeof(float))
+        if (result is float)
         {
             result = value + (float)result;
         }

@@ -94,7 +94,8 @@ public class ScriptGroupBase : ActionBase
 		int loop = this.loop;
 		int currentAction = 0;
 
-		bool loopBreak = false;
+		// A group without actions ends at once.
+		bool loopBreak = actions.Length == 0;
 
 		do {
 			

@@ -6,8 +6,8 @@ public class StatisticInt : ActionBase {
 	public override object DoActionCustom(EntityBase ent, ActionData fromAction, ActionData actionData, object var) {
 		object extendedData = actionData.GetExtendedData();
 
-			// Only Set and AddWithDelta change the value; any other ManipulationType, including
-			// Add, only returns the current value.
+			// Only Set, AddWithDelta and Add change the value; any other ManipulationType only
+			// returns the current value.
 			if (var != null) {
 				object[] vars = (object[])var;
 				int setter = (int)vars[0];
@@ -20,6 +20,7 @@ public class StatisticInt : ActionBase {
 						SetValue(extendedData, setter);
 					break;
 					case ManipulationType.AddWithDelta:
+					case ManipulationType.Add:
 						AddValue(extendedData, setter);
 					break;
 				}

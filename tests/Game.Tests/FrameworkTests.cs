@@ -10,6 +10,13 @@ namespace GameTests
     /// <summary>The entity framework, the editor tools and the game-state calls.</summary>
     public class FrameworkTests
     {
+        /// <summary>A definition whose raw list puts another definition before it.</summary>
+        public class PairData : EntitySpawnerData
+        {
+            public EntitySpawnerData first;
+            public override EntitySpawnerData[] EntitySpawnerDatasRaw() => new[] { first, this };
+        }
+
         /// <summary>An entity as a prefab would hold it, its fields set before it is enabled: a float statistic reached through a passable key, and movement.</summary>
         sealed class Rig
         {
@@ -86,6 +93,17 @@ namespace GameTests
             EntityBase.SpawnStatic(enabled);
             EntityLibrary.EntityData registered = Assert.Single(library.entityData, d => d.spawnerData == enabled);
             Assert.Equal(2, registered.spawnedEntities.Count);
+
+            PairData pair = new GameObject("Pair Data").AddComponent<PairData>();
+            pair.entity = Scenes.FloatTextData.entity;
+            pair.defaultMaxAmount = 1;
+            pair.first = new GameObject("Pair First").AddComponent<EntitySpawnerData>();
+            pair.first.entity = Scenes.StepData.entity;
+            pair.first.defaultMaxAmount = 2;
+            int pairId = library.AddToLibrary(pair);
+            Assert.Same(pair, library.entityData[pairId].spawnerData);
+            Assert.Single(Assert.Single(library.entityData, d => d.spawnerData == pair).spawnedEntities);
+            Assert.Equal(2, Assert.Single(library.entityData, d => d.spawnerData == pair.first).spawnedEntities.Count);
         }
 
         [Fact]
@@ -129,6 +147,20 @@ namespace GameTests
             rig.movement.AddMove(Vector3.right * 0.5f);
             Play.Frames(4);
             Assert.Equal(start.x + 2f, rig.entity.transform.position.x, 3);
+            rig.movement.Deactivate();
+            ScriptGroup empty = Child<ScriptGroup>(rig.entity.gameObject, "Empty Group");
+            rig.entity.DoAction(rig.entity, null, empty, null);
+            Play.Frames(1);
+            Assert.Equal(0, empty.playing);
+            EntityActionChildOffset offset = Child<EntityActionChildOffset>(rig.entity.gameObject, "Offset");
+            offset.child = offset.transform;
+            offset.speed = 2f;
+            ActionVector3 push = Child<ActionVector3>(rig.entity.gameObject, "Push");
+            push.value = Vector3.right;
+            push.type = ManipulationType.AddWithDelta;
+            push.actionDataToManipulate = offset;
+            rig.entity.DoAction(rig.entity, null, push, null);
+            Assert.Equal(new Vector3(2f, 0f, 0f), offset.child.localPosition);
 
             Rig hit = Rig.Build(), hit2D = Rig.Build();
             EntityCollider collider = Child<EntityCollider>(rig.entity.gameObject, "Collider");
@@ -195,6 +227,16 @@ namespace GameTests
             rig.entity.DoAction(rig.entity, null, rig.Add(5f, ManipulationType.AddWithDelta), null);
             Assert.True(global::Game.DeltaTime > 0f);
             Assert.Equal(10f + 5f * global::Game.DeltaTime, rig.health.value, 4);
+            StatisticInt kills = Child<StatisticInt>(rig.entity.gameObject, "Kills");
+            kills.value = 2;
+            rig.entity.DoAction(rig.entity, null, kills, new object[] { 3, ManipulationType.Add });
+            Assert.Equal(5, kills.value);
+
+            cloak.slotName = "back";
+            rig.entity.RemoveModifier(sword);
+            rig.entity.AddModifier(cloak);
+            rig.entity.AddModifier(sword);
+            Assert.Equal(0f, rig.entity.DoAction(rig.entity, null, hasHP, null));
         }
 
         [Fact]
@@ -231,6 +273,22 @@ namespace GameTests
             rig.entity.StartCoroutine(watcher.DoActionCoroutine(rig.entity, null, null, null, r => { }));
             Play.Frames(3);
             Assert.InRange(rig.health.value, counted + 300f, counted + 401f);
+
+            EntityActionLoopUntilTime repeat = Child<EntityActionLoopUntilTime>(rig.entity.gameObject, "Repeat");
+            repeat.time = 0.05f;
+            repeat.waitTillEnd = true;
+            Modifier unfound = Child<Modifier>(rig.entity.gameObject, "No Target");
+            unfound.actionData = Child<EntityActionDataPassable>(rig.entity.gameObject, "Mana");
+            ActionSpawn spawn = Child<ActionSpawn>(rig.entity.gameObject, "Spawn");
+            spawn.spawnThis = Scenes.StepData;
+            int reported = 0;
+            foreach (ActionData callee in new ActionData[] { unfound, spawn })
+            {
+                repeat.doAction = callee;
+                rig.entity.StartCoroutine(repeat.DoActionCoroutine(rig.entity, null, null, null, r => reported++));
+                Play.Frames(6);
+            }
+            Assert.Equal(2, reported);
         }
 
         [Fact]
