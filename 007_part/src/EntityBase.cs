@@ -402,14 +402,14 @@ public class EntityBase : ActionData
 
 	void OnEnable()
 	{
+		// Counted before the simulation check, since OnDisable always decrements, also for a
+		// simulation copy that destroys itself here.
+		EntityManager.EntityCount++;
 		if (DeleteIfSimulation())
 		{
 			return;
 		}
 
-		// Counted only after the simulation check, yet OnDisable always decrements, so a destroyed
-		// simulation copy can lower the count without having raised it.
-		EntityManager.EntityCount++;
 		Initialize();
 	}
 
@@ -760,8 +760,8 @@ public class EntityBase : ActionData
 			children_length = 1;
 		}
 
-		// The array is reallocated each time, so earlier children are not carried over.
-		children = new EntityBase[children_length + 1];
+		// The array grows by one each time, keeping the earlier children in their slots.
+		Array.Resize(ref children, children_length + 1);
 		children[children_length - 1] = child;
 	}
 

@@ -195,6 +195,7 @@ public class EntityLibrary : MonoBehaviour {
 					return arr[i];
 				}
 			} catch(System.NullReferenceException) {
+			} catch(MissingReferenceException) {
 			}
 		}
 		return GetInstanceForce(arr, tform, prefab, parent);

@@ -142,7 +142,6 @@ public class ScriptGroupBase : ActionBase
 								{
 								case SpecialAction.EndLoop:
 									loopBreak = true;
-									Debug.Break();
 									break;
 							  // DontSkip keeps the group waiting on this action even though it
 							  // called back.

@@ -154,6 +154,12 @@ public class BulletSettings : MonoBehaviour
     public void AddShootParticle(Vector3 to)
     {
         if (Application.isPlaying && current && current.shootParticle)
-            EntityBase.SpawnStatic(current.shootParticle.spawnerData).SetPosition(to);
+        {
+            EntityBase temp = EntityBase.SpawnStatic(current.shootParticle.spawnerData);
+            if (temp != null)
+            {
+                temp.SetPosition(to);
+            }
+        }
     }
 }
