@@ -112,11 +112,11 @@ public class UIInteractTemplate : UIWindowInteract
             }
             else
             {
-                // When a video that was playing stops, this fires Press once on that frame.
-                // isPlaying is never reset, so Press fires again on every later frame the video
-                // isn't playing.
+                // When a video that was playing stops, this fires Press once on that frame;
+                // isPlaying is reset so it fires again only after the video plays once more.
                 if (isPlaying && !videoPlayer.isPlaying)
                 {
+                    isPlaying = false;
                     Press();
                 }
             }

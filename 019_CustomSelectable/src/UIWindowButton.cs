@@ -177,7 +177,7 @@ public class UIWindowButton : MonoBehaviour, ISelectHandler, IEventSystemHandler
 
 	private bool IsTimedMute()
 	{
-		// Compares with unscaled time, but OnEnable sets muteFor from realtimeSinceStartup.
+		// Compares with unscaled time, the clock that OnEnable and each press set muteFor from.
 		return muteFor - muteDuration > Time.unscaledTime;
 	}
 
@@ -280,7 +280,7 @@ public class UIWindowButton : MonoBehaviour, ISelectHandler, IEventSystemHandler
 
 	public void OnEnable()
 	{
-		muteFor = Time.realtimeSinceStartup + 0.5f;
+		muteFor = Time.unscaledTime + 0.5f;
 		ForceSize();
 	}
 

@@ -47,6 +47,10 @@ public class UIWindow_Confirm : UIWindow {
             
             previousWindow = fromButton.window;
         }
+        else if (addConfirmActionStatic != null) {
+            // Opened for a static action alone: no button from an earlier opening is confirmed.
+            fromButton = null;
+        }
         addConfirmAction = addConfirmActionStatic;
         addConfirmActionStatic = null;
         loadedWindowButton = null;

@@ -404,6 +404,9 @@ namespace GameTests
             Submit();
             PlayerLogic.mainCharacter.NPC.LoadEnding();
             Play.Frames(10);
+            Play.Find<UnityEngine.Video.VideoPlayer>().Stop(); // stops before the tap delay: no press later
+            Play.Frames(200);
+            Assert.Contains("end screen", Play.Scenes());
             Submit();
             Assert.Contains("[Menu][Win]", Play.Scenes());
             OpenWindow("Title Menu");
