@@ -70,6 +70,8 @@ public class LanguageSystem : MonoBehaviour
     public static void ChangeLanguage (string v)
     {
         v = InCorrectIfArabicTitle(v);
+        // The chosen language stands: the saved one is not read over it later.
+        loadedSettings = true;
         language = v;
         CheckArabic();
         Debug.Break();

@@ -11,6 +11,8 @@ public class TextWithLanguage : MonoBehaviour
     public bool isUpper = true;
     public string section = "";
     public string value = "";
+    // The window text that the key was made from, kept as the default of later lookups.
+    private string windowText;
 
     private void OnEnable()
     {
@@ -27,7 +29,7 @@ public class TextWithLanguage : MonoBehaviour
             {
                 takeFromWindow = true;
                 section = window.section;
-                value = text.text;
+                value = text != null ? text.text : textMesh.text;
             }
             else
             {
@@ -71,7 +73,7 @@ public class TextWithLanguage : MonoBehaviour
             string fromString = value.ToLower();
             fromString = fromString.Replace("\n", " ");
 
-            value = value.Replace("\n", "\\n");
+            value = windowText = value.Replace("\n", "\\n");
             resultStr = LanguageSystem.GetString(section, fromString, value);
             resultStr = resultStr.Replace("\\n", "\n");
             // value keeps the normalized key, so a repeat call looks up the same entry.
@@ -79,7 +81,7 @@ public class TextWithLanguage : MonoBehaviour
         }
         else
         {
-            resultStr = LanguageSystem.GetString(section, value, value);
+            resultStr = LanguageSystem.GetString(section, value, windowText ?? value);
         }
 
         return resultStr;

@@ -284,6 +284,14 @@ namespace GameTests
             Assert.Contains("start = Begin", ini);
             Assert.Contains("options = Options", ini);
             Assert.Contains("Start_desc = Start.", ini);
+            GameObject meshLabel = new GameObject("Mesh Label");
+            meshLabel.SetActive(false);
+            TextWithLanguage translated = meshLabel.AddComponent<TextWithLanguage>();
+            translated.window = GameObject.Find("Main Window").GetComponent<UIWindow>();
+            translated.textMesh = meshLabel.AddComponent<TextMesh>();
+            translated.textMesh.text = "Start";
+            meshLabel.SetActive(true); // a TextMesh label without a UI Text
+            Assert.Equal("BEGIN", translated.textMesh.text);
             OpenWindow("Options");
             Assert.Equal("VOLUME %", Label("Volume Heading"));
             Assert.Contains("volume = Volume", Read(MenuIni("English")));
@@ -305,6 +313,7 @@ namespace GameTests
             Play.Select("Back");
             Assert.Contains("selected: رجوع", Play.Do("show"));
             Assert.Contains("sfx = ", Read(MenuIni(Arabic)));
+            Assert.Contains("music = Music", Read(MenuIni(Arabic))); // a reopened label's default is its own text
 
             Play.Select("English");
             Play.Do("ui submit");
