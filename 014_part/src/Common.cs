@@ -43,7 +43,9 @@ public class Common : MonoBehaviour
         current = this;
         Camera camera = Camera.main;
         mainCamera = camera;
-        // Throws if no camera is tagged as the main camera, because camera is then null.
+        // With no camera tagged as the main camera, faceUp and the cached transform are left as
+        // they are.
+        if (camera == null) return;
         mainCameraTransform = camera.transform;
         // Tilts the camera rotation 90 degrees about X, so flat caps lie facing the camera from
         // above instead of standing upright.
@@ -70,15 +72,15 @@ public class Common : MonoBehaviour
     public static Quaternion BillboardAngleFaceUp()
     {
         // Falls back to the live camera lookup before the first Update has cached faceUp.
-        if (Common.current) return Common.current.faceUp;
+        if (Common.current && Common.current.mainCamera) return Common.current.faceUp;
         return BillboardAngle();
     }
 
 
     public static uint ParseUInt(string v)
     {
-        // Throws on null, empty or malformed text; float parsing follows the current culture's
-        // decimal separator.
+        // Throws on null, empty or malformed text; float parsing always takes a period as the
+        // decimal separator, whatever the current culture.
         return uint.Parse(v);
     }
 
@@ -90,7 +92,7 @@ public class Common : MonoBehaviour
 
     public static float ParseFloat(string v)
     {
-        return float.Parse(v);
+        return float.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public static Quaternion BillboardAngle()
@@ -311,6 +313,7 @@ public class Common : MonoBehaviour
         Game.isDoingScreenShot = true;
         // The three captures are each taken a frame apart, with more of the interface switched off
         // before each one; the flags are only restored after the last capture.
+        bool editorGizmos = Game.editorGizmos;
         Game.editorGizmos = false;
         yield return new WaitForEndOfFrame();
         // The factor of 2 doubles the resolution of each capture.
@@ -325,6 +328,7 @@ public class Common : MonoBehaviour
         ScreenCapture.CaptureScreenshot(file3, 2);
         Game.EnableGroundText = true;
         Game.ShowInterfaceOff = false;
+        Game.editorGizmos = editorGizmos;
         Game.isDoingScreenShot = false;
     }
 
@@ -397,7 +401,8 @@ public class Common : MonoBehaviour
             }
             else
             {
-                if (obj.activeInHierarchy) obj.SetActive(false);
+                // An object active itself under an inactive parent is switched off too.
+                if (obj.activeSelf) obj.SetActive(false);
             }
         }
     }

@@ -13,7 +13,7 @@ public class FocusPoint : MonoBehaviour
     public float focusChangeTo = -50f;
 
 
-    public FocusPoint()
+    public void Awake()
     {
         current = this;
     }

@@ -55,8 +55,9 @@ public class TextGroup : MonoBehaviour
     }
 
     /// <summary>
-    /// The check against activeInHierarchy avoids redundant SetActive calls. An object that is
-    /// inactive only because a parent is inactive still gets SetActive(true) on itself.
+    /// The checks avoid redundant SetActive calls. An object that is inactive only because a parent
+    /// is inactive still gets SetActive(true) on itself, and one that is active itself under an
+    /// inactive parent still gets SetActive(false).
     /// </summary>
     public void SetGameObject(GameObject obj, bool val)
     {
@@ -69,7 +70,7 @@ public class TextGroup : MonoBehaviour
         }
         else
         {
-            if (obj.activeInHierarchy)
+            if (obj.activeSelf)
             {
                 obj.SetActive(false);
             }

@@ -323,6 +323,12 @@ namespace GameTests
             texts.ChangeText("round one", "");
             Assert.Equal("ROUND ONE", texts.firstText.text);
             Assert.False(texts.secondTextMesh.gameObject.activeSelf);
+            GameObject hidden = new GameObject("Hidden Panel");
+            texts.secondTextMesh.transform.SetParent(hidden.transform);
+            texts.ChangeText("round two", "fight");
+            hidden.SetActive(false);
+            texts.ChangeText("round two", ""); // cleared while its panel is hidden: stays off when shown
+            Assert.False(texts.secondTextMesh.gameObject.activeSelf);
         }
     }
 }
