@@ -74,7 +74,6 @@ public class LanguageSystem : MonoBehaviour
         loadedSettings = true;
         language = v;
         CheckArabic();
-        Debug.Break();
         Debug.Log("current.language" + v);
         // Reload so the next GetString reads the new language's file instead of the cached parser.
         ForceLoad();
