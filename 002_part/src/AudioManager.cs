@@ -363,8 +363,8 @@ public class AudioManager : MonoBehaviour
         current.musicSourceLoop.clip = musicLoop;
         current.musicSourceLoop.loop = true;
         // The loop is scheduled on the DSP clock to begin exactly when the intro ends, for a
-        // gapless join. musicStart must not be null.
-        current.musicSourceLoop.PlayScheduled(AudioSettings.dspTime + musicStart.length);
+        // gapless join; with no intro it begins at once.
+        current.musicSourceLoop.PlayScheduled(AudioSettings.dspTime + (musicStart ? musicStart.length : 0f));
 
         checkPointTime = 0;
         musicEndPlayed = false;
@@ -423,7 +423,9 @@ public class AudioManager : MonoBehaviour
 
     public void StopMusic()
     {
-        AudioListener.pause = true;
+        current.musicSourceStart.Stop();
+        current.musicSourceLoop.Stop();
+        current.musicSourceEnd.Stop();
     }
 
     /// <summary>

@@ -25,6 +25,7 @@ public class MusicPlayer : MonoBehaviour
     {
         if (AudioManager.current)
             AudioManager.current.PlayMusic(null);
+        playing = null;
     }
 
     public void PlayMusic(AudioClip sound = null)

@@ -159,7 +159,8 @@ namespace GameTests
             Assert.False(audio.musicSourceLoop.isPlaying);
             player.stopMusic = false;
             Play.Frames(1);
-            Assert.False(audio.musicSourceLoop.isPlaying);
+            Assert.True(audio.musicSourceLoop.isPlaying);
+            Assert.Equal("Stage Theme", audio.musicSourceLoop.clip.name);
 
             audio.PlayMusic(Scenes.Clip("Enemy Down Theme"));
             Assert.Equal("Enemy Down Theme", audio.musicSourceLoop.clip.name);
@@ -179,6 +180,14 @@ namespace GameTests
             Assert.True(AudioListener.pause);
             Assert.False(audio.musicSourceLoop.isPlaying);
             Game.paused = false;
+            Play.Frames(1);
+            Assert.True(audio.musicSourceLoop.isPlaying);
+
+            audio.StopMusic();
+            Play.Frames(1);
+            Assert.False(audio.musicSourceLoop.isPlaying);
+            audio.playNextForce = true;
+            audio.PlayStageMusic(Scenes.Clip("Stage Theme"));
             Play.Frames(1);
             Assert.True(audio.musicSourceLoop.isPlaying);
         }
