@@ -38,7 +38,7 @@ public class ControllerDevice : MonoBehaviour
         if (!playerAddScreen || !inputValue.isPressed) return;
 
         // Only the first device paired with this PlayerInput is used to look up a slot.
-        var inputDevice = playerInput.devices[0];
+        var inputDevice = playerInput.devices.Count > 0 ? playerInput.devices[0] : null;
         // Can theoretically be the case for single-player games. Most games should
         // require at least one device to be present for input, though.
         if (inputDevice == null)

@@ -6,8 +6,8 @@ public class ControllerDeviceAutoJoin : MonoBehaviour
     public GameObject playerPrefab;
 
     /// <summary>
-    /// Number of entries in InputSystem.devices already handled. Since it only grows, a device
-    /// whose index has already been passed is never added twice.
+    /// Number of entries in InputSystem.devices already handled. An unplugged device shortens the
+    /// list, and the count comes down with it, so the next device plugged in is not skipped.
     /// </summary>
     int loaded;
 
@@ -61,11 +61,13 @@ public class ControllerDeviceAutoJoin : MonoBehaviour
             }
         }
 
+        if (loaded > InputSystem.devices.Count)
+            loaded = InputSystem.devices.Count;
         for (; loaded < InputSystem.devices.Count; loaded++)
         {
             // Every device except the one named "Mouse" gets its own PlayerInput, paired with that
-            // device alone.
-            if (InputSystem.devices[loaded].displayName != "Mouse")
+            // device alone; one plugged in again while its player still holds it gets no second.
+            if (InputSystem.devices[loaded].displayName != "Mouse" && PlayerInput.FindFirstPairedToDevice(InputSystem.devices[loaded]) == null)
             {
                 Debug.Log("Adding InputSystem.device +" + InputSystem.devices[loaded].displayName);
                 PlayerInput.Instantiate(prefab: playerPrefab, controlScheme: null, pairWithDevice: InputSystem.devices[loaded]);

@@ -47,7 +47,8 @@ public class NewJoystick : MonoBehaviour, IDragHandler, IEventSystemHandler, IPo
 
     private void OnEnable()
     {
-        tapTransform.gameObject.SetActive(false);
+        if (tapTransform != null)
+            tapTransform.gameObject.SetActive(false);
         analogFrame.gameObject.SetActive(false);
         animator.SetTrigger("Tap");
         pressInput = PressInput.None;

@@ -508,6 +508,14 @@ namespace GameTests
             Play.Do("pointer up 500 250");
             Assert.Equal(new Vector3(500f, 250f, 0f), stick.transform.position);
             Assert.True(stick.IsIdle());
+
+            // A stick without the optional tap mark still hides its frame and lets go when enabled again.
+            Play.Do("pointer down 500 250");
+            stick.tapTransform = null;
+            stick.enabled = false;
+            stick.enabled = true;
+            Assert.False(stick.analogFrame.gameObject.activeSelf);
+            Assert.True(stick.IsIdle());
         }
 
         [Fact]

@@ -60,6 +60,8 @@ namespace UnityEngine.InputSystem
 
         public int playerIndex => index;
 
+        public static PlayerInput FindFirstPairedToDevice(InputDevice device) => players.Find(p => Array.IndexOf(p.pairedDevices, device) >= 0);
+
         internal override void EngineEnable()
         {
             if (index < 0)
