@@ -500,6 +500,7 @@ public class EnemyLogic : PickupLogic
         else
         {
             run = false;
+            ResetMove();
         }
 
         bool p = UpdatePickup();

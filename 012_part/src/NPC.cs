@@ -158,7 +158,7 @@ public class NPC : MonoBehaviour
                 {
                     // Crouch only replaces a plain Idle, so holding crouch never overrides hits,
                     // jumps or throws.
-                    if (logic.IsMainPlayer() && UniversalInput.HeldDownCrouch())
+                    if (logic != null && logic.IsMainPlayer() && UniversalInput.HeldDownCrouch())
                     {
                         if (animStateQueue == AnimState.Idle.ToString())
                         {
@@ -625,9 +625,9 @@ public class NPC : MonoBehaviour
                     }, (IsRightGameplay() ? 2 : -2) * 2, 0.8f);
                 }
 
-                // Walls make no death or hit sound. This also means logic must be set on any NPC
-                // that reaches this point.
-                if (logic.isWall)
+                // Walls make no death or hit sound, and neither does a character without logic,
+                // which names those sounds.
+                if (logic == null || logic.isWall)
                 {
                     return;
                 }
@@ -637,7 +637,7 @@ public class NPC : MonoBehaviour
         }
         else
         {
-            if (logic.isWall)
+            if (logic == null || logic.isWall)
             {
                 return;
             }
@@ -703,7 +703,7 @@ public class NPC : MonoBehaviour
     {
         hitCount++;
         float shaking = 1.0f;
-        if (logic.IsPlayer())
+        if (logic != null && logic.IsPlayer())
         {
             shaking = 0.50f;
         }
@@ -724,7 +724,7 @@ public class NPC : MonoBehaviour
             }
             // Grounded characters with blood only play the hit pose on staggering hits. Characters
             // without blood play it on every hit.
-            if (jump.IsGrounded() && (!hasBlood || stagger))
+            if ((jump == null || jump.IsGrounded()) && (!hasBlood || stagger))
             {
                 SetState((hitCount%2==0) ? AnimState.Hit1 : AnimState.Hit2);
             }

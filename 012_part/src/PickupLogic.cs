@@ -96,7 +96,7 @@ public class PickupLogic : MonoBehaviour
             {
                 if (nearPickup.healPickup)
                 {
-                    SpecialEffects.SpawnText("+10HP", transform.position);
+                    SpecialEffects.SpawnText(UIInteractTemplate.gameTypeUsed != UIInteractTemplate.GameType.EndlessRuns ? "+50HP" : "+100HP", transform.position);
                     AudioManager.PlayAudioStereo("item pickup", transform.position);
                     if (UIInteractTemplate.gameTypeUsed != UIInteractTemplate.GameType.EndlessRuns)
                         PrototypeSystem.current.mainCharacter.Heal(50);
@@ -110,6 +110,7 @@ public class PickupLogic : MonoBehaviour
                     AudioManager.PlayAudioStereo("item pickup", transform.position);
                     Wield(nearPickup);
                 }
+                nearPickup = null;
                 return true;
             }
             else

@@ -98,8 +98,8 @@ public class PlayerLogic : EnemyLogic
         {
             if (!nearPickup.IsGrounded())
             {
-                ClearPickup();
                 hadNearPickup = nearPickup;
+                ClearPickup();
                 nearPickup = null;
                 return false;
             }
@@ -172,8 +172,8 @@ public class PlayerLogic : EnemyLogic
         // refused, and the candidate is kept only in hadNearPickup.
         if (!target.isGrabbable || target.logic.IsFinalBoss() || target.animationAction != null)
         {
-            ClearPickup();
             hadNearPickup = nearPickup;
+            ClearPickup();
             nearPickup = null;
             return false;
         }

@@ -10,11 +10,14 @@ public class SpawnerArena : MonoBehaviour
     public Transform forceSpawnPosition;
     public List<NPC> spawned = new List<NPC>();
     public bool notLocked;
+    bool spawnsCut;
     public void OnEnable()
     {
-        if (!notLocked)
+        if (!notLocked && !spawnsCut)
         {
-            // Locked arenas spawn a third fewer enemies, cut toward zero: 10 becomes 6.
+            // Locked arenas spawn a third fewer enemies, cut toward zero: 10 becomes 6; only on
+            // the first enable.
+            spawnsCut = true;
             spawns = (int)((float)spawns / 1.5f);
         }
     }

@@ -132,9 +132,8 @@ public class SpawnerSystem : MonoBehaviour
             if (MultiGame.hasZ)
                 p.z = UnityEngine.Random.Range(2, -4);
             entity.SetPosition(p);
+            spawnerArena.Add(entity.GetComponent<NPC>());
         }
-
-        spawnerArena.Add(entity.GetComponent<NPC>());
     }
 
     public void Spawn(SpawnerArena spawnerArena, EntitySpawnerData enemy)
@@ -145,8 +144,7 @@ public class SpawnerSystem : MonoBehaviour
             Vector3 p = spawnerArena.forceSpawnPosition.position;
             p.z = UnityEngine.Random.Range(2, -4);
             entity.SetPosition(p);
+            spawnerArena.Add(entity.GetComponent<NPC>());
         }
-
-        spawnerArena.Add(entity.GetComponent<NPC>());
     }
 }

@@ -222,6 +222,13 @@ namespace GameTests
             WalkTo(23f);
             Assert.False(single.enabled);
             Assert.Single(Enemies(), e => e.name == "Enemy(Clone)");
+
+            // With its enemy missing an arena spawns none at the edges, yet still forces in its own.
+            SpawnerSystem.current.enemy = null;
+            SpawnerArena second = Object.FindObjectsOfType<SpawnerArena>().First(a => a.name == "Arena 2");
+            second.ForceSpawn();
+            Play.Frames(2);
+            Assert.Equal("Imp(Clone)", second.spawned.Single().name);
         }
 
         /// <summary>Turns to the nearest enemy, then runs the commands, recording the player's states frame by frame.</summary>
@@ -423,6 +430,13 @@ namespace GameTests
                 Assert.Equal(look.name, wave[i].health.name);
                 Assert.All(looks.allObjects, o => Assert.Equal(look.objects.Contains(o), o.activeSelf));
             }
+            // The movement lock holds a running enemy where it is.
+            GameObject movementLock = new GameObject("Movement Lock");
+            movementLock.AddComponent<DisableMovementOnEnable>();
+            Vector3 held = wave[0].transform.position;
+            Play.Frames(5);
+            Assert.Equal(held, wave[0].transform.position);
+            movementLock.SetActive(false);
             for (int i = 0; i < 200 && Player.NPC.health.hp == 100; i++)
                 Play.Frames(1);
             Assert.Equal(97, Player.NPC.health.hp);
@@ -489,10 +503,12 @@ namespace GameTests
             Assert.Equal(hp, target.NPC.health.hp);
             Assert.Equal(0, Game.comboCurrent);
 
+            target.NPC.jump = null; // a character without a jump still plays its hit through
             WalkTo(target.transform.position.x - 1.5f);
             Facing(target, "press FaceBottom", "release FaceBottom", "wait 10");
             Assert.Equal(hp - 10, target.NPC.health.hp);
             Assert.Equal(1, Game.comboCurrent);
+            Assert.Empty(UnityEngine.EngineHost.Exceptions);
             WalkTo(target.transform.position.x - 1.2f);
             Facing(target, "press FaceBottom");
             for (int i = 0; i < 20 && Game.comboCurrent == 1; i++)
