@@ -159,7 +159,8 @@ namespace GameTests
             Assert.False(audio.musicSourceLoop.isPlaying);
             player.stopMusic = false;
             Play.Frames(1);
-            Assert.False(audio.musicSourceLoop.isPlaying);
+            Assert.True(audio.musicSourceLoop.isPlaying);
+            Assert.Equal("Stage Theme", audio.musicSourceLoop.clip.name);
 
             audio.PlayMusic(Scenes.Clip("Enemy Down Theme"));
             Assert.Equal("Enemy Down Theme", audio.musicSourceLoop.clip.name);
@@ -179,6 +180,14 @@ namespace GameTests
             Assert.True(AudioListener.pause);
             Assert.False(audio.musicSourceLoop.isPlaying);
             Game.paused = false;
+            Play.Frames(1);
+            Assert.True(audio.musicSourceLoop.isPlaying);
+
+            audio.StopMusic();
+            Play.Frames(1);
+            Assert.False(audio.musicSourceLoop.isPlaying);
+            audio.playNextForce = true;
+            audio.PlayStageMusic(Scenes.Clip("Stage Theme"));
             Play.Frames(1);
             Assert.True(audio.musicSourceLoop.isPlaying);
         }
@@ -507,6 +516,14 @@ namespace GameTests
             Play.Do("pointer drag 500 250");
             Play.Do("pointer up 500 250");
             Assert.Equal(new Vector3(500f, 250f, 0f), stick.transform.position);
+            Assert.True(stick.IsIdle());
+
+            // A stick without the optional tap mark still hides its frame and lets go when enabled again.
+            Play.Do("pointer down 500 250");
+            stick.tapTransform = null;
+            stick.enabled = false;
+            stick.enabled = true;
+            Assert.False(stick.analogFrame.gameObject.activeSelf);
             Assert.True(stick.IsIdle());
         }
 
