@@ -367,6 +367,10 @@ namespace GameTests
             Assert.Equal("Hardest", global::Game.GetDifficultyString(1));
             Assert.Equal("Hard", global::Game.GetDifficultyString(0));
             Assert.Equal("0:59", global::Game.GetTimeString(59.6f));
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE"); // a comma culture still reads period data
+            Assert.Equal(1.5f, Common.ParseFloat("1.5"));
+            System.Globalization.CultureInfo.CurrentCulture = culture;
 
             Assert.False(Accessibility.IsAccessibilityOn());
             Accessibility.SlowerGame = true;
