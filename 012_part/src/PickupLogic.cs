@@ -96,12 +96,10 @@ public class PickupLogic : MonoBehaviour
             {
                 if (nearPickup.healPickup)
                 {
-                    SpecialEffects.SpawnText(UIInteractTemplate.gameTypeUsed != UIInteractTemplate.GameType.EndlessRuns ? "+50HP" : "+100HP", transform.position);
+                    int healAmount = UIInteractTemplate.gameTypeUsed != UIInteractTemplate.GameType.EndlessRuns ? 50 : 100;
+                    SpecialEffects.SpawnText("+" + healAmount + "HP", transform.position);
                     AudioManager.PlayAudioStereo("item pickup", transform.position);
-                    if (UIInteractTemplate.gameTypeUsed != UIInteractTemplate.GameType.EndlessRuns)
-                        PrototypeSystem.current.mainCharacter.Heal(50);
-                    else
-                        PrototypeSystem.current.mainCharacter.Heal(100);
+                    PrototypeSystem.current.mainCharacter.Heal(healAmount);
                     nearPickup.gameObject.SetActive(false);
                 }
                 else
