@@ -126,31 +126,31 @@ public class SpawnableBullet : Spawnable {
             hasDoShadow = false;
         }
 
-        float actionSecond = (float)actionCount * actionCountAnimationMultiply;
+        float actionSecond = actionCount * actionCountAnimationMultiply;
         // Pulse term in the range ±animationPulseSizeScale, e.g. ±0.25 with the defaults, added to
         // the base scale.
-        float vvv = (float)(System.Math.Sin((double)((animationBullet * 0.01f + actionSecond)  * animationPulseSize * animationSpeed)) * animationPulseSizeScale);
-        float vvvF = 0;
+        float pulse = (float)(System.Math.Sin((animationBullet * 0.01f + actionSecond)  * animationPulseSize * animationSpeed) * animationPulseSizeScale);
+        float yZoom = 0;
 
         Vector3 scale;
         if (isButterfly) {
-            // Butterfly bullets flap on Z and bob in height; the vvvF computed here is never
+            // Butterfly bullets flap on Z and bob in height; the yZoom computed here is never
             // applied to their scale.
-            scale = new Vector3(scaleOffset, scaleOffset, vvv * scaleZ);
-            position.y += vvv * 2;
+            scale = new Vector3(scaleOffset, scaleOffset, pulse * scaleZ);
+            position.y += pulse * 2;
 
             if (addYZoom) {
-                vvvF = position.y * positionYScale;
+                yZoom = position.y * positionYScale;
             }
         }
         else {
             if (addYZoom) {
-                vvvF = position.y * positionYScale;
+                yZoom = position.y * positionYScale;
             }
             if (hasExtraScale) {
-                scale = new Vector3(scaleOffset + extraScale.x + vvv + vvvF, scaleOffset + extraScale.y + vvv + vvvF, extraScale.z + vvvF);
+                scale = new Vector3(scaleOffset + extraScale.x + pulse + yZoom, scaleOffset + extraScale.y + pulse + yZoom, extraScale.z + yZoom);
             } else {
-                scale = new Vector3(scaleOffset + 1 + vvv + vvvF, scaleOffset + 1 + vvv + vvvF, 1 + vvvF);
+                scale = new Vector3(scaleOffset + 1 + pulse + yZoom, scaleOffset + 1 + pulse + yZoom, 1 + yZoom);
             }
         }
 
@@ -336,7 +336,7 @@ public class SpawnableBullet : Spawnable {
     /// Same pulse as PlaceBullet but with a fixed 0.25 amplitude and no height or extra scale.
     /// </summary>
     public Vector3 GetAnimationScale(float lifeExtra) {
-        float vvv = (float)(System.Math.Sin((double)(lifeExtra * this.animationPulseSize * this.animationSpeed)) * 0.25f);
-        return new Vector3(scaleOffset + 1 + vvv, scaleOffset + 1 + vvv, 1);
+        float pulse = (float)(System.Math.Sin(lifeExtra * this.animationPulseSize * this.animationSpeed) * 0.25f);
+        return new Vector3(scaleOffset + 1 + pulse, scaleOffset + 1 + pulse, 1);
     }
 }
