@@ -65,13 +65,13 @@ public class HitBoxSystem : MonoBehaviour{
 	/// With invoke every overlapping box fires its callback and the result is true when any of
 	/// them returned true; without invoke the first overlap returns true.
 	/// </summary>
-	internal static bool CollisionCheck(HitBox fromHurtBox, List<HitBox> hurtBoxes, bool invoke = true)
+	internal static bool CollisionCheck(HitBox fromHurtBox, List<HitBox> hitBoxes, bool invoke = true)
     {
         From = null;
         var worked = false;
         if (current != null)
         {
-            foreach (var k in hurtBoxes)
+            foreach (var k in hitBoxes)
             {
                 if (k.CheckCollider(fromHurtBox))
                 {
@@ -92,22 +92,22 @@ public class HitBoxSystem : MonoBehaviour{
 
 	
 
-	internal static void AddSlash(object fromObject, bool player, Vector3 posFrom, Vector3 posTo, Func<bool> p)
+	internal static void AddSlash(object fromObject, bool player, Vector3 posFrom, Vector3 posTo, Func<bool> action)
     {
         if (current != null)
         {
             if (player)
             {
-                current.hitBoxes.Add(new HitBox(fromObject, posFrom, posTo, p, Color.blue));
+                current.hitBoxes.Add(new HitBox(fromObject, posFrom, posTo, action, Color.blue));
             }
             else
             {
-                current.enemyHitBoxes.Add(new HitBox(fromObject, posFrom, posTo, p, Color.red));
+                current.enemyHitBoxes.Add(new HitBox(fromObject, posFrom, posTo, action, Color.red));
             }
         }
     }
 
-    internal static void AddPickup(object fromObject, bool player, Vector3 pos, float sizeX, float sizeY, Func<bool> p)
+    internal static void AddPickup(object fromObject, bool player, Vector3 pos, float sizeX, float sizeY, Func<bool> action)
     {
 
 
@@ -119,16 +119,16 @@ public class HitBoxSystem : MonoBehaviour{
         {
             if (player)
             {
-                current.hitBoxes.Add(new HitBox(fromObject, pos, to, p, Color.blue));
+                current.hitBoxes.Add(new HitBox(fromObject, pos, to, action, Color.blue));
             }
             else
             {
-                current.enemyHitBoxes.Add(new HitBox(fromObject, pos, to, p, Color.green));
+                current.enemyHitBoxes.Add(new HitBox(fromObject, pos, to, action, Color.green));
             }
         }
     }
 
-    internal static void AddSlashSimple(object fromObject, bool player, Vector3 pos, float size, Func<bool> p)
+    internal static void AddSlashSimple(object fromObject, bool player, Vector3 pos, float size, Func<bool> action)
     {
         var to = GetDefaultBox(ref pos, size, size);
 
@@ -136,29 +136,29 @@ public class HitBoxSystem : MonoBehaviour{
         {
             if (player)
             {
-                current.hitBoxes.Add(new HitBox(fromObject, pos, to, p, Color.blue));
+                current.hitBoxes.Add(new HitBox(fromObject, pos, to, action, Color.blue));
             }
             else
             {
-                current.enemyHitBoxes.Add(new HitBox(fromObject, pos, to, p, Color.green));
+                current.enemyHitBoxes.Add(new HitBox(fromObject, pos, to, action, Color.green));
             }
         }
     }
 
-    internal static void AddItem(object fromObject, Vector3 pos, float sizeX, float sizeY, Func<bool> p, bool noZ = false)
+    internal static void AddItem(object fromObject, Vector3 pos, float sizeX, float sizeY, Func<bool> action, bool noZ = false)
     {
 
         var to = GetDefaultBox(ref pos, sizeX, sizeY);
         if (current != null){
-			current.enemyHurtBoxes.Add(new HitBox(fromObject, pos, to, p, Color.white, noZ));
+			current.enemyHurtBoxes.Add(new HitBox(fromObject, pos, to, action, Color.white, noZ));
 		}
 	}
 
-    internal void AddPlayer(object fromObject, Vector3 pos, float sizeX, float sizeY, Func<bool> p)
+    internal void AddPlayer(object fromObject, Vector3 pos, float sizeX, float sizeY, Func<bool> action)
     {
 
         var to = GetDefaultBox(ref pos, sizeX, sizeY);
-        playerHurtBoxes.Add(new HitBox(fromObject, pos, to, p, Color.white));
+        playerHurtBoxes.Add(new HitBox(fromObject, pos, to, action, Color.white));
     }
 
     /// <summary>
