@@ -503,7 +503,7 @@ public class EnemyLogic : PickupLogic
             ResetMove();
         }
 
-        bool p = UpdatePickup();
+        bool pickedUp = UpdatePickup();
 
         // The boundary result is applied only when not grabbed, so a grabbed enemy stays put.
         Vector3 newPos = UpdateBoundary();
@@ -525,7 +525,7 @@ public class EnemyLogic : PickupLogic
 
             transform.position = newPos;
 
-            if(!p)
+            if(!pickedUp)
             {
                 UpdateAttackState();
 
@@ -693,21 +693,21 @@ public class EnemyLogic : PickupLogic
             // Every branch returns false, so this pickup box never accepts a pickup.
             HitBoxSystem.AddPickup(NPC, false, pos, 0.5f, 2f, () =>
             {
-                NPC thisobject = (NPC)HitBoxSystem.From.fromObject;
+                NPC npc = (NPC)HitBoxSystem.From.fromObject;
 
-                if(thisobject.logic != null)
+                if(npc.logic != null)
                 {
-                    if (thisobject.logic != null)
+                    if (npc.logic != null)
                     {
-                        if (thisobject.logic.IsItem())
+                        if (npc.logic.IsItem())
                         {
                             return false;
                         }
                     }
 
-                    if (thisobject.logic != null)
+                    if (npc.logic != null)
                     {
-                        if (thisobject.logic.HasItemDrop())
+                        if (npc.logic.HasItemDrop())
                         {
                             //have item drops
                             return false;
