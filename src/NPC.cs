@@ -717,10 +717,10 @@ public class NPC : MonoBehaviour
         }
         animationAction = () =>
         {
-            EnemyLogic logic = this.logic as EnemyLogic;
-            if (logic != null)
+            EnemyLogic enemyLogic = this.logic as EnemyLogic;
+            if (enemyLogic != null)
             {
-                logic.ResetMove();
+                enemyLogic.ResetMove();
             }
             // Grounded characters with blood only play the hit pose on staggering hits. Characters
             // without blood play it on every hit.
