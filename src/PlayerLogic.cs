@@ -359,21 +359,21 @@ public class PlayerLogic : EnemyLogic
     {
         if (holded == null)
             return false;
-        var obj = EntityBase.SpawnStatic(bullet, null);
+        var bulletEntity = EntityBase.SpawnStatic(bullet, null);
         AudioManager.PlayAudioStereo("item throw", transform.position);
-        if (obj != null)
+        if (bulletEntity != null)
         {
-            obj.SetPosition(transform.position);
-            var test = obj.GetComponent<BulletTest>();
+            bulletEntity.SetPosition(transform.position);
+            var bulletTest = bulletEntity.GetComponent<BulletTest>();
 
             // Any object left on a reused bullet is destroyed first, so one bullet never carries
             // two weapons.
-            if (test.hold != null)
-                GameObject.Destroy(test.hold.gameObject);
-            test.hold = null;
-            test.fireSpeed = (Vector3.right * (IsFacingLeft() ? -10 : 10)) * 2;
-            holded.parent = test.holder;
-            test.hold = holded;
+            if (bulletTest.hold != null)
+                GameObject.Destroy(bulletTest.hold.gameObject);
+            bulletTest.hold = null;
+            bulletTest.fireSpeed = (Vector3.right * (IsFacingLeft() ? -10 : 10)) * 2;
+            holded.parent = bulletTest.holder;
+            bulletTest.hold = holded;
             holded.localPosition = Vector3.up * 1;
             holded.localScale = Vector3.one;
             holded.localRotation = Quaternion.identity;
@@ -719,8 +719,8 @@ public class PlayerLogic : EnemyLogic
             // Paused game: no hit, slide or timer runs.
             if (Time.timeScale == 0)
                 return;
-            Vector3 p, p2;
-            GetSlashOffset(offsetFrom, offsetTo, offset, length, out p, out p2);
+            Vector3 approxFrom, approxTo;
+            GetSlashOffset(offsetFrom, offsetTo, offset, length, out approxFrom, out approxTo);
             bool canAttack = true;
             if (!hasAttacked)
             {
@@ -739,7 +739,7 @@ public class PlayerLogic : EnemyLogic
                 {
                     // Rolls add no hitbox.
                     if (rollType == 0)
-                        HitBoxSystem.AddSlash(NPC, player, transform.position + p, transform.position + p2, () =>
+                        HitBoxSystem.AddSlash(NPC, player, transform.position + approxFrom, transform.position + approxTo, () =>
                     {
                         NPC npc = (NPC)HitBoxSystem.From.fromObject;
                         if (grabbing)
@@ -955,8 +955,8 @@ public class PlayerLogic : EnemyLogic
 
         // The camera edge margin goes from 5 at z = -4 to 0 at z = 2, so players further back stay
         // further inside the screen.
-        float p = Mathf.InverseLerp(-4f, 2f, position.z);
-        offset += Mathf.Lerp(2f, -3f, p);
+        float depth = Mathf.InverseLerp(-4f, 2f, position.z);
+        offset += Mathf.Lerp(2f, -3f, depth);
 
         position.x = InvisibleWallSystem.GetXBoundary(position.x);
         if (!hasInvincibilityFrames)
