@@ -126,8 +126,7 @@ public class PickupLogic : MonoBehaviour
     public virtual bool Move()
     {
         UpdatePickup();
-        Vector3 pos = transform.position;
-        UpdateHurtbox(pos);
+        UpdateHurtbox(transform.position);
         return false;
     }
     /// <summary>

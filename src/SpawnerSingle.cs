@@ -17,8 +17,7 @@ public class SpawnerSingle : MonoBehaviour
             var entity = EntityBase.SpawnStatic(enemy);
             if (entity != null)
             {
-                Vector3 pos = transform.position;
-                entity.SetPosition(pos);
+                entity.SetPosition(transform.position);
             }
             enabled = false;
         }
