@@ -101,8 +101,7 @@ public class SpawnerSystem : MonoBehaviour
                     }
                     else
                     {
-                        int tar = UnityEngine.Random.Range(0, 2);
-                        Spawn(spawn, tar);
+                        Spawn(spawn, UnityEngine.Random.Range(0, 2));
                     }
                     if (spawn.forceSpawn != null)
                     {
@@ -113,25 +112,25 @@ public class SpawnerSystem : MonoBehaviour
         }
     }
 
-    void Spawn(SpawnerArena spawnerArena, int i)
+    void Spawn(SpawnerArena spawnerArena, int side)
     {
-        Transform position = CameraController.current.leftSide;
+        Transform edge = CameraController.current.leftSide;
         // Unlocked arenas always spawn on the left edge.
         if (!spawnerArena.notLocked)
         {
-            if (i == 0)
-                position = CameraController.current.leftSide;
+            if (side == 0)
+                edge = CameraController.current.leftSide;
             else
-                position = CameraController.current.rightSide;
+                edge = CameraController.current.rightSide;
         }
 
         var entity = EntityBase.SpawnStatic(enemy);
         if (entity != null)
         {
-            Vector3 p = position.transform.position;
+            Vector3 pos = edge.transform.position;
             if (MultiGame.hasZ)
-                p.z = UnityEngine.Random.Range(2, -4);
-            entity.SetPosition(p);
+                pos.z = UnityEngine.Random.Range(2, -4);
+            entity.SetPosition(pos);
             spawnerArena.Add(entity.GetComponent<NPC>());
         }
     }
@@ -141,9 +140,9 @@ public class SpawnerSystem : MonoBehaviour
         var entity = EntityBase.SpawnStatic(enemy);
         if (entity != null)
         {
-            Vector3 p = spawnerArena.forceSpawnPosition.position;
-            p.z = UnityEngine.Random.Range(2, -4);
-            entity.SetPosition(p);
+            Vector3 pos = spawnerArena.forceSpawnPosition.position;
+            pos.z = UnityEngine.Random.Range(2, -4);
+            entity.SetPosition(pos);
             spawnerArena.Add(entity.GetComponent<NPC>());
         }
     }
