@@ -18,7 +18,7 @@ public class SpawnerArena : MonoBehaviour
             // Locked arenas spawn a third fewer enemies, cut toward zero: 10 becomes 6; only on
             // the first enable.
             spawnsCut = true;
-            spawns = (int)((float)spawns / 1.5f);
+            spawns = (int)(spawns / 1.5f);
         }
     }
 
