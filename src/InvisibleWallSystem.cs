@@ -38,11 +38,11 @@ public class InvisibleWallSystem : MonoBehaviour
     {
         if(current != null)
         {
-            foreach(Vector3 i in current.walls)
+            foreach(Vector3 wall in current.walls)
             {
-                if(posX > i.x)
+                if(posX > wall.x)
                 {
-                    return i.x;
+                    return wall.x;
                 }
             }
         }
@@ -74,14 +74,14 @@ public class InvisibleWallSystem : MonoBehaviour
     {
         if (current != null)
         {
-            foreach (NPC i in current.npcs)
+            foreach (NPC npc in current.npcs)
             {
-                if (i != fromNPC)
+                if (npc != fromNPC)
                 {
-                    Vector3 finalV = pos - i.transform.position;
-                    if (finalV.magnitude < maxCollision)
+                    Vector3 offset = pos - npc.transform.position;
+                    if (offset.magnitude < maxCollision)
                     {
-                        return i.transform.position + finalV.normalized * maxCollision;
+                        return npc.transform.position + offset.normalized * maxCollision;
                     }
                 }
             }
