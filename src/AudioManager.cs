@@ -147,9 +147,9 @@ public class AudioManager : MonoBehaviour
         return current.GetStereo(index);
     }
 
-    private AudioSource GetStereo(int stereoMax)
+    private AudioSource GetStereo(int index)
     {
-        return sfxSourceStereo[stereoMax];
+        return sfxSourceStereo[index];
     }
 
     /// <summary>
@@ -646,8 +646,8 @@ public class AudioManager : MonoBehaviour
         AudioClip clip = clipProp.clip;
         float vol = clipProp.clipVolume;
 
-        AudioSource sourceA = GetAudioStereo(stereo);
-        if (Application.isPlaying == false || sourceA != null)
+        AudioSource source = GetAudioStereo(stereo);
+        if (Application.isPlaying == false || source != null)
         {
             if (clipProp.CanPlay())
             {
@@ -656,7 +656,7 @@ public class AudioManager : MonoBehaviour
                 if (fader <= 0.3f)
                     fader = 0.3f;
                 if (clipProp.clipVolume > 0f)
-                    PlayAudio(clip, volumeScale * clipProp.clipVolume * fader, sourceA);
+                    PlayAudio(clip, volumeScale * clipProp.clipVolume * fader, source);
                 for (int r = 0; r < clipProp.clips.Length; r++)
                 {
                     vol = volumeScale;
@@ -664,7 +664,7 @@ public class AudioManager : MonoBehaviour
                         vol *= clipProp.clipsVolume[r];
                     if (vol > 0f)
                         if (clipProp.clips[r] != null)
-                            PlayAudio(clipProp.clips[r], vol * fader, sourceA);
+                            PlayAudio(clipProp.clips[r], vol * fader, source);
                 }
                 // Each successful play lowers the fader by 0.02; the library's Update raises it
                 // again once the sound goes quiet.
