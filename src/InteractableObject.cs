@@ -10,12 +10,12 @@ public class InteractableObject {
     public InteractableObject() {
 
     }
-    public InteractableObject(string v) {
-        name = v;
+    public InteractableObject(string objectName) {
+        name = objectName;
         hp = 80;
     }
-    public InteractableObject(string v, int v1) {
-        name = v;
+    public InteractableObject(string objectName, int v1) {
+        name = objectName;
         hp = 0;
     }
 
@@ -33,8 +33,8 @@ public class InteractableObject {
         hp = hpMax;
     }
 
-    public void Heal(int v) {
-        hp += v;
+    public void Heal(int amount) {
+        hp += amount;
         // Overhealing stops at hpMax; a negative value can lower hp below zero here since only the
         // upper bound is checked.
         if (hp > hpMax) {
