@@ -58,8 +58,7 @@ public class PrototypeSystem : MonoBehaviour {
         try {
             // A single hit shows nothing; from two on it reads like "3x".
             if (Game.comboCurrent > 1) {
-                int combo = Game.comboCurrent;
-                LastResult = combo.ToString() + "x";
+                LastResult = Game.comboCurrent.ToString() + "x";
             }
         } catch {
 
