@@ -46,17 +46,17 @@ public class ControllerDevice : MonoBehaviour
 
         // FindController returns -1 when no slot holds this device and never returns slot 0, so
         // any positive result means this device has already joined.
-        var i = ControllerSelect.current.FindController(playerInput, inputDevice);
-        Debug.LogError(i);
+        var slotIndex = ControllerSelect.current.FindController(playerInput, inputDevice);
+        Debug.LogError(slotIndex);
 
         // Pressing Start a second time takes the device back out: the slot is freed and the object
         // goes back under MultiplayerJoin.
-        if (i > 0)
+        if (slotIndex > 0)
         {
             playerIndex = 0;
             lastSelectedBeforeJoin = null;
             eventSystem.SetSelectedGameObject(MultiplayerJoin.current.GetFirstSelect(playerIndex));
-            ControllerSelect.current.RemoveController(i);
+            ControllerSelect.current.RemoveController(slotIndex);
             transform.parent = MultiplayerJoin.current.transform;
             print("Remove");
             return;
@@ -67,9 +67,7 @@ public class ControllerDevice : MonoBehaviour
         if (!ControllerSelect.current.AddController(this, inputDevice)) return;
         lastSelectedBeforeJoin = eventSystem.currentSelectedGameObject;
 
-        var displayText = inputDevice.name.ToString();
-
-        transform.name = displayText;
+        transform.name = inputDevice.name.ToString();
 
         // The slot index is looked up again after adding, because AddController does not return
         // it.
@@ -100,8 +98,8 @@ public class ControllerDevice : MonoBehaviour
         UniversalInputQueue.pressUIConfirm = false;
     }
 
-    public void SetSelectedGameObject(GameObject obj)
+    public void SetSelectedGameObject(GameObject selected)
     {
-        eventSystem.SetSelectedGameObject(obj);
+        eventSystem.SetSelectedGameObject(selected);
     }
 }
