@@ -29,20 +29,19 @@ public class ControllerSelect : MonoBehaviour
 
     public static string GetAllDeviceText()
     {
-        var devices = InputSystem.devices;
         // For example, devices named Keyboard and Mouse give "CONTROLLERS FOUND: Keyboard : Mouse
         // ".
         string result = "CONTROLLERS FOUND";
         int i = 0;
-        foreach (var d in devices)
+        foreach (var device in InputSystem.devices)
         {
-            string t = d.name; 
+            string deviceName = device.name; 
             // Names of 16 characters or more are cut to their first 16.
-            if (t.Length >= 16)
+            if (deviceName.Length >= 16)
             {
-                t = d.name.Substring(0, 16);
+                deviceName = device.name.Substring(0, 16);
             }
-            result += ": " + t + " ";
+            result += ": " + deviceName + " ";
             i++;
         }
         return result;
