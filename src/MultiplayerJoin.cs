@@ -176,9 +176,9 @@ public class MultiplayerJoin : MonoBehaviour
 		return cachedPlayerCount;
 	}
 
-	public void SetFirstSelect(int playerIndex, GameObject obj)
+	public void SetFirstSelect(int playerIndex, GameObject firstFocus)
 	{
-		firstFocusByPlayer[playerIndex] = obj;
+		firstFocusByPlayer[playerIndex] = firstFocus;
 		// Refocuses only the devices of that player.
 		AllSelect(playerIndex);
 	}
@@ -223,7 +223,7 @@ public class MultiplayerJoin : MonoBehaviour
 
 	//SetSelected
 	//selects the object on every device and makes it player 1's first focus
-	public static void SetSelected(GameObject p)
+	public static void SetSelected(GameObject selected)
 	{
 		if(current == null)
 		{
@@ -235,25 +235,25 @@ public class MultiplayerJoin : MonoBehaviour
 			// Devices may be destroyed while still listed, so null entries are skipped here.
 			if(controllerDevice != null)
 			{
-				controllerDevice.eventSystem.SetSelectedGameObject(p);
+				controllerDevice.eventSystem.SetSelectedGameObject(selected);
 			}
 		}
 
 		// The new object becomes player 1's first focus, so devices added later start on it.
-		current.firstFocusByPlayer[0] = p;
+		current.firstFocusByPlayer[0] = selected;
 	}
 
 	//AllSelect
 	//Point every device of the player to that player's first focus
 	public void AllSelect(int index)
 	{
-		GameObject p = firstFocusByPlayer[index];
+		GameObject firstFocus = firstFocusByPlayer[index];
 
 		foreach (ControllerDevice controllerDevice in devices)
 		{
 			if (controllerDevice.playerIndex == index)
 			{
-				controllerDevice.SetSelectedGameObject(p);
+				controllerDevice.SetSelectedGameObject(firstFocus);
 			}
 		}
 	}
