@@ -11,12 +11,12 @@ public class ControllerPlayer : MonoBehaviour
 
     public virtual void OnLeftStick(InputValue inputValue)
     {
-        var v = inputValue.Get<Vector2>();
+        var move = inputValue.Get<Vector2>();
         try
         {
             // Any exception thrown by SetMove is swallowed, so stick input can never stop the
             // input callback.
-            UniversalInput.SetMove(v);
+            UniversalInput.SetMove(move);
         }
         catch
         {

@@ -133,9 +133,9 @@ public class NewJoystick : MonoBehaviour, IDragHandler, IEventSystemHandler, IPo
         StartCoroutine(InputHeld());
     }
 
-    public void SetVisibility(bool val)
+    public void SetVisibility(bool visible)
     {
-        analogFrame.gameObject.SetActive(val);
+        analogFrame.gameObject.SetActive(visible);
     }
 
     public void OnPointerUp(PointerEventData eventData)
