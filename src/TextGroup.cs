@@ -59,20 +59,20 @@ public class TextGroup : MonoBehaviour
     /// is inactive still gets SetActive(true) on itself, and one that is active itself under an
     /// inactive parent still gets SetActive(false).
     /// </summary>
-    public void SetGameObject(GameObject obj, bool val)
+    public void SetGameObject(GameObject target, bool active)
     {
-        if (val)
+        if (active)
         {
-            if (!obj.activeInHierarchy)
+            if (!target.activeInHierarchy)
             {
-                obj.SetActive(true);
+                target.SetActive(true);
             }
         }
         else
         {
-            if (obj.activeSelf)
+            if (target.activeSelf)
             {
-                obj.SetActive(false);
+                target.SetActive(false);
             }
         }
     }
@@ -82,12 +82,12 @@ public class TextGroup : MonoBehaviour
     /// </summary>
     public void ChangeIcon(Sprite sprite)
     {
-        if ((bool)iconSprite)
+        if (iconSprite)
         {
             iconSprite.sprite = sprite;
         }
 
-        if ((bool)iconImage)
+        if (iconImage)
         {
             iconImage.sprite = sprite;
         }
