@@ -12,7 +12,6 @@ public class TextWithLanguagePrefix : TextWithLanguage
     /// </summary>
     public override string GetTxt(bool autoLanguage)
     {
-        var resultStr = base.GetTxt(autoLanguage);
-        return resultStr + postText;
+        return base.GetTxt(autoLanguage) + postText;
     }
 }
