@@ -122,10 +122,10 @@ public class UIWindow : UIWindowInteract
 
 	public void FocusOnButton(Selectable button)
 	{
-		UIWindowButton uIWindowButton = FocusOnButtonStatic(button);
-		if (uIWindowButton != null)
+		UIWindowButton windowButton = FocusOnButtonStatic(button);
+		if (windowButton != null)
 		{
-			UpdateDescription(uIWindowButton);
+			UpdateDescription(windowButton);
 		}
 	}
 
@@ -151,12 +151,12 @@ public class UIWindow : UIWindowInteract
 		button.Select();
 		AudioManager.NoNewAudio = false;
 		MultiplayerJoin.SetSelected(button.gameObject);
-		UIWindowButton component = button.GetComponent<UIWindowButton>();
-		if (component != null)
+		UIWindowButton windowButton = button.GetComponent<UIWindowButton>();
+		if (windowButton != null)
 		{
-			component.ForceSelected();
+			windowButton.ForceSelected();
 		}
-		return component;
+		return windowButton;
 	}
 
 	/// <summary>
@@ -204,17 +204,17 @@ public class UIWindow : UIWindowInteract
 			{
 				// Looks up languageKey + "_desc" in languageSectionForce if set, otherwise in the
 				// owning window's section, falling back to description.
-				text = LanguageSystem.GetString((!(windowButton.languageSectionForce == "")) ? windowButton.languageSectionForce : windowButton.window.section, windowButton.languageKey + "_desc", text);
+				text = LanguageSystem.GetString((windowButton.languageSectionForce != "") ? windowButton.languageSectionForce : windowButton.window.section, windowButton.languageKey + "_desc", text);
 			}
 			descriptionText.text = text;
 		}
 	}
 
-	public void SetLastButton(UIWindowButton uIWindowButton)
+	public void SetLastButton(UIWindowButton windowButton)
 	{
-		if ((bool)uIWindowButton)
+		if (windowButton)
 		{
-			lastButton = uIWindowButton;
+			lastButton = windowButton;
 		}
 	}
 
@@ -266,7 +266,7 @@ public class UIWindow : UIWindowInteract
 		{
 			SceneManager.UnloadSceneAsync(base.gameObject.scene);
 		}
-		if ((bool)previousWindow)
+		if (previousWindow)
 		{
 			previousWindow.Open();
 			previousWindow.SelectLastSelected();
@@ -277,27 +277,27 @@ public class UIWindow : UIWindowInteract
 	/// Popup mode shows the fader and leaves the window interactable behind the next window;
 	/// otherwise both are switched off.
 	/// </summary>
-	internal void SetPopup(bool val)
+	internal void SetPopup(bool popup)
 	{
-		isPopup = val;
-		if (val)
+		isPopup = popup;
+		if (popup)
 		{
-			if ((bool)fader)
+			if (fader)
 			{
 				fader.SetActive(true);
 			}
-			if ((bool)canvasGroup)
+			if (canvasGroup)
 			{
 				canvasGroup.interactable = true;
 			}
 		}
 		else
 		{
-			if ((bool)fader)
+			if (fader)
 			{
 				fader.SetActive(false);
 			}
-			if ((bool)canvasGroup)
+			if (canvasGroup)
 			{
 				canvasGroup.interactable = false;
 			}
@@ -308,50 +308,50 @@ public class UIWindow : UIWindowInteract
 	/// Ignored while a popup is already showing. An empty entry is put before the texts, so txt[0]
 	/// lands at PopupInfo[1].
 	/// </summary>
-	public void ShowPopup(UIWindowButton uIWindowButton, params string[] txt)
+	public void ShowPopup(UIWindowButton windowButton, params string[] txt)
 	{
 		if (UIPage_Info.HasPopup)
 		{
 			return;
 		}
-		List<string> list = new List<string>();
-		list.Add("");
+		List<string> popupInfo = new List<string>();
+		popupInfo.Add("");
 		for (int i = 0; i < txt.Length; i++)
 		{
-			list.Add(txt[i]);
+			popupInfo.Add(txt[i]);
 		}
 		string openScene = "[Menu] [Popup] [Alert]";
-		Debug.Log((object)"openScene ");
-		UIPage_Info.PopupInfo = list.ToArray();
+		Debug.Log("openScene ");
+		UIPage_Info.PopupInfo = popupInfo.ToArray();
 		UIPage_Info.HasPopup = true;
-		PopupScene(uIWindowButton, openScene);
+		PopupScene(windowButton, openScene);
 	}
 
-	public void ShowPopupSlider(UIWindowButton uIWindowButton, params string[] txt)
+	public void ShowPopupSlider(UIWindowButton windowButton, params string[] txt)
 	{
 		if (UIPage_Info.HasPopup)
 		{
 			return;
 		}
-		List<string> list = new List<string>();
-		list.Add("");
+		List<string> popupInfo = new List<string>();
+		popupInfo.Add("");
 		for (int i = 0; i < txt.Length; i++)
 		{
-			list.Add(txt[i]);
+			popupInfo.Add(txt[i]);
 		}
 		string openScene = "[Menu] [Popup] [Progress]";
-		UIPage_Info.PopupInfo = list.ToArray();
+		UIPage_Info.PopupInfo = popupInfo.ToArray();
 		UIPage_Info.HasPopup = true;
-		PopupScene(uIWindowButton, openScene);
+		PopupScene(windowButton, openScene);
 	}
 
 	/// <summary>
 	/// PostPopupAction is cleared here, so any action must be set after this call.
 	/// </summary>
-	public void PopupScene(UIWindowButton uIWindowButton, string openScene)
+	public void PopupScene(UIWindowButton windowButton, string openScene)
 	{
 		UIPage_Info.PostPopupAction = null;
-		SetLastButton(uIWindowButton);
+		SetLastButton(windowButton);
 		NextWindowAsSceneSystem.lastOpened = this;
 		SceneManager.LoadSceneAsync(openScene, LoadSceneMode.Additive);
 	}
