@@ -63,7 +63,7 @@ public class UIWindowButton : MonoBehaviour, ISelectHandler, IEventSystemHandler
 		{
 			return;
 		}
-		if ((bool)window)
+		if (window)
 		{
 			window.UpdateDescription(this);
 		}
@@ -236,11 +236,11 @@ public class UIWindowButton : MonoBehaviour, ISelectHandler, IEventSystemHandler
 	/// </summary>
 	public void PressConfirm(bool reverse = false)
 	{
-		if ((bool)window)
+		if (window)
 		{
 			window.SetLastButton(this);
 		}
-		if ((bool)gameModeButton)
+		if (gameModeButton)
 		{
 			if (reverse)
 			{
@@ -259,7 +259,7 @@ public class UIWindowButton : MonoBehaviour, ISelectHandler, IEventSystemHandler
 		{
 			gameModeInvoke.Invoke();
 		}
-		if ((bool)window)
+		if (window)
 		{
 			window.UpdateDescription(this);
 		}
@@ -267,12 +267,12 @@ public class UIWindowButton : MonoBehaviour, ISelectHandler, IEventSystemHandler
 		{
 			ReturnToPreviousWindow();
 		}
-		else if ((bool)buttonNextWindow)
+		else if (buttonNextWindow)
 		{
 			ChangeWindow(buttonNextWindow);
 		}
 		// Runs in addition to the return or next-window step above.
-		if ((bool)closeThisWindowToPrevious)
+		if (closeThisWindowToPrevious)
 		{
 			closeThisWindowToPrevious.ReturnToPreviousWindow();
 		}
@@ -353,18 +353,18 @@ public class UIWindowButton : MonoBehaviour, ISelectHandler, IEventSystemHandler
 	public void ChangeWindow(UIWindow nextWindow)
 	{
 		button.OnPointerExit(null);
-		if (!isPopup && (bool)window)
+		if (!isPopup && window)
 		{
 			window.SetLastButton(this);
 			window.Close();
 		}
-		if ((bool)nextWindow)
+		if (nextWindow)
 		{
 			if (setThisAsPrevious)
 			{
 				nextWindow.previousWindow = window;
 			}
-			if ((bool)window)
+			if (window)
 			{
 				window.SetPopup(isPopup);
 			}
@@ -394,39 +394,38 @@ public class UIWindowButton : MonoBehaviour, ISelectHandler, IEventSystemHandler
 			return;
 		}
 		// Lerp rate 8 normally; 8000 during transitions snaps to the target in a frame.
-		Vector3 vector = Vector3.one * (selected ? 1f : scaleUnselect);
-		float num = 8f;
+		Vector3 targetScale = Vector3.one * (selected ? 1f : scaleUnselect);
+		float lerpRate = 8f;
 		if (UIWindow.InTransition)
 		{
-			num = 8000f;
+			lerpRate = 8000f;
 		}
-		base.transform.localScale = Vector3.Lerp(base.transform.localScale, vector, Time.unscaledDeltaTime * num);
+		base.transform.localScale = Vector3.Lerp(base.transform.localScale, targetScale, Time.unscaledDeltaTime * lerpRate);
 		Vector3 localPosition = base.transform.localPosition;
 		// Selected buttons sit slightly forward in z.
 		localPosition.z = ((!selected) ? 0f : 0.001f);
 		base.transform.localPosition = localPosition;
 		Color color = ((!selected) ? colorRegular : Color.black);
-		bool flag = button != null && button.interactable;
-		if (button != null && !flag)
+		bool interactable = button != null && button.interactable;
+		if (button != null && !interactable)
 		{
 			color = Color.grey;
 		}
 		if (buttonText != null)
 		{
-			buttonText.color = Color.Lerp(buttonText.color, color, Time.unscaledDeltaTime * num);
+			buttonText.color = Color.Lerp(buttonText.color, color, Time.unscaledDeltaTime * lerpRate);
 		}
 		color = ((!selected) ? colorRegular2 : Color.black);
-		Text[] array = buttonTexts;
-		foreach (Text text in array)
+		foreach (Text text in buttonTexts)
 		{
 			if (text != null)
 			{
-				text.color = Color.Lerp(text.color, color, Time.unscaledDeltaTime * num);
+				text.color = Color.Lerp(text.color, color, Time.unscaledDeltaTime * lerpRate);
 			}
 		}
 		// A non-interactable button loses its selected state, after this frame's colors are
 		// applied.
-		if (button != null && !flag)
+		if (button != null && !interactable)
 		{
 			selected = false;
 		}
@@ -441,8 +440,7 @@ public class UIWindowButton : MonoBehaviour, ISelectHandler, IEventSystemHandler
 				buttonTextShadow.enabled = !selected;
 			}
 		}
-		Shadow[] array2 = buttonTextShadows;
-		foreach (Shadow shadow in array2)
+		foreach (Shadow shadow in buttonTextShadows)
 		{
 			if (shadow != null)
 			{
@@ -453,15 +451,14 @@ public class UIWindowButton : MonoBehaviour, ISelectHandler, IEventSystemHandler
 		{
 			buttonTextOutline.enabled = !selected;
 		}
-		Outline[] array3 = buttonTextOutlines;
-		foreach (Outline outline in array3)
+		foreach (Outline outline in buttonTextOutlines)
 		{
 			if (outline != null)
 			{
 				outline.enabled = !selected;
 			}
 		}
-		if ((bool)buttonToggle && buttonToggle.isOn && buttonCheckmarkImage != null)
+		if (buttonToggle && buttonToggle.isOn && buttonCheckmarkImage != null)
 		{
 			buttonCheckmarkImage.enabled = !selected;
 		}
