@@ -29,11 +29,11 @@ public class UIWindowButton_ViewportAutoScroller : MonoBehaviour
 	/// </summary>
 	public static Vector2 GetOffset(RectTransform viewport, RectTransform rectTransform, float extraPadding = 0f)
 	{
-		Vector2 gUIElementOffset = GetGUIElementOffset(rectTransform, extraPadding);
-		gUIElementOffset.y = 0f;
-		Vector2 vector = viewport.anchoredPosition + gUIElementOffset;
-		vector.y = viewport.anchoredPosition.y;
-		return vector;
+		Vector2 elementOffset = GetGUIElementOffset(rectTransform, extraPadding);
+		elementOffset.y = 0f;
+		Vector2 anchoredPosition = viewport.anchoredPosition + elementOffset;
+		anchoredPosition.y = viewport.anchoredPosition.y;
+		return anchoredPosition;
 	}
 
 	/// <summary>
@@ -42,45 +42,45 @@ public class UIWindowButton_ViewportAutoScroller : MonoBehaviour
 	/// </summary>
 	public static Vector2 GetGUIElementOffset(RectTransform rect, float extraPadding = 0f)
 	{
-		float num = (float)Screen.width * 0.07f;
+		float margin = Screen.width * 0.07f;
 		// At 1920x1080 the margin is 134.4, giving a rect from (134.4,134.4) sized 1651.2x811.2.
-		Rect rect2 = new Rect(0f + num, 0f + num, (float)Screen.width - num - num, (float)Screen.height - num - num);
-		Vector3[] array = new Vector3[4];
-		rect.GetWorldCorners(array);
+		Rect safeRect = new Rect(0f + margin, 0f + margin, Screen.width - margin - margin, Screen.height - margin - margin);
+		Vector3[] corners = new Vector3[4];
+		rect.GetWorldCorners(corners);
 		Vector2 result = new Vector2(0f, 0f);
-		float num2 = 0f;
-		for (int i = 0; i < array.Length; i++)
+		float overshoot = 0f;
+		for (int i = 0; i < corners.Length; i++)
 		{
-			if (array[i].x < rect2.xMin)
+			if (corners[i].x < safeRect.xMin)
 			{
-				num2 = rect2.xMin - array[i].x;
-				if (Mathf.Abs(result.x) < Mathf.Abs(num2))
+				overshoot = safeRect.xMin - corners[i].x;
+				if (Mathf.Abs(result.x) < Mathf.Abs(overshoot))
 				{
-					result.x = num2;
+					result.x = overshoot;
 				}
 			}
-			if (array[i].x > rect2.xMax)
+			if (corners[i].x > safeRect.xMax)
 			{
-				num2 = rect2.xMax - array[i].x;
-				if (Mathf.Abs(result.x) < Mathf.Abs(num2))
+				overshoot = safeRect.xMax - corners[i].x;
+				if (Mathf.Abs(result.x) < Mathf.Abs(overshoot))
 				{
-					result.x = num2;
+					result.x = overshoot;
 				}
 			}
-			if (array[i].y < rect2.yMin)
+			if (corners[i].y < safeRect.yMin)
 			{
-				num2 = rect2.yMin - array[i].y;
-				if (Mathf.Abs(result.y) < Mathf.Abs(num2))
+				overshoot = safeRect.yMin - corners[i].y;
+				if (Mathf.Abs(result.y) < Mathf.Abs(overshoot))
 				{
-					result.y = num2;
+					result.y = overshoot;
 				}
 			}
-			if (array[i].y > rect2.yMax)
+			if (corners[i].y > safeRect.yMax)
 			{
-				num2 = rect2.yMax - array[i].y;
-				if (Mathf.Abs(result.y) < Mathf.Abs(num2))
+				overshoot = safeRect.yMax - corners[i].y;
+				if (Mathf.Abs(result.y) < Mathf.Abs(overshoot))
 				{
-					result.y = num2;
+					result.y = overshoot;
 				}
 			}
 		}
@@ -89,10 +89,10 @@ public class UIWindowButton_ViewportAutoScroller : MonoBehaviour
 
 	public void ForceSelect()
 	{
-		Vector2 gUIElementOffset = GetGUIElementOffset(GetComponent<RectTransform>(), extraPadding);
-		gUIElementOffset.y = 0f;
-		Vector2 vector = viewport.anchoredPosition + gUIElementOffset;
-		vector.y = viewport.anchoredPosition.y;
-		viewport.anchoredPosition = vector;
+		Vector2 elementOffset = GetGUIElementOffset(GetComponent<RectTransform>(), extraPadding);
+		elementOffset.y = 0f;
+		Vector2 anchoredPosition = viewport.anchoredPosition + elementOffset;
+		anchoredPosition.y = viewport.anchoredPosition.y;
+		viewport.anchoredPosition = anchoredPosition;
 	}
 }
