@@ -15,12 +15,11 @@ public class UIWindowInteract_CloseOpenWindows : UIWindowInteract
 	{
 		if (!init)
 		{
-			UIWindow[] array = openWindows;
-			foreach (UIWindow uIWindow in array)
+			foreach (UIWindow openWindow in openWindows)
 			{
 				for (int j = 0; j < closeWindows.Length; j++)
 				{
-					if (uIWindow == closeWindows[j])
+					if (openWindow == closeWindows[j])
 					{
 						closeWindows[j] = null;
 					}
@@ -37,20 +36,18 @@ public class UIWindowInteract_CloseOpenWindows : UIWindowInteract
 	public override void Press()
 	{
 		Init();
-		UIWindow[] array = closeWindows;
-		foreach (UIWindow uIWindow in array)
+		foreach (UIWindow closeWindow in closeWindows)
 		{
-			if (null != uIWindow)
+			if (null != closeWindow)
 			{
-				uIWindow.Close();
+				closeWindow.Close();
 			}
 		}
-		UIWindow[] array2 = openWindows;
-		foreach (UIWindow uIWindow2 in array2)
+		foreach (UIWindow openWindow in openWindows)
 		{
-			if (null != uIWindow2)
+			if (null != openWindow)
 			{
-				uIWindow2.Open();
+				openWindow.Open();
 			}
 		}
 	}
