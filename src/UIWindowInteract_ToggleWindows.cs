@@ -36,8 +36,8 @@ public class UIWindowInteract_ToggleWindows : UIWindowInteract_CloseOpenWindows
 	{
 		if (text != null)
 		{
-			bool num = openWindows[0].gameObject.activeInHierarchy;
-			text.text = (num ? valueTextOn : valueTextOff).ToUpper();
+			bool isOpen = openWindows[0].gameObject.activeInHierarchy;
+			text.text = (isOpen ? valueTextOn : valueTextOff).ToUpper();
 		}
 	}
 
@@ -45,27 +45,25 @@ public class UIWindowInteract_ToggleWindows : UIWindowInteract_CloseOpenWindows
 	public override void Press()
 	{
 		Init();
-		bool num = openWindows[0].gameObject.activeInHierarchy;
-		UIWindow[] array = (num ? openWindows : closeWindows);
-		UIWindow[] array2 = (num ? closeWindows : openWindows);
-		UIWindow[] array3 = array;
-		foreach (UIWindow uIWindow in array3)
+		bool isOpen = openWindows[0].gameObject.activeInHierarchy;
+		UIWindow[] toClose = (isOpen ? openWindows : closeWindows);
+		UIWindow[] toOpen = (isOpen ? closeWindows : openWindows);
+		foreach (UIWindow closeWindow in toClose)
 		{
-			if (null != uIWindow)
+			if (null != closeWindow)
 			{
-				uIWindow.Close();
+				closeWindow.Close();
 			}
 		}
-		array3 = array2;
-		foreach (UIWindow uIWindow2 in array3)
+		foreach (UIWindow openWindow in toOpen)
 		{
-			if (null != uIWindow2)
+			if (null != openWindow)
 			{
-				uIWindow2.Open();
+				openWindow.Open();
 			}
 		}
 		// Press calls OnEnable again to refresh the label.
-		firstPress = !num;
+		firstPress = !isOpen;
 		OnEnable();
 	}
 }
