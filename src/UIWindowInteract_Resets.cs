@@ -13,12 +13,11 @@ public class UIWindowInteract_Resets : UIWindowInteract
 
 	public override void Press()
 	{
-		UIWindowInteract[] array = windowInteracts;
-		foreach (UIWindowInteract uIWindowInteract in array)
+		foreach (UIWindowInteract windowInteract in windowInteracts)
 		{
-			if (uIWindowInteract != null)
+			if (windowInteract != null)
 			{
-				uIWindowInteract.Reset();
+				windowInteract.Reset();
 			}
 		}
 	}
