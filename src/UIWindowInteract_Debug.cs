@@ -12,7 +12,7 @@ public class UIWindowInteract_Debug : UIWindowInteract
 	[Button("Press")]
 	public override void Press()
 	{
-		Debug.LogError((object)debugText);
+		Debug.LogError(debugText);
 		if (debugBreak)
 		{
 			Debug.Break();
