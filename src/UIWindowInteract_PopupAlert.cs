@@ -11,11 +11,11 @@ public class UIWindowInteract_PopupAlert : UIWindowInteract
 
 	public override void Press()
 	{
-		string text = Common.Translate(section, keyTitle);
+		string title = Common.Translate(section, keyTitle);
 		if (titleIsUpper)
 		{
-			text = text.ToUpper();
+			title = title.ToUpper();
 		}
-		button.ShowPopup(text, Common.Translate(section, keyBody));
+		button.ShowPopup(title, Common.Translate(section, keyBody));
 	}
 }
