@@ -92,7 +92,7 @@ public class UIWindow_Confirm : UIWindow {
         return;
     }
 
-    public static void SetConfirmActionStatic(Action deletePattern) {
-        addConfirmActionStatic = deletePattern;
+    public static void SetConfirmActionStatic(Action action) {
+        addConfirmActionStatic = action;
     }
 }
