@@ -362,8 +362,8 @@ public static class Game
   /// </summary>
   public static int PlayerDeathAverage(int currentScore)
   {
-    int num = Game.PlayerDeathAverage();
-    return currentScore >= num ? currentScore : num;
+    int averageScore = Game.PlayerDeathAverage();
+    return currentScore >= averageScore ? currentScore : averageScore;
   }
 
   public static int PlayerDeathAverage()
@@ -782,9 +782,9 @@ public static class Game
   /// </summary>
   public static string GetTimeString(float timer, bool millisec = false)
   {
-    float time = Mathf.Floor(timer / 60f);
+    float minutes = Mathf.Floor(timer / 60f);
     float secs = timer % 60f;
-    return millisec ? time.ToString() + ":" + secs.ToString("00.00") : time.ToString() + ":" + Mathf.FloorToInt(secs).ToString("00");
+    return millisec ? minutes.ToString() + ":" + secs.ToString("00.00") : minutes.ToString() + ":" + Mathf.FloorToInt(secs).ToString("00");
   }
 
   public static void ResetKillSkip() => Game.AllowKillSkip = -1;
@@ -893,18 +893,18 @@ public static class Game
   {
     int seed = UnityEngine.Random.seed;
     UnityEngine.Random.seed = Game.rngSeed + (int) (Time.time * 100f);
-    int num = UnityEngine.Random.Range(min, max);
+    int result = UnityEngine.Random.Range(min, max);
     UnityEngine.Random.seed = seed;
-    return num;
+    return result;
   }
 
   public static float GetRandomExternal_float(float min, float max)
   {
     int seed = UnityEngine.Random.seed;
     UnityEngine.Random.seed = Game.rngSeed + (int) (Time.time * 100f);
-    float num = UnityEngine.Random.Range(min, max);
+    float result = UnityEngine.Random.Range(min, max);
     UnityEngine.Random.seed = seed;
-    return num;
+    return result;
   }
 
   /// <summary>
@@ -915,9 +915,9 @@ public static class Game
     ++Game.randomTemp;
     int seed = UnityEngine.Random.seed;
     UnityEngine.Random.seed = Game.randomTemp + Game.rngSeed + (int) (Time.time * 100f);
-    float num = UnityEngine.Random.Range(min, max);
+    float result = UnityEngine.Random.Range(min, max);
     UnityEngine.Random.seed = seed;
-    return num;
+    return result;
   }
 
   /// <summary>
@@ -928,9 +928,9 @@ public static class Game
   {
     int seed = UnityEngine.Random.seed;
     UnityEngine.Random.seed = Game.rngSeed + extraId;
-    float num = UnityEngine.Random.Range(min, max);
+    float result = UnityEngine.Random.Range(min, max);
     UnityEngine.Random.seed = seed;
-    return num;
+    return result;
   }
 
   public static bool GetRandomExternal_bool() => Game.GetRandomExternal_int(0, 2) == 0;
@@ -943,21 +943,21 @@ public static class Game
   /// </summary>
   public static Vector3 GetClosestCharacterPosition(Vector3 position)
   {
-    int index = 0;
-    float num = 100000f;
+    int closestIndex = 0;
+    float closestDistance = 100000f;
     for (int playerIndex = 0; playerIndex < Game.GetPlayerCount(); ++playerIndex)
     {
       if (!Game.char_dead[playerIndex])
       {
         float magnitude = (position - Game.char_positions[playerIndex]).magnitude;
-        if (magnitude < num)
+        if (magnitude < closestDistance)
         {
-          num = magnitude;
-          index = playerIndex;
+          closestDistance = magnitude;
+          closestIndex = playerIndex;
         }
       }
     }
-    return Game.char_positions[index];
+    return Game.char_positions[closestIndex];
   }
 
   public static Vector3 GetAliveCharacterPosition()
