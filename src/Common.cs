@@ -49,7 +49,7 @@ public class Common : MonoBehaviour
         mainCameraTransform = camera.transform;
         // Tilts the camera rotation 90 degrees about X, so flat caps lie facing the camera from
         // above instead of standing upright.
-        this.faceUp = mainCamera.transform.rotation * (Quaternion.Euler(90, 0, 0));
+        this.faceUp = mainCamera.transform.rotation * Quaternion.Euler(90, 0, 0);
     }
 
     [Serializable]
@@ -205,17 +205,17 @@ public class Common : MonoBehaviour
             // the start point.
             Vector3 lookAt = from - to;
 
-            Quaternion zwang;
+            Quaternion rotation;
             // LookRotation of a zero vector is undefined, so coincident endpoints fall back to
             // identity.
             if (lookAt == Vector3.zero)
-                zwang = Quaternion.identity;
+                rotation = Quaternion.identity;
             else
-                zwang = Quaternion.LookRotation(lookAt);
+                rotation = Quaternion.LookRotation(lookAt);
 
             // A negative Z scale of half the length stretches the mesh back toward the end point;
             // for endpoints 10 apart Z is -5, so the cap mesh must span two units along Z.
-            current.lineCap.DrawMesh(from, new Vector3(0.125f, 0.25f, -lookAt.magnitude * 0.5f), zwang);
+            current.lineCap.DrawMesh(from, new Vector3(0.125f, 0.25f, -lookAt.magnitude * 0.5f), rotation);
         }
     }
 
@@ -262,7 +262,7 @@ public class Common : MonoBehaviour
 
     public static void ScreenShot(MonoBehaviour monoBehaviour)
     {
-        string generalPath = Game.GetRootPath() + ("/screenshot/");
+        string generalPath = Game.GetRootPath() + "/screenshot/";
         // File.Exists is false for a directory, so CreateDirectory runs every time; it does
         // nothing when the folder already exists.
         if (!File.Exists(generalPath)) Directory.CreateDirectory(generalPath);
@@ -574,15 +574,13 @@ public class Common : MonoBehaviour
 
     public static int TimeToFrame(float time)
     {
-        float speed = Game.DeltaTime_default;
         // Truncates toward zero, so 0.05s at a default step of 0.02 gives frame 2 rather than 2.5.
-        return (int)(time / speed);
+        return (int)(time / Game.DeltaTime_default);
     }
 
     public static float FrameToTime(int frame)
     {
-        float speed = Game.DeltaTime_default;
-        return frame * speed;
+        return frame * Game.DeltaTime_default;
     }
 
     public static void DrawLine(Vector3 from, Vector3 to, Color color)
