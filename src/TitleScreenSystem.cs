@@ -10,7 +10,7 @@ public class TitleScreenSystem : MonoBehaviour
     public SimpleCameraShakeInCinemachine simpleCameraShakeInCinemachine;
     public Transform uiPanel;
 
-    private int random;
+    private int hitCount;
 
     /// <summary>
     /// Set in the constructor, so the most recently constructed instance wins, not the active one.
@@ -34,8 +34,8 @@ public class TitleScreenSystem : MonoBehaviour
         BulletSettings.AddHitParticle(hitSparkUp.position, true);
         AudioManager.PlayAudioStereo("whiff", transform.position);
         // The counter alternates, so the first grunt plays on every second hit.
-        random++;
-        if (random % 2 == 0)
+        hitCount++;
+        if (hitCount % 2 == 0)
         {
             AudioManager.PlayAudioStereo("hero grunt 1", transform.position);
         }
@@ -50,8 +50,8 @@ public class TitleScreenSystem : MonoBehaviour
         simpleCameraShakeInCinemachine.Shake(1);
         BulletSettings.AddHitParticle(hitSparkDown.position, true);
         AudioManager.PlayAudioStereo("whiff", transform.position);
-        random++;
-        if (random % 2 == 0)
+        hitCount++;
+        if (hitCount % 2 == 0)
         {
             AudioManager.PlayAudioStereo("hero grunt 1", transform.position);
         }
