@@ -37,9 +37,9 @@ public class LanguageImageReplace : MonoBehaviour
         // match, the last one wins.
         image.sprite = defaultSprite;
 
-        foreach (LanguageImage currentLanguage in languageImages) {
-            if (currentLanguage.language == LanguageSystem.GetLanguageStatic ()) {
-                image.sprite = currentLanguage.sprite;
+        foreach (LanguageImage languageImage in languageImages) {
+            if (languageImage.language == LanguageSystem.GetLanguageStatic ()) {
+                image.sprite = languageImage.sprite;
             }
         }
     }
