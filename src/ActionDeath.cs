@@ -8,7 +8,7 @@ public class ActionDeath : ActionData
 	/// </summary>
 	public override object DoActionCustom(EntityBase ent, ActionData fromAction, ActionData actionData, object var)
 	{
-		if ((bool)ent)
+		if (ent)
 		{
 			ent.Deactivate();
 		}

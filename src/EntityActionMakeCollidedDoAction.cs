@@ -13,10 +13,10 @@ public class EntityActionMakeCollidedDoAction : ActionBasic
 	{
 		object hit = ((object[])var)[0];
 		GameObject hitObject = hit is Component collider ? collider.gameObject : hit is Collision collision ? collision.gameObject : ((Collision2D)hit).gameObject;
-		EntityBase component = hitObject.GetComponent<EntityBase>();
-		if ((bool)component)
+		EntityBase hitEntity = hitObject.GetComponent<EntityBase>();
+		if (hitEntity)
 		{
-			component.DoAction(component, fromAction, doAction, var);
+			hitEntity.DoAction(hitEntity, fromAction, doAction, var);
 		}
 		return null;
 	}
