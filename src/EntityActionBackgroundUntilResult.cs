@@ -8,13 +8,13 @@ public class EntityActionBackgroundUntilResult : EntityActionBackground
 	/// </summary>
 	public override IEnumerator DoActionCoroutine(EntityBase ent, ActionData fromAction, ActionData actionData, object var, System.Action<object> results)
 	{
-		object obj;
+		object result;
 		do
 		{
-			obj = doAction.DoAction(ent, this, actionData, new object[1]);
-			results(obj);
+			result = doAction.DoAction(ent, this, actionData, new object[1]);
+			results(result);
 			yield return new WaitForEndOfFrame();
 		}
-		while (obj == null);
+		while (result == null);
 	}
 }

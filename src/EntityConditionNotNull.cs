@@ -5,10 +5,10 @@ public class EntityConditionNotNull : EntityCondition
 	public ActionData lookFor;
 	public override bool IsConditionPassedCustom(EntityBase ent, ActionData fromAction, ActionData actionData, object var)
 	{
-		object lol = var;
+		object result = var;
 		// Passes when lookFor gives any non-null value; lookFor must be assigned.
-		lol = lookFor.DoAction(ent, fromAction, actionData, lol);
+		result = lookFor.DoAction(ent, fromAction, actionData, result);
 
-		return lol != null;
+		return result != null;
 	}
 }
