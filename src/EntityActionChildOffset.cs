@@ -12,16 +12,16 @@ public class EntityActionChildOffset : ActionBase
 	/// </summary>
 	public override object DoActionCustom(EntityBase ent, ActionData fromAction, ActionData actionData, object var)
 	{
-		object[] obj = (object[])var;
-		Vector3 b = (Vector3)obj[0];
-		ManipulationType manipulationType = (ManipulationType)obj[1];
+		object[] vars = (object[])var;
+		Vector3 offset = (Vector3)vars[0];
+		ManipulationType manipulationType = (ManipulationType)vars[1];
 		switch (manipulationType)
 		{
 		case ManipulationType.Set:
-			child.localPosition = b;
+			child.localPosition = offset;
 			break;
 		case ManipulationType.AddWithDelta:
-			child.localPosition += b * speed;
+			child.localPosition += offset * speed;
 			break;
 		}
 		return null;
