@@ -13,13 +13,13 @@ public class EntityConditionSet : EntityCondition
 		EntityCondition[] notNulls = new EntityCondition[conditions.Length];
 
 		int counter = 0;
-		foreach (EntityCondition var2 in conditions)
+		foreach (EntityCondition condition in conditions)
 		{
 			// A null entry in conditions throws here, since it is not skipped.
-			object res = var2.DoAction(ent, fromAction, actionData, var);
+			object res = condition.DoAction(ent, fromAction, actionData, var);
 			if (res != null)
 			{
-				notNulls[counter] = var2;
+				notNulls[counter] = condition;
 				counter++;
 			}
 		}

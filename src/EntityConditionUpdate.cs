@@ -17,14 +17,14 @@ public class EntityConditionUpdate : EntityBase
 
 	public void CheckConditions(EntityBase ent, EntityCondition[] cond)
 	{
-		foreach (EntityCondition cond2 in cond)
+		foreach (EntityCondition condition in cond)
 		{
-			if (!cond2)
+			if (!condition)
 			{
 				continue;
 			}
 
-			cond2.DoAction(ent, ent, null, null);
+			condition.DoAction(ent, ent, null, null);
 		}
 	}
 }
