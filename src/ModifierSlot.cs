@@ -11,9 +11,7 @@ public class ModifierSlot : ActionBase
 
     public override Statistic[] GetActionSet()
     {
-        Statistic[] stats = (Statistic[])modifiers;
-
-        return stats;
+        return modifiers;
     }
 
     /// <summary>
