@@ -31,7 +31,7 @@ public class ActionBase : Statistic
 		var result = var;
 		foreach (ActionData a in actions)
 		{
-			if ((bool)(Object)a)
+			if ((Object)a)
 			{
 				result = a.DoAction(ent, fromAction, actionData, result);
 			}
