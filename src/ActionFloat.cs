@@ -10,25 +10,25 @@ public class ActionFloat : ActionData
 
 	public override object DoActionCustom(EntityBase ent, ActionData fromAction, ActionData actionData, object var)
 	{
-		object[] array = (object[])var;
-		float num = 1f;
+		object[] vars = (object[])var;
+		float deltaScale = 1f;
 		// A var, when given, is an object[] whose slot 0 is a target action and slot 1 a boxed
 		// float. A positive slot 1 marks a timed call.
-		if ((array != null && array.Length > 1 && (float)array[1] > 0f) ? true : false)
+		if (vars != null && vars.Length > 1 && (float)vars[1] > 0f)
 		{
-			num = Game.DeltaTime;
+			deltaScale = Game.DeltaTime;
 		}
-		ActionData actionData2;
+		ActionData action;
 		// A target passed in slot 0 takes precedence over the configured actionDataToManipulate.
-		if (array != null && array[0] != null)
+		if (vars != null && vars[0] != null)
 		{
-			actionData2 = (ActionData)array[0];
+			action = (ActionData)vars[0];
 		}
 		else
 		{
-			actionData2 = EntityActionDataPassable.GetDoActionData(ent, actionDataToManipulate);
+			action = EntityActionDataPassable.GetDoActionData(ent, actionDataToManipulate);
 		}
-		if (actionData2 == null)
+		if (action == null)
 		{
 			return null;
 		}
@@ -36,7 +36,7 @@ public class ActionFloat : ActionData
 		{
 		// Scales by Game.DeltaTime, e.g. a value of 2 at a delta of 0.02 sends 0.04.
 		case ManipulationType.AddWithDelta:
-			actionData2.DoAction(ent, fromAction, actionData, new object[2]
+			action.DoAction(ent, fromAction, actionData, new object[2]
 			{
 				value * Game.DeltaTime,
 				type
@@ -44,10 +44,10 @@ public class ActionFloat : ActionData
 			break;
 		case ManipulationType.Set:
 		case ManipulationType.Add:
-			actionData2.DoAction(ent, fromAction, actionData, new object[2] { value, type });
+			action.DoAction(ent, fromAction, actionData, new object[2] { value, type });
 			break;
 		}
 		// Returns the target in slot 0, the same shape this method reads from var.
-		return new object[1] { actionData2 };
+		return new object[1] { action };
 	}
 }

@@ -11,18 +11,18 @@ public class ActionVector3 : ActionData
 	public override object DoActionCustom(EntityBase ent, ActionData fromAction, ActionData actionData, object var)
 	{
 		Debug.Log("actioning this" + base.transform.name);
-		float num = 1f;
-		object[] array = (object[])var;
-		if ((array != null && array.Length > 1 && (float)array[1] > 0f) ? true : false)
+		float deltaScale = 1f;
+		object[] vars = (object[])var;
+		if (vars != null && vars.Length > 1 && (float)vars[1] > 0f)
 		{
-			num = Game.DeltaTime;
+			deltaScale = Game.DeltaTime;
 		}
 		Debug.Log("Doing Action");
 		ActionData action;
 		// A target passed in var takes precedence over the configured action.
-		if (array != null && array[0] != null)
+		if (vars != null && vars[0] != null)
 		{
-			action = (ActionData)array[0];
+			action = (ActionData)vars[0];
 		}
 		else
 		{
@@ -34,12 +34,12 @@ public class ActionVector3 : ActionData
 		}
 		switch (type)
 		{
-		// Only AddWithDelta sends anything. The value is scaled by num: 1 when untimed,
+		// Only AddWithDelta sends anything. The value is scaled by deltaScale: 1 when untimed,
 		// Game.DeltaTime when slot 1 is above 0.
 		case ManipulationType.AddWithDelta:
 			action.DoAction(ent, fromAction, actionData, new object[2]
 			{
-				value * num,
+				value * deltaScale,
 				type
 			});
 			break;

@@ -11,23 +11,23 @@ public class EntityActionVector3Mouse : ActionData
 		// Mouse deltas map to X and Z, scaled by 10, e.g. Mouse X of 0.5 gives x = 5.
 		Vector3 value = new Vector3(Input.GetAxis("Mouse X"), 0f, Input.GetAxis("Mouse Y")) * 10f;
 		Debug.Log("actioning this" + base.transform.name);
-		float num = 1f;
-		object[] array = (object[])var;
-		if ((array != null && array.Length > 1 && (float)array[1] > 0f) ? true : false)
+		float deltaScale = 1f;
+		object[] vars = (object[])var;
+		if (vars != null && vars.Length > 1 && (float)vars[1] > 0f)
 		{
-			num = Game.DeltaTime;
+			deltaScale = Game.DeltaTime;
 		}
 		Debug.Log("Doing Action");
 		ActionData action;
 		// Without a target in var, the action is looked up directly on ent rather than through
 		// passable resolution.
-		if (array == null || array[0] == null)
+		if (vars == null || vars[0] == null)
 		{
 			action = ent.GetAction(actionDataToManipulate);
 		}
 		else
 		{
-			action = (ActionData)array[0];
+			action = (ActionData)vars[0];
 		}
 		if (action == null)
 		{
@@ -39,7 +39,7 @@ public class EntityActionVector3Mouse : ActionData
 		case ManipulationType.AddWithDelta:
 			action.DoAction(ent, fromAction, actionData, new object[2]
 			{
-				value * num,
+				value * deltaScale,
 				type
 			});
 			break;
