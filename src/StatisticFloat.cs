@@ -26,12 +26,12 @@ public class StatisticFloat : ActionBasic {
 
 					switch (manipulationType) {
 						case ManipulationType.Set:
-							SetValue(extendedData, (float)setter);
+							SetValue(extendedData, setter);
 							break;
 						// AddWithDelta adds the value as is and does not scale it by time.
 						case ManipulationType.AddWithDelta:
 						case ManipulationType.Add:
-							AddValue(extendedData, (float)setter);
+							AddValue(extendedData, setter);
 							break;
 					}
 				}
