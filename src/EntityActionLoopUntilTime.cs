@@ -13,18 +13,18 @@ public class EntityActionLoopUntilTime : EntityActionBackground
 	/// </summary>
 	public override IEnumerator DoActionCoroutine(EntityBase ent, ActionData fromAction, ActionData actionData, object var, System.Action<object> results)
 	{
-		Debug.LogError((object)("EntityActionLoopUntilTime this" + base.transform.name));
+		Debug.LogError("EntityActionLoopUntilTime this" + base.transform.name);
 		float currentTimer = time;
-		if ((bool)doAction)
+		if (doAction)
 		{
 			yield return new WaitForEndOfFrame();
 			// The first call sends no target, so the callee resolves its own and returns it in
 			// slot 0.
 			object prevResult = doAction.DoAction(ent, this, null, new object[3] { null, currentTimer, null });
-			Debug.LogError((object)"1");
+			Debug.LogError("1");
 			if (currentTimer > 0f)
 			{
-				Debug.LogError((object)"2");
+				Debug.LogError("2");
 				object[] prevArray = prevResult as object[];
 				ActionData actionToUse = null;
 				// Only a result of exactly type ActionData is reused as the fixed target;
@@ -34,7 +34,7 @@ public class EntityActionLoopUntilTime : EntityActionBackground
 					actionToUse = (ActionData)prevArray[0];
 					Debug.Log("gel");
 				}
-				Debug.LogError((object)"3");
+				Debug.LogError("3");
 				// Without waitTillEnd the caller is released now, and the loop continues in the
 				// background.
 				if (!waitTillEnd)
@@ -43,7 +43,7 @@ public class EntityActionLoopUntilTime : EntityActionBackground
 				}
 				while (true)
 				{
-					Debug.LogError((object)("EntityActionLoopUntilTime this" + base.transform.name + "currentTimer" + currentTimer));
+					Debug.LogError("EntityActionLoopUntilTime this" + base.transform.name + "currentTimer" + currentTimer);
 					if (!Application.isPlaying)
 					{
 						Debug2Mono.DrawText(ent.transform.position, "Wait:" + currentTimer.ToString("F2"));
@@ -58,7 +58,7 @@ public class EntityActionLoopUntilTime : EntityActionBackground
 					currentTimer -= Game.DeltaTime;
 					yield return new WaitForEndOfFrame();
 				}
-				Debug.LogError((object)"4");
+				Debug.LogError("4");
 				if (waitTillEnd)
 				{
 					results(null);
@@ -67,7 +67,7 @@ public class EntityActionLoopUntilTime : EntityActionBackground
 			else
 			{
 				// A non-positive time reports right after the single call.
-				Debug.LogError((object)"5");
+				Debug.LogError("5");
 				results(null);
 				yield return new WaitForEndOfFrame();
 			}
@@ -87,7 +87,7 @@ public class EntityActionLoopUntilTime : EntityActionBackground
 				currentTimer -= Game.DeltaTime;
 				yield return new WaitForEndOfFrame();
 			}
-			Debug.LogError((object)"done");
+			Debug.LogError("done");
 			results(null);
 		}
 		yield return null;
