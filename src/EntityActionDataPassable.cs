@@ -19,7 +19,7 @@ public class EntityActionDataPassable : ActionData
 		{
 			result = actionDataToManipulate;
 		}
-		else if ((bool)ent)
+		else if (ent)
 		{
 			result = ent.GetAction(actionDataToManipulate);
 		}
@@ -34,7 +34,7 @@ public class EntityActionDataPassable : ActionData
 		{
 			result = actionDataToManipulate;
 		}
-		else if ((bool)ent)
+		else if (ent)
 		{
 			result = ent.GetActionModifier(actionDataToManipulate, modifier);
 		}
@@ -46,15 +46,15 @@ public class EntityActionDataPassable : ActionData
 	/// </summary>
 	public static bool IsPassable(ActionData actionDataToManipulate)
 	{
-		if (((object)actionDataToManipulate).GetType().IsSubclassOf(typeof(EntityActionDataPassable)))
+		if (actionDataToManipulate.GetType().IsSubclassOf(typeof(EntityActionDataPassable)))
 		{
 			return true;
 		}
-		if (((object)actionDataToManipulate).GetType() == typeof(EntityActionDataPassable))
+		if (actionDataToManipulate.GetType() == typeof(EntityActionDataPassable))
 		{
 			return true;
 		}
-		if (((object)actionDataToManipulate).GetType() == typeof(ActionData))
+		if (actionDataToManipulate.GetType() == typeof(ActionData))
 		{
 			return true;
 		}
