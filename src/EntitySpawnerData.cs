@@ -82,8 +82,8 @@ public class EntitySpawnerData : MonoBehaviour
     /// </summary>
     public bool IsName(string name)
     {
-        foreach (var xx in names)
-            if (xx == name)
+        foreach (var alias in names)
+            if (alias == name)
                 return true;
 
         return false;
