@@ -17,13 +17,13 @@ public class ScriptGroupBase : ActionBase
 	/// Activates every direct child as a side effect, and collects only components on direct
 	/// children, not on deeper descendants.
 	/// </summary>
-	public T[] GetComponentsNoRoot<T>(GameObject obj) where T : Component
+	public T[] GetComponentsNoRoot<T>(GameObject root) where T : Component
     {
         List<T> results = new List<T>();
-        foreach (Transform child in obj.transform)
+        foreach (Transform child in root.transform)
         {
             child.gameObject.SetActive(true);
-            if (obj.transform == child.parent)
+            if (root.transform == child.parent)
             {
                 T result = child.GetComponent<T>();
                 if (result != null)
@@ -115,16 +115,16 @@ public class ScriptGroupBase : ActionBase
 
 			enumerator[currentAction] = actions[currentAction].DoActionCoroutine(ent, fromAction, actionData, var, new Action<object>((playedResultsRaw) => {
 				isCompleted = true;
-				object[] results1 = null;
+				object[] resultArray = null;
 				if (playedResultsRaw != null && playedResultsRaw.GetType() == typeof(object[])) {
-					results1 = (object[])playedResultsRaw;
+					resultArray = (object[])playedResultsRaw;
 				}
 					// Runs at least once, even with a null or non-array result, so a single value
 					// is handled like a one-item array.
-					for (int i = 0; (results1 != null && i < results1.Length) || i == 0; i++) {
+					for (int i = 0; (resultArray != null && i < resultArray.Length) || i == 0; i++) {
 						object playedResults = null;
-						if (results1 != null && i <results1.Length) {
-							playedResults = results1[i];
+						if (resultArray != null && i <resultArray.Length) {
+							playedResults = resultArray[i];
 						}
 
 						if (playedResults == null) {
@@ -136,7 +136,7 @@ public class ScriptGroupBase : ActionBase
 							// passed up to the caller.
 							if (playedResults is IEnumerator) { //EXPOSE action now it is another coroutine
 								enumeratorInner[currentAction] = (IEnumerator)playedResults;
-								results((object)enumeratorInner[currentAction]);
+								results(enumeratorInner[currentAction]);
 							} else if (playedResults.GetType() == typeof(SpecialAction)) {
 								switch ((SpecialAction)playedResults)
 								{
