@@ -83,10 +83,10 @@ public class EntityManager : MonoBehaviour {
 	public void EntitysEarlyInit() {
 		Debug.Log("initiatlize");
 		for (int i = 0; i < library.entityData.Length; i++) {
-			EntitySpawnerData dat = library.entityData[i].spawnerData;
+			EntitySpawnerData spawnerData = library.entityData[i].spawnerData;
 			var additionalEntityPool = new EntityBase[library.entityData[i].maxAmount];
 			for (int ii = 0; ii < additionalEntityPool.Length; ii++) {
-				additionalEntityPool[ii] = EntityBase.SpawnStatic(dat, null, null, false);
+				additionalEntityPool[ii] = EntityBase.SpawnStatic(spawnerData, null, null, false);
 				if (additionalEntityPool[ii] != null)
 					additionalEntityPool[ii].Deactivate();
 			}
@@ -108,9 +108,9 @@ public class EntityManager : MonoBehaviour {
 	public void ResetDeleteEntityManager(bool lookForScraps = false) {
 		if (lookForScraps) {
 			var all_objects = EntityManager.FindObjectsOfTypeAll<Entity>();
-			foreach (var obj in all_objects) {
-				if (this.transform == obj.transform.parent) {
-					GameObject.DestroyImmediate(obj.gameObject);
+			foreach (var entity in all_objects) {
+				if (this.transform == entity.transform.parent) {
+					GameObject.DestroyImmediate(entity.gameObject);
 				}
 			}
 
@@ -152,14 +152,14 @@ public class EntityManager : MonoBehaviour {
 	/// Matches on the transform name and returns the first match; when names repeat, the earlier
 	/// entry wins.
 	/// </summary>
-	public EntitySpawnerData GetSpawnData(string obj) {
+	public EntitySpawnerData GetSpawnData(string objectName) {
 		foreach (var item in spawnables) {
-			if(item.transform.name == obj)
+			if(item.transform.name == objectName)
 				return item;
 		}
 		return null;
 	}
-	public GameObject GetEntity(string obj) {
+	public GameObject GetEntity(string objectName) {
 		return null;
 	}
 	public GameObject Instantiate(EntitySpawnerData spawnData) {
@@ -167,7 +167,7 @@ public class EntityManager : MonoBehaviour {
 		Debug.LogError("dont use this deprecated method");
 		return Instantiate(spawnData.gameObject);
 	}
-	public GameObject Instantiate(string obj) {		GameObject prefab = GetEntity(obj);		if(prefab == null)
+	public GameObject Instantiate(string objectName) {		GameObject prefab = GetEntity(objectName);		if(prefab == null)
 			return null;
 		return Instantiate(prefab);
 	}
@@ -228,9 +228,9 @@ public class EntityManager : MonoBehaviour {
 	/// <summary>
 	/// Does nothing when no manager is current.
 	/// </summary>
-	public static void Kill(GameObject obj) {
+	public static void Kill(GameObject target) {
 		if (EntityManager.current) {
-			obj.SetActive(false);
+			target.SetActive(false);
 		}
 	}
     public EntityStateData gameState;
