@@ -51,15 +51,15 @@ public class EntityMovement : EntityActionUpdate
                 AddDirection((float)var);
             else
             {
-                var x = ((object[])var)[0];
+                var value = ((object[])var)[0];
                 ManipulationType manipulationType = (ManipulationType)((object[])var)[1];
                 switch (manipulationType)
                 {
                     case ManipulationType.Set:
-                        if (x.GetType() == typeof(float))
-                            SetDirection((float)x);
-                        else if (x.GetType() == typeof(Vector3))
-                            SetDirection((Vector3)x);
+                        if (value.GetType() == typeof(float))
+                            SetDirection((float)value);
+                        else if (value.GetType() == typeof(Vector3))
+                            SetDirection((Vector3)value);
                         break;
                     // The Move and Force variants all fall through to the same added direction
                     // change; none of them moves the entity here.
@@ -67,17 +67,17 @@ public class EntityMovement : EntityActionUpdate
                     case ManipulationType.AddMove:
                     case ManipulationType.AddMoveInstant:
                     case ManipulationType.AddForce:
-                        if (x.GetType() == typeof(float))
-                            AddDirection((float)x);
-                        else if (x.GetType() == typeof(Vector3))
-                            AddDirection((Vector3)x);
+                        if (value.GetType() == typeof(float))
+                            AddDirection((float)value);
+                        else if (value.GetType() == typeof(Vector3))
+                            AddDirection((Vector3)value);
                         break;
                     // SetLerp needs a Vector3 value and a float factor at index 2, or the unboxing
                     // casts throw.
                     case ManipulationType.SetLerp:
                         {
-                            var _x = ((object[])var)[2];
-                            SetDirectionLerp((Vector3)x, (float)_x);
+                            var lerpFactor = ((object[])var)[2];
+                            SetDirectionLerp((Vector3)value, (float)lerpFactor);
                             break;
                         }
                     default:
@@ -197,18 +197,18 @@ public class EntityMovement : EntityActionUpdate
     /// </summary>
     public void UpdateMovement()
     {
-        Vector3 trans = entity.GetTransform().position + nextMovement;
+        Vector3 targetPosition = entity.GetTransform().position + nextMovement;
 
         // Keeps the entity at y >= 0; e.g. a target y of -0.3 becomes 0.
         if (limitToZero)
         {
-            if(trans.y < 0.0f)
+            if(targetPosition.y < 0.0f)
             {
-                trans.y = 0.0f;
+                targetPosition.y = 0.0f;
             }
         }
 
-        entity.SetPosition(trans);
+        entity.SetPosition(targetPosition);
     }
 
     /// <summary>
@@ -284,8 +284,8 @@ public class EntityMovement : EntityActionUpdate
     /// </summary>
     public void AddForce(Vector3 force)
     {
-        Vector3 force2 = (force - entity.GetRB().velocity);
-        entity.GetRB().AddForce(force2);
+        Vector3 velocityChange = (force - entity.GetRB().velocity);
+        entity.GetRB().AddForce(velocityChange);
     }
     public void InstantApplySpeedAndDirection()
     {
