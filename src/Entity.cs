@@ -50,7 +50,7 @@ public class Entity : EntityBase
 	/// </summary>
 	public override EntityStateData GetState()
 	{
-		if ((bool)EntityManager.GetState())
+		if (EntityManager.GetState())
 		{
 			return EntityManager.GetState();
 		}
@@ -79,15 +79,15 @@ public class Entity : EntityBase
 	/// </summary>
 	public override Statistic[] GetActionsForce()
 	{
-		Statistic[] array = new Statistic[999];
-		int length = AddActionsToArray(0, ref array, actionsModifiers);
+		Statistic[] allActions = new Statistic[999];
+		int length = AddActionsToArray(0, ref allActions, actionsModifiers);
 		Statistic[] currentStateActions = GetCurrentStateActions();
 		if (currentStateActions != null)
 		{
-			length = AddActionsToArray(length, ref array, currentStateActions);
+			length = AddActionsToArray(length, ref allActions, currentStateActions);
 		}
-		length = AddActionsToArray(length, ref array, actions);
-		return TrimActionArray(array, length);
+		length = AddActionsToArray(length, ref allActions, actions);
+		return TrimActionArray(allActions, length);
 	}
 
 	/// <summary>
@@ -96,8 +96,7 @@ public class Entity : EntityBase
 	/// </summary>
 	public Statistic[] GetCurrentStateActions()
 	{
-		EntityActionState[] array = stateActions;
-		foreach (EntityActionState entityActionState in array)
+		foreach (EntityActionState entityActionState in stateActions)
 		{
 			if (entityActionState.state == GetState())
 			{
@@ -112,12 +111,12 @@ public class Entity : EntityBase
 	/// </summary>
 	public Statistic[] TrimActionArray(Statistic[] actionArray, int length)
 	{
-		Statistic[] array = new Statistic[length];
+		Statistic[] trimmed = new Statistic[length];
 		for (int i = 0; i < length; i++)
 		{
-			array[i] = actionArray[i];
+			trimmed[i] = actionArray[i];
 		}
-		return array;
+		return trimmed;
 	}
 
 	/// <summary>
@@ -127,30 +126,30 @@ public class Entity : EntityBase
 	/// </summary>
 	public virtual int AddActionsToArray(int startAt, ref Statistic[] addTo, Statistic[] actionSet)
 	{
-		int num = startAt;
+		int nextIndex = startAt;
 		for (int i = 0; i < actionSet.Length; i++)
 		{
 			if (actionSet[i] == null)
 			{
 				continue;
 			}
-			Statistic[] actionSet2 = actionSet[i].GetActionSet();
-			if (actionSet2 != null)
+			Statistic[] memberSet = actionSet[i].GetActionSet();
+			if (memberSet != null)
 			{
 				Debug.Log("llelllo");
-				for (int j = 0; j < actionSet2.Length; j++)
+				for (int j = 0; j < memberSet.Length; j++)
 				{
-					addTo[num] = actionSet2[j];
-					num++;
+					addTo[nextIndex] = memberSet[j];
+					nextIndex++;
 				}
 			}
 			else
 			{
-				addTo[num] = actionSet[i];
-				num++;
+				addTo[nextIndex] = actionSet[i];
+				nextIndex++;
 			}
 		}
-		return num;
+		return nextIndex;
 	}
 
 	/// <summary>
@@ -158,7 +157,7 @@ public class Entity : EntityBase
 	/// </summary>
 	public void RefreshGetActionsCache(ActionBase modifier)
 	{
-		if ((bool)modifier)
+		if (modifier)
 		{
 			modifier.Init(this, this, modifier, null);
 		}
@@ -191,7 +190,7 @@ public class Entity : EntityBase
 	{
 		foreach (ActionBase actionBase in GetActions())
 		{
-			if ((bool)actionBase && actionBase.IsActionData(actionHash))
+			if (actionBase && actionBase.IsActionData(actionHash))
 			{
 				return actionBase;
 			}
@@ -227,7 +226,7 @@ public class Entity : EntityBase
 		{
 			// IsSubclassOf excludes instances of exactly EntityActionUpdate; only derived types
 			// get late updates.
-			if (!(actions[i] == null) && ((object)actions[i]).GetType().IsSubclassOf(typeof(EntityActionUpdate)) && (bool)(EntityActionUpdate)(object)actions[i])
+			if (!(actions[i] == null) && actions[i].GetType().IsSubclassOf(typeof(EntityActionUpdate)) && (EntityActionUpdate)actions[i])
 			{
 				(actions[i] as EntityActionUpdate).ActionLateUpdate();
 			}
@@ -256,14 +255,14 @@ public class Entity : EntityBase
 	public override void InitActions()
 	{
 		ResetAllCoroutine();
-		if ((bool)visual)
+		if (visual)
 		{
 			visual.Init();
 		}
 		actionsArrayCache = null;
 		foreach (ActionData actionData in GetActions())
 		{
-			if ((bool)actionData)
+			if (actionData)
 			{
 				actionData.Init(this, this, actionData, null);
 			}
@@ -330,7 +329,7 @@ public class Entity : EntityBase
 	{
 		if (modifier.GetType() == typeof(ModifierSlot))
 		{
-			ModifierSlot modifierSlot = (ModifierSlot)(object)modifier;
+			ModifierSlot modifierSlot = (ModifierSlot)modifier;
 			if (modifierSlot.slotName != "" && ReplaceGear(modifierSlot))
 			{
 				return;
@@ -348,7 +347,7 @@ public class Entity : EntityBase
 		for (int i = 0; i < actionsModifiers.Length; i++)
 		{
 			ActionBase actionBase = actionsModifiers[i];
-			if (actionBase.GetType() == typeof(ModifierSlot) && modifier.slotName == ((ModifierSlot)(object)actionBase).slotName)
+			if (actionBase.GetType() == typeof(ModifierSlot) && modifier.slotName == ((ModifierSlot)actionBase).slotName)
 			{
 				actionsModifiers[i] = modifier;
 				RefreshGetActionsCache(modifier);
@@ -363,13 +362,13 @@ public class Entity : EntityBase
 	/// </summary>
 	public void AddModifierStack(ActionBase modifier)
 	{
-		ActionBase[] array = new ActionBase[actionsModifiers.Length + 1];
-		array[0] = modifier;
-		for (int i = 1; i < array.Length; i++)
+		ActionBase[] newModifiers = new ActionBase[actionsModifiers.Length + 1];
+		newModifiers[0] = modifier;
+		for (int i = 1; i < newModifiers.Length; i++)
 		{
-			array[i] = actionsModifiers[i - 1];
+			newModifiers[i] = actionsModifiers[i - 1];
 		}
-		actionsModifiers = array;
+		actionsModifiers = newModifiers;
 		RefreshGetActionsCache(modifier);
 	}
 
@@ -383,20 +382,20 @@ public class Entity : EntityBase
 		{
 			return;
 		}
-		ActionBase[] array = new ActionBase[actionsModifiers.Length - 1];
-		int num = 0;
-		bool flag = false;
+		ActionBase[] remaining = new ActionBase[actionsModifiers.Length - 1];
+		int nextIndex = 0;
+		bool removed = false;
 		for (int i = 0; i < actionsModifiers.Length; i++)
 		{
-			if (!flag && actionsModifiers[i] == modifier)
+			if (!removed && actionsModifiers[i] == modifier)
 			{
-				flag = true;
+				removed = true;
 				continue;
 			}
-			array[num] = actionsModifiers[i];
-			num++;
+			remaining[nextIndex] = actionsModifiers[i];
+			nextIndex++;
 		}
-		actionsModifiers = array;
+		actionsModifiers = remaining;
 		RefreshGetActionsCache(null);
 	}
 
