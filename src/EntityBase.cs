@@ -687,20 +687,20 @@ public class EntityBase : ActionData
 
 	public virtual MeshRenderer GetMeshRenderer()
 	{
-		EntityVisual b = GetVisual();
-		if (b)
+		EntityVisual visual = GetVisual();
+		if (visual)
 		{
-			return b.meshRenderer;
+			return visual.meshRenderer;
 		}
 		return null;
 	}
 
 	public virtual SkinnedMeshRenderer GetSkinnedMeshRenderer()
 	{
-		EntityVisual b = GetVisual();
-		if (b)
+		EntityVisual visual = GetVisual();
+		if (visual)
 		{
-			return b.skinnedRenderer;
+			return visual.skinnedRenderer;
 		}
 		return null;
 	}
@@ -967,7 +967,7 @@ public class EntityBase : ActionData
 		return GetVisual().animator;
 	}
 
-	public bool Trigger(string String)
+	public bool Trigger(string triggerName)
 	{
 		if (GetVisual() == null)
 		{
@@ -980,14 +980,14 @@ public class EntityBase : ActionData
 		}
 
 		AnimatorStateInfo oldAnimatorStateInfo = GetVisual().animator.GetCurrentAnimatorStateInfo(0);
-		GetVisual().animator.SetTrigger(String);
+		GetVisual().animator.SetTrigger(triggerName);
 		// A zero-length Update applies the trigger immediately instead of waiting for the next
 		// animator tick.
 		GetVisual().animator.Update(0f);
 		return true;
 	}
 
-	public bool SetBool(string String, bool val)
+	public bool SetBool(string parameterName, bool value)
 	{
 		if (GetVisual() == null)
 		{
@@ -1001,7 +1001,7 @@ public class EntityBase : ActionData
 
 
 		AnimatorStateInfo oldAnimatorStateInfo = GetVisual().animator.GetCurrentAnimatorStateInfo(0);
-		GetVisual().animator.SetBool(String, val);
+		GetVisual().animator.SetBool(parameterName, value);
 
 		AnimatorStateInfo newAnimatorStateInfo = GetVisual().animator.GetCurrentAnimatorStateInfo(0);
 
