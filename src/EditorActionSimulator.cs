@@ -299,10 +299,10 @@ public class EditorActionSimulator : MonoBehaviour
     public void RemoveSimulationSpawned()
     {
         checkedSim = false;
-        foreach (var xx in simulationSpawned)
+        foreach (var spawned in simulationSpawned)
         {
-            if (xx != null)
-                xx.gameObject.SetActive(false);
+            if (spawned != null)
+                spawned.gameObject.SetActive(false);
         }
         RemoveSimulationSpawnedCheck();
         if (EntityManager.current != null)
@@ -468,13 +468,11 @@ public class EditorActionSimulator : MonoBehaviour
         // Exact type or subclass check; an entity that is neither type is skipped.
         if (entityBase.GetType() == typeof(EntityConditionUpdate) || entityBase.GetType().IsSubclassOf(typeof(EntityConditionUpdate)))
         {
-            EntityConditionUpdate data = (EntityConditionUpdate)entityBase;
-            data.Update();
+            ((EntityConditionUpdate)entityBase).Update();
         }
         else if (entityBase.GetType() == typeof(Entity) || entityBase.GetType().IsSubclassOf(typeof(Entity)))
         {
-            Entity data = (Entity)entityBase;
-            data.Update();
+            ((Entity)entityBase).Update();
         }
     }
     public void UpdateShortcuts()
