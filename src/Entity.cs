@@ -226,7 +226,7 @@ public class Entity : EntityBase
 		{
 			// IsSubclassOf excludes instances of exactly EntityActionUpdate; only derived types
 			// get late updates.
-			if (!(actions[i] == null) && actions[i].GetType().IsSubclassOf(typeof(EntityActionUpdate)) && (EntityActionUpdate)actions[i])
+			if (actions[i] != null && actions[i].GetType().IsSubclassOf(typeof(EntityActionUpdate)) && actions[i])
 			{
 				(actions[i] as EntityActionUpdate).ActionLateUpdate();
 			}

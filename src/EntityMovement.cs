@@ -15,7 +15,7 @@ public class EntityMovement : EntityActionUpdate
     public bool constantMovement;
     public Transform rotateObject;
 
-    [HeaderAttribute("Ingame")]
+    [Header("Ingame")]
     public Quaternion rotation = Quaternion.identity;
     Vector3 nextMovement = Vector3.zero;
     Vector3 previousPosition = Vector3.zero;
