@@ -3,7 +3,7 @@ using UnityEngine;
 public static class Debug2Mono
 {
 	/// <summary>
-	/// Edit-mode debug label; with no renderer here it writes the text and position to the log.
+	/// Edit-mode debug label: writes the text and its position to the log.
 	/// </summary>
 	public static void DrawText(Vector3 position, string text, Object context = null)
 	{
