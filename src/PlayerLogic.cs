@@ -429,14 +429,14 @@ public class PlayerLogic : EnemyLogic
                 if (IsFacingLeft())
                 {
                     //run backwards
-                    if (UniversalInput.framesOnMoveZero == 0 && UniversalInput.HeldLeft())
+                    if (UniversalInput.moveFrames == 0 && UniversalInput.HeldLeft())
                     {
                         if (dashInputWindow > 0)
                             run = true;
                         dashInputWindow = 20;
                     }
                     //turn around
-                    if (UniversalInput.framesOnMoveZero == 0 && UniversalInput.HeldRight())
+                    if (UniversalInput.moveFrames == 0 && UniversalInput.HeldRight())
                     {
                         // Pressing the other way while running stops the run, flips to face right
                         // and leaves no movement this frame.
@@ -454,7 +454,7 @@ public class PlayerLogic : EnemyLogic
                 else
                 {
                     //turn around
-                    if (UniversalInput.framesOnMoveZero == 0 && UniversalInput.HeldLeft())
+                    if (UniversalInput.moveFrames == 0 && UniversalInput.HeldLeft())
                     {
                         if (run)
                         {
@@ -467,7 +467,7 @@ public class PlayerLogic : EnemyLogic
                         dashInputWindow = 0;
                     }
                     //run 
-                    if (UniversalInput.framesOnMoveZero == 0 && UniversalInput.HeldRight())
+                    if (UniversalInput.moveFrames == 0 && UniversalInput.HeldRight())
                     {
                         if (dashInputWindow > 0)
                             run = true;

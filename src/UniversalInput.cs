@@ -25,16 +25,16 @@ public static class UniversalInput
   public static int faceRightFrames;
   public static int startFrames;
   public static Vector2 move;
-  public static int framesOnMoveZero;
+  public static int moveFrames;
 
   /// <summary>
-  /// Resets the zero-move counter only when the previous move was zero, so the count restarts after
+  /// Resets the move counter only when the previous move was zero, so the count restarts after
   /// input has been idle.
   /// </summary>
   public static void SetMove(Vector2 newMove)
   {
     if (UniversalInput.move == Vector2.zero)
-      UniversalInput.framesOnMoveZero = 0;
+      UniversalInput.moveFrames = 0;
     UniversalInput.move = newMove;
   }
 

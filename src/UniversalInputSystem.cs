@@ -25,15 +25,15 @@ public class UniversalInputSystem : MonoBehaviour
 		// Cleared first each frame so the flag reflects only this frame's input; shoulder buttons
 		// never set it.
 		anyKeyPressed = false;
-		// Counts frames the stick has been off centre, despite the name; it resets to 0 the frame
+		// Counts frames the stick has been off centre; it resets to 0 the frame
 		// the stick returns to zero.
 		if (UniversalInput.move == Vector2.zero)
         {
-			UniversalInput.framesOnMoveZero = 0;
+			UniversalInput.moveFrames = 0;
         }
 		else 
 		{
-			UniversalInput.framesOnMoveZero += 1;
+			UniversalInput.moveFrames += 1;
 			anyKeyPressed = true;
 		}
 
