@@ -522,7 +522,7 @@ public class NPC : MonoBehaviour
             {
                 criticalHit.SetActive(true);
             }
-            Vector3 dir = IsFacingLeftVector();
+            Vector3 dir = KnockbackDirection();
             transform.position += dir.normalized * 1;
             if(logic != null)
             {
@@ -652,10 +652,10 @@ public class NPC : MonoBehaviour
         return mainObject.transform.eulerAngles.y > 90;
     }
     /// <summary>
-    /// Despite the name, this returns the knockback direction, which is opposite to the facing.
+    /// The knockback direction, which is opposite to the facing.
     /// Walls are always pushed right.
     /// </summary>
-    public Vector3 IsFacingLeftVector()
+    public Vector3 KnockbackDirection()
     {
         if (logic.isWall)
         {
@@ -764,7 +764,7 @@ public class NPC : MonoBehaviour
         float standardShake = 0.10f;
         if (!noPushback)
         {
-            Vector3 dir = IsFacingLeftVector();
+            Vector3 dir = KnockbackDirection();
             if (morePushBack)
             {
                 transform.position += dir.normalized * (shaking*3)* Time.deltaTime;
